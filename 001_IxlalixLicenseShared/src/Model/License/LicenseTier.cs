@@ -1,0 +1,12 @@
+using Ixlalix.License.Shared.Converters;
+using System.Text.Json.Serialization;
+
+namespace Ixlalix.License.Shared.Model.License;
+
+[JsonConverter( typeof( EnumConvertor<LicenseTier> ) )]
+public enum LicenseTier
+{
+    NONE,
+    DESKTOP,
+    ENTERPRISE
+}

@@ -1,0 +1,8 @@
+using System.Reflection;
+
+[assembly: AssemblyVersion("3.0.0.0")]
+
+namespace Ixlalix.Launcher.Properties {
+    public class AssemblyInfo {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Text.Json.Serialization;
+
+namespace Ixlalix.Shared.Connection;
+
+/// <summary>
+/// Serialized through EnumConvertor, so renaming a member changes the stored JSON value.
+/// </summary>
+[JsonConverter(typeof(Converters.EnumConvertor<QcsAuthMethod>))]
+public enum QcsAuthMethod
+{
+    apikey,
+    oauth
+}

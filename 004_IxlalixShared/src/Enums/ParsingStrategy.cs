@@ -1,0 +1,11 @@
+namespace Ixlalix.Shared.Enums;
+
+/// <summary>
+/// No explicit values; reordering members changes any stored integer.
+/// </summary>
+public enum ParsingStrategy
+{
+    PARSER,
+    SCANNER,
+    ERROR
+}

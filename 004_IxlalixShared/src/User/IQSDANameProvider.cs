@@ -1,0 +1,9 @@
+namespace Ixlalix.Shared.User;
+
+/// <summary>
+/// Supplies a name string.
+/// </summary>
+public interface IQSDANameProvider
+{
+    string GetIXLALIXName();
+}

@@ -1,0 +1,12 @@
+namespace Ixlalix.Shared.ViewModels;
+
+/// <summary>
+/// Unknown is first and the default.
+/// </summary>
+public enum CollectionScope
+{
+    Unknown,
+    All,
+    Published,
+    Unpublished
+}

@@ -1,0 +1,29 @@
+using Microsoft.AspNetCore.Components;
+using Ixlalix.Shared.Enums;
+using Ixlalix.Shared.ViewModels;
+using Ixlalix.UI.Service;
+
+namespace Ixlalix.UI.Components;
+
+public partial class KpiCardList : ComponentBase
+{
+    [CascadingParameter]
+    public string? CollectorId { get; set; }
+
+    [Inject]
+    private IAnalysisService AnalysisService { get; set; } = default!;
+
+    /// <summary>
+    /// Stays false until the fetch completes, so the loading message shows meanwhile.
+    /// </summary>
+    private bool IsInitialized;
+    private KpiViewModel? _kpi;
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Only the first view is used; if none comes back _kpi stays null and the markup
+        // dereferences it once IsInitialized is set.
+        _kpi = (await AnalysisService.GetViewAsync<KpiViewModel>(CollectorId, true, KpiScope.All)).FirstOrDefault();
+        IsInitialized = true;
+    }
+}

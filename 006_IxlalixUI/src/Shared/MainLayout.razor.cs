@@ -1,0 +1,5 @@
+namespace Ixlalix.UI.Shared;
+
+public partial class MainLayout
+{
+}

@@ -1,0 +1,12 @@
+namespace Ixlalix.UI
+{
+    /// <summary>
+    /// Empty placeholder type; it holds no state or behaviour.
+    /// </summary>
+    public class _Imports
+    {
+        protected void Execute()
+        {
+        }
+    }
+}

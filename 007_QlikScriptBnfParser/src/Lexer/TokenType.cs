@@ -1,0 +1,76 @@
+namespace QlikScriptBnfParser.Lexer;
+
+/// <summary>
+/// Represents the type of a lexical token in a Qlik script.
+/// </summary>
+public enum TokenType
+{
+    /// <summary>End of file marker</summary>
+    EndOfFile,
+
+    /// <summary>Whitespace (spaces, tabs, newlines)</summary>
+    Whitespace,
+
+    /// <summary>Line comment (// or REM)</summary>
+    LineComment,
+
+    /// <summary>Block comment (/* */)</summary>
+    BlockComment,
+
+    /// <summary>Numeric literal</summary>
+    Number,
+
+    /// <summary>String literal (single or double quoted)</summary>
+    String,
+
+    /// <summary>Identifier (field name, table name, etc.)</summary>
+    Identifier,
+
+    /// <summary>Keyword (LOAD, SELECT, IF, THEN, etc.)</summary>
+    Keyword,
+
+    /// <summary>Operator (+, -, *, /, =, etc.)</summary>
+    Operator,
+
+    /// <summary>Left parenthesis</summary>
+    LeftParen,
+
+    /// <summary>Right parenthesis</summary>
+    RightParen,
+
+    /// <summary>Left bracket [</summary>
+    LeftBracket,
+
+    /// <summary>Right bracket ]</summary>
+    RightBracket,
+
+    /// <summary>Left brace {</summary>
+    LeftBrace,
+
+    /// <summary>Right brace }</summary>
+    RightBrace,
+
+    /// <summary>Comma</summary>
+    Comma,
+
+    /// <summary>Semicolon (statement terminator)</summary>
+    Semicolon,
+
+    /// <summary>Colon</summary>
+    Colon,
+
+    /// <summary>Dollar expansion ($(...) or $())</summary>
+    DollarExpansion,
+
+    /// <summary>Equals sign =</summary>
+    Equals,
+
+    /// <summary>Comparison operator (&gt;, &lt;, &gt;=, &lt;=, &lt;&gt;)</summary>
+    Comparison,
+
+    /// <summary>Ampersand for string concatenation</summary>
+    Ampersand,
+
+    /// <summary>Unknown/unrecognized token</summary>
+    Unknown
+}

@@ -1,0 +1,5 @@
+namespace Ixlalix.Service.Properties;
+
+public class AssemblyInfo
+{
+}
