@@ -26,6 +26,9 @@ public enum TokenType
     /// <summary>Identifier (field name, table name, etc.)</summary>
     Identifier,
 
+    /// <summary>Quoted identifier ([name], "name" or `name`)</summary>
+    QuotedIdentifier,
+
     /// <summary>Keyword (LOAD, SELECT, IF, THEN, etc.)</summary>
     Keyword,
 

@@ -125,7 +125,7 @@ public sealed class QlikScriptParser
         }
 
         // Check for labeled LOAD/SQL statement
-        if (token.Type == TokenType.Identifier)
+        if (token.Type == TokenType.Identifier || token.Type == TokenType.QuotedIdentifier)
         {
             var peek1 = Peek(1);
             if (peek1?.Type == TokenType.Colon)
@@ -137,9 +137,6 @@ public sealed class QlikScriptParser
                     var keyword = peek2.Value.ToUpperInvariant();
                     if (IsLoadStatementStart(keyword))
                     {
-                        // The label is applied after the LOAD has parsed, so "T: LOAD ... RESIDENT
-                        // Src" ends with TableNameNode = T, because the label overwrites the
-                        // RESIDENT name.
                         return ParseLoadStatementWithLabel();
                     }
                     if (keyword == "SQL")
@@ -226,7 +223,7 @@ public sealed class QlikScriptParser
     private LoadStatementNode ParseLoadStatementWithLabel()
     {
         var labelToken = Current()!;
-        var labelName = labelToken.Value;
+        var labelName = StripQuotes(labelToken.Value);
         Advance(); // skip label
         Advance(); // skip :
         
@@ -248,7 +245,7 @@ public sealed class QlikScriptParser
     private SqlStatementNode ParseSqlStatementWithLabel()
     {
         var labelToken = Current()!;
-        var labelName = labelToken.Value;
+        var labelName = StripQuotes(labelToken.Value);
         Advance(); // skip label
         Advance(); // skip :
         
@@ -319,7 +316,7 @@ public sealed class QlikScriptParser
                     // table name's own position.
                     var residentToken = Current();
                     var residentName = ParseIdentifier();
-                    loadNode.TableNameNode = new IdentifierNode(residentName)
+                    loadNode.Source = new IdentifierNode(residentName)
                     {
                         StartPosition = residentToken?.Position ?? 0,
                         Line = residentToken?.Line ?? 1,
@@ -459,7 +456,7 @@ public sealed class QlikScriptParser
             });
             Advance();
         }
-        else if (Current()?.Type == TokenType.Identifier)
+        else if (Current()?.Type == TokenType.Identifier || Current()?.Type == TokenType.QuotedIdentifier)
         {
             source.Children.Add(new IdentifierNode(Current()!.Value)
             {
@@ -2082,6 +2079,7 @@ public sealed class QlikScriptParser
                 return expr;
 
             case TokenType.Identifier:
+            case TokenType.QuotedIdentifier:
             // Keywords are accepted here so that keyword-named functions, such as IF(...), parse
             // as calls.
             case TokenType.Keyword:
@@ -2177,7 +2175,7 @@ public sealed class QlikScriptParser
     private string ParseIdentifier()
     {
         var token = Current();
-        if (token?.Type == TokenType.Identifier || token?.Type == TokenType.Keyword)
+        if (token?.Type == TokenType.Identifier || token?.Type == TokenType.QuotedIdentifier || token?.Type == TokenType.Keyword)
         {
             Advance();
             return StripQuotes(token.Value);
