@@ -13,8 +13,8 @@ public class BaseSettings : BranchSettings
     public bool Debug { get; set; }
 
     [CommandOption("--server|-s")]
-    [Description("Base URL of the IXLALIX Server. Env: IXLALIX_SERVER. Default: http://localhost:5003")]
-    public string Server { get; set; } = Environment.GetEnvironmentVariable("IXLALIX_SERVER") ?? "http://localhost:5003";
+    [Description("Base URL of the IXLALIX Server. Env: IXLALIX_SERVER. Default: http://localhost:5000")]
+    public string Server { get; set; } = Environment.GetEnvironmentVariable("IXLALIX_SERVER") ?? "http://localhost:5000";
 
     [CommandOption("--api-key")]
     [Description("API key if UseApiAuth is enabled. Env: IXLALIX_API_KEY")]

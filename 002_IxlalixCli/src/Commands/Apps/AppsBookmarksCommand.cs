@@ -25,7 +25,7 @@ public class AppsBookmarksCommand : AsyncCommand<AppsBookmarksCommand.Settings>
         public bool Json { get; set; }
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
 

@@ -25,7 +25,7 @@ public class AppsListCommand : AsyncCommand<AppsListCommand.Settings>
         public string ConnectionId { get; set; } = string.Empty;
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         // A null connection id means resolution failed; the command exits with 1 before any API
@@ -62,7 +62,7 @@ public class AppsListCommand : AsyncCommand<AppsListCommand.Settings>
         if (settings.Json)
             OutputWriter.RenderJson(sorted);
         else
-            OutputWriter.RenderTable(sorted, "appId", "appName", "spaceOrStream");
+            OutputWriter.RenderTable(sorted, new[] { "appId", "appName", "spaceOrStream" });
 
         return 0;
     }
@@ -85,7 +85,7 @@ public class AppsReloadLogsCommand : AsyncCommand<AppsReloadLogsCommand.Settings
         public string ConnectionId { get; set; } = string.Empty;
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var connectionId = await api.ResolveConnectionIdAsync(settings.ConnectionId, cancellationToken);
@@ -116,7 +116,7 @@ public class AppsStreamsCommand : AsyncCommand<AppsStreamsCommand.Settings>
         public string ConnectionId { get; set; } = string.Empty;
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var connectionId = await api.ResolveConnectionIdAsync(settings.ConnectionId, cancellationToken);

@@ -44,7 +44,7 @@ public class CollectorsCreateCommand : AsyncCommand<CollectorsCreateCommand.Sett
         public bool NoWait { get; set; }
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
 

@@ -18,7 +18,7 @@ public class CollectorsDeleteCommand : AsyncCommand<CollectorsDeleteCommand.Sett
         public string CollectorId { get; set; } = "";
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         await api.DeleteCollectorAsync(settings.CollectorId, cancellationToken);

@@ -21,7 +21,7 @@ public class CollectorsExportCommand : AsyncCommand<CollectorsExportCommand.Sett
         public string? Output { get; set; }
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var (data, fileName) = await api.ExportCollectorAsync(settings.CollectorId, cancellationToken);

@@ -25,7 +25,7 @@ public class CollectorsHtmlCommand : AsyncCommand<CollectorsHtmlCommand.Settings
         public string Template { get; set; } = "default";
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var html = await api.GetHtmlAsync(settings.CollectorId, settings.Template, cancellationToken);

@@ -17,7 +17,7 @@ public class CollectorsImportCommand : AsyncCommand<CollectorsImportCommand.Sett
         public string File { get; set; } = "";
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         // Checked before any API client is built, so a bad path fails without contacting the
         // server.

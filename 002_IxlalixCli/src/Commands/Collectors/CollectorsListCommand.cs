@@ -18,7 +18,7 @@ public class CollectorsListCommand : AsyncCommand<CollectorsListCommand.Settings
         public bool Json { get; set; }
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var items = await api.GetCollectorsAsync(cancellationToken);

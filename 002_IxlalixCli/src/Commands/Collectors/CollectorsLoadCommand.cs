@@ -17,7 +17,7 @@ public class CollectorsLoadCommand : AsyncCommand<CollectorsLoadCommand.Settings
         public string CollectorId { get; set; } = "";
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         await api.LoadCollectorAsync(settings.CollectorId, cancellationToken);

@@ -22,7 +22,7 @@ public class CollectorsShowCommand : AsyncCommand<CollectorsShowCommand.Settings
         public bool Json { get; set; }
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var detail = await api.GetCollectorAsync(settings.CollectorId, cancellationToken);

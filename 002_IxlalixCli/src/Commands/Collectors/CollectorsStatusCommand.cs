@@ -18,7 +18,7 @@ public class CollectorsStatusCommand : AsyncCommand<CollectorsStatusCommand.Sett
         public bool Json { get; set; }
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var cal = await api.GetCollectorStatusAsync(cancellationToken);

@@ -40,7 +40,7 @@ public class CollectorsViewCommand : AsyncCommand<CollectorsViewCommand.Settings
         public int Timeout { get; set; } = 120;
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
 

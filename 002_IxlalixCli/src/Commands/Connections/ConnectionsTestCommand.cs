@@ -20,7 +20,7 @@ public class ConnectionsTestCommand : AsyncCommand<ConnectionsTestCommand.Settin
         public string Id { get; set; } = "";
     }
 
-    protected override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
+    public override async Task<int> ExecuteAsync(CommandContext context, Settings settings, CancellationToken cancellationToken)
     {
         var api = settings.CreateApiClient();
         var match = await api.FindConnectionAsync(settings.Id, cancellationToken);
