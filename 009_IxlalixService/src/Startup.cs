@@ -41,7 +41,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.OpenApi;
 using Microsoft.Extensions.Options;
 using NLog.Web;
 using Scalar.AspNetCore;
@@ -140,7 +139,7 @@ namespace Ixlalix.Service
             {
                 // Controllers opt in by naming this policy; ApiAuthorizationHandler, registered
                 // next, checks the requirement.
-                options.AddPolicy("ApiProtection", policy => { policy.Requirements.Add(new ApiAuthorizationRequirement()); });
+                options.AddPolicy("UseApiAuth", policy => { policy.Requirements.Add(new ApiAuthorizationRequirement()); });
             });
             services.AddScoped<IAuthorizationHandler, ApiAuthorizationHandler>();
             services.AddSingleton<IApiKeyUsageTracker, ApiKeyUsageTracker>();

@@ -33,7 +33,6 @@ namespace Ixlalix.Service.Connection
     using Ixlalix.Shared.Dto.Responses;
     using Ixlalix.Shared.Exceptions;
     using Ixlalix.Shared.Extensions;
-    using Ixlalix.Shared.Logging;
     using Ixlalix.Shared.Protection;
     using Ixlalix.Shared.Service;
 

@@ -7,8 +7,6 @@ using Ixlalix.Service.Services;
 using Ixlalix.Shared.Attributes;
 using Ixlalix.Shared.Connection;
 using Ixlalix.Shared.Dto.Responses;
-using Ixlalix.Shared.Model.Datamodel;
-using Ixlalix.Shared.Model.Element;
 using Ixlalix.Shared.Model.User;
 using Swashbuckle.AspNetCore.Annotations;
 

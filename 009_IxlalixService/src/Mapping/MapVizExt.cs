@@ -43,6 +43,22 @@ public static class MapVizExt
         return view;
     }
 
+    public static VizObjectViewModel ToView(this VizObjectMeta viz)
+    {
+        var view = ToViewModelBase<VizObjectViewModel>(viz);
+        view.Dimensions = viz.Dimensions == null ? Enumerable.Empty<DimensionMiniViewModel>() : viz.Dimensions.Select(MapDimensionExt.ToDimensionViewMini);
+        view.Expressions = viz.Expressions == null ? Enumerable.Empty<ExpressionMiniViewModel>() : viz.Expressions.Select(MapExpressionExt.ToExpressionViewMini);
+        return view;
+    }
+
+    public static VizObjectDeepViewModel ToViewDeep(this VizObjectMeta viz)
+    {
+        var view = ToViewModelBase<VizObjectDeepViewModel>(viz);
+        view.Dimensions = viz.Dimensions == null ? Enumerable.Empty<DimensionViewModel>() : viz.Dimensions.Select(x => x.ToView());
+        view.Expressions = viz.Expressions == null ? Enumerable.Empty<ExpressionViewModel>() : viz.Expressions.Select(x => x.ToView());
+        return view;
+    }
+
     public static VizObjectMiniViewModel ToViewMini(this VizObjectMeta viz)
     {
         var view = viz.ToViewBase<VizObjectMiniViewModel>();

@@ -1,13 +1,10 @@
 using System.Collections.Concurrent;
 using Qlik.Engine;
-using Ixlalix.Service.ConfigProvider;
-using Ixlalix.Service.ConfigProvider.ConfigProviders;
 using Ixlalix.Service.Helpers;
 using Ixlalix.Service.Mapping;
 using Ixlalix.Service.MetaAnalyzers.Analyzers;
 using Ixlalix.Service.MetaCollectors;
 using Ixlalix.Service.MetaCollectors.Collectors;
-using Ixlalix.Service.Utility;
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Helpers;
 using Ixlalix.Shared.Model.Base;

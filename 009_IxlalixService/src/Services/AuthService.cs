@@ -10,7 +10,6 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Qlik.Sense.RestClient;
-using Ixlalix.Service.Extensions;
 using Ixlalix.Shared.Connection;
 using Ixlalix.Shared.Dto.Responses;
 using Ixlalix.Shared.Model.Meta;
@@ -177,6 +176,35 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
         {
             _logger.LogError(ex, ex.Message);
             return user;
+        }
+    }
+
+    /// <summary>
+    /// Creates the IXLALIX_LOGIN content library on the server and uploads the extension into it.
+    /// </summary>
+    public Task<(bool success, string message)> InstallQlikLoginExtension(ServerConnectionConfiguration config)
+    {
+        var qrsClient = _connectionService.GetManagementQrsClient(config);
+        var result = CreateContentLibrary(qrsClient);
+        return Task.FromResult(result.Item1 ? UploadExtension(qrsClient) : result);
+    }
+
+    /// <summary>
+    /// Succeeds when the server lists the IXLALIX_LOGIN content library.
+    /// </summary>
+    public Task<(bool success, string message)> ValidateQlikLoginExtension(ServerConnectionConfiguration config)
+    {
+        try
+        {
+            var libraries = _connectionService.GetManagementQrsClient(config)
+                .Get<List<IdModel>>("content/full?filter=contentType.pathnames so 'contentlibrary'");
+            return Task.FromResult(libraries.Any(x => x.Name == "IXLALIX_LOGIN")
+                ? (true, string.Empty)
+                : (false, "IXLALIX_LOGIN is not installed"));
+        }
+        catch (Exception e)
+        {
+            return Task.FromResult((false, "Failed to read tenant content: " + e.Message));
         }
     }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Polly;
-using Polly.Contrib.MutableBulkheadPolicy;
 using Ixlalix.Service.MetaCollectors;
 using Ixlalix.Shared.Service;
 
@@ -15,7 +13,11 @@ public class CollectionThrottleService : ICollectionThrottleService
 {
     private readonly ILogger<ICollectionThrottleService> _logger;
     private readonly IIxlalixConfigurationService _configurationService;
-    private readonly AsyncMutableBulkheadPolicy _bulkheadPolicy;
+    // Free collection slots; queued collections wait on it in turn.
+    private readonly SemaphoreSlim _slots;
+    private int _maxConcurrent;
+    private int _maxQueued;
+    private int _queued;
 
     public CollectionThrottleService(ILogger<ICollectionThrottleService> logger,
         IIxlalixConfigurationService configurationService)
@@ -29,28 +31,44 @@ public class CollectionThrottleService : ICollectionThrottleService
 
         // Starts with the limits from the current configuration; later changes adjust the same
         // policy in place, so work already queued keeps its place.
-        _bulkheadPolicy = AsyncMutableBulkheadPolicy.Create(_configurationService.GetConfiguration().MaxConcurrentCollections,
-            _configurationService.GetConfiguration().MaxQueuedCollections);
+        _maxConcurrent = _configurationService.GetConfiguration().MaxConcurrentCollections;
+        _maxQueued = _configurationService.GetConfiguration().MaxQueuedCollections;
+        _slots = new SemaphoreSlim(_maxConcurrent);
     }
 
     public int MaxConcurrentCollections
     {
-        get => _bulkheadPolicy.MaxParallelization;
-        set => _bulkheadPolicy.MaxParallelization = value;
+        get => _maxConcurrent;
+        set
+        {
+            var change = value - Interlocked.Exchange(ref _maxConcurrent, value);
+            if (change > 0) _slots.Release(change);
+            // Fewer slots: the surplus is taken back as running collections finish.
+            for (; change < 0; change++) _ = _slots.WaitAsync();
+        }
     }
 
     public int MaxQueuedCollections
     {
-        get => _bulkheadPolicy.MaxQueueingActions;
-        set => _bulkheadPolicy.MaxQueueingActions = value;
+        get => _maxQueued;
+        set => _maxQueued = value;
     }
 
-    public Task Collect(MetaCollector collector)
+    public async Task Collect(MetaCollector collector)
     {
-        // Marks the collector queued before it may wait for a bulkhead slot; when both slots and
-        // queue are full, the returned task faults with the policy's rejection.
+        // Marks the collector queued before it may wait for a slot; when both slots and queue are
+        // full, the returned task faults with CollectionQueueFullException.
         collector.SetQueued();
-        return _bulkheadPolicy.ExecuteAsync(async () => { await collector.Collect(); });
+        if (!_slots.Wait(0))
+        {
+            if (Interlocked.Increment(ref _queued) > _maxQueued)
+            {
+                Interlocked.Decrement(ref _queued);
+                throw new CollectionQueueFullException();
+            }
+            try { await _slots.WaitAsync(); } finally { Interlocked.Decrement(ref _queued); }
+        }
+        try { await collector.Collect(); } finally { _slots.Release(); }
     }
 
     public void OnConfigurationChanged(object sender, EventArgs e)
@@ -62,4 +80,12 @@ public class CollectionThrottleService : ICollectionThrottleService
         _logger.LogInformation(
             $"Max concurrent = {MaxConcurrentCollections}, max queued = {MaxQueuedCollections}");
     }
+}
+
+/// <summary>
+/// Every collection slot is busy and the queue holds MaxQueuedCollections already.
+/// </summary>
+public class CollectionQueueFullException : Exception
+{
+    public CollectionQueueFullException() : base("The collection queue is full.") { }
 }

@@ -1,11 +1,9 @@
 using LazyCache;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
-using Ixlalix.Parser.Qlik.Sense.Client;
 using Ixlalix.Service.Mapping;
 using Ixlalix.Service.MetaCollectors;
 using Ixlalix.Service.Services.Communication;
-using Ixlalix.Shared.Apps;
 using Ixlalix.Shared.Connection;
 using Ixlalix.Shared.Helpers;
 using Ixlalix.Shared.Hubs;

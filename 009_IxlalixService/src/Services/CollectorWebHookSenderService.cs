@@ -31,7 +31,7 @@ namespace Ixlalix.Service.Services
       this.ixlalixConfigurationService =
         ixlalixConfigurationService ?? throw new ArgumentException(nameof(ixlalixConfigurationService));
       this.httpClientFactory = httpClientFactory ?? throw new ArgumentException(nameof(httpClientFactory));
-      signalrHubApiUrl = this.ixlalixConfigurationService.GetConfiguration().ApiBaseAddress + @"collector_hub_api";
+      signalrHubApiUrl = this.ixlalixConfigurationService.GetConfiguration().ApiBaseAddress + @"/api/hub";
       StartConnection();
     }
 
@@ -57,10 +57,10 @@ namespace Ixlalix.Service.Services
       connection.KeepAliveInterval = TimeSpan.FromSeconds(30);
       connection.ServerTimeout = TimeSpan.FromMinutes(2);
 
-      connection.On<string, decimal, CollectorStatus, string>("CollectorCompleteRun",
+      connection.On<string, decimal, CollectorStatus, string>("ReceiveProgress",
         async (collectorId, durationSeconds, status, errorMessage) =>
         {
-      if (status == CollectorStatus.Success || status == CollectorStatus.Failed)
+      if (status == CollectorStatus.Ready || status == CollectorStatus.Error)
           {
             foreach (var subscriber in subscribers.Where(x => x.CollectorId == collectorId).ToList())
     {

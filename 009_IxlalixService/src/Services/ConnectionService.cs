@@ -14,7 +14,6 @@ using Ixlalix.Shared.Dto.Responses;
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Exceptions;
 using Ixlalix.Shared.Helpers;
-using Ixlalix.Shared.Helpers.Extensions;
 using Ixlalix.Shared.Persistence;
 using Ixlalix.Shared.Service;
 

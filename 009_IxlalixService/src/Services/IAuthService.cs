@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Ixlalix.Service.ViewModels;
-using Ixlalix.Shared.Model.Security;
 using Ixlalix.Shared.Connection;
 using Ixlalix.Shared.Model.User;
 

@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Model.Base;
-using Ixlalix.Shared.Model.Expressions;
 using Ixlalix.Shared.Model.Extended;
-using Ixlalix.Shared.Model.FlagEvaluation;
 using Ixlalix.Shared.Model.Meta;
 using Ixlalix.Shared.DocGenerator;
 using Ixlalix.Service.Helpers;
 using Ixlalix.Service.Services.Communication;
 using Ixlalix.Service.ViewModels.Export;
 using Ixlalix.Shared.ViewModels;
-using Ixlalix.Shared.Model.Variables;
 namespace Ixlalix.Service.Services
 {
     /// <summary>

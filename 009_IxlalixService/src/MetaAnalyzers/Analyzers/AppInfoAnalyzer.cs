@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Ixlalix.Service.MetaAnalyzers.Interfaces;
 using Ixlalix.Service.MetaCollectors.Collectors;
 using Ixlalix.Shared.Model.Meta;
 

@@ -1,4 +1,3 @@
-using Ixlalix.Service.MetaAnalyzers.Interfaces;
 using Ixlalix.Service.MetaCollectors.Collectors;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;

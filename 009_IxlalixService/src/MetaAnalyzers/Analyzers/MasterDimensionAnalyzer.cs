@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Qlik.Sense.Client.Visualizations;
-using Ixlalix.Parser;
 using Ixlalix.Service.MetaCollectors;
 using Ixlalix.Service.MetaCollectors.Collectors;
 using Ixlalix.Shared.Model.Base;

@@ -3,7 +3,6 @@ using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Mapping;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Model.Meta;
-using Ixlalix.Shared.Utils;
 using System.Collections.Concurrent;
 
 namespace Ixlalix.Service.MetaAnalyzers.Analyzers

@@ -5,7 +5,6 @@ using Ixlalix.Service.Helpers;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Model.Meta;
-using Ixlalix.Parser;
 using System.Threading;
 using ExpressionMetaBase = Ixlalix.Shared.Model.Extended.ExpressionMetaBase;
 using IBookmarkList = Qlik.Sense.Client.IBookmarkList;

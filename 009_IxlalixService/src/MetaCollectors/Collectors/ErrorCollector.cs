@@ -9,18 +9,18 @@ namespace Ixlalix.Service.MetaCollectors.Collectors;
 /// </summary>
 public static class ErrorCollector
 {
-    public static CollectorError CollectError(string objName, string errorMessage, Exception? exception = null, [CallerMemberName] string memberName = "") =>
+    public static CollectorError CollectError(string name, string message, Exception? exception = null, [CallerMemberName] string memberName = "", string? stage = null, string? category = null) =>
         new CollectorError
         {
-            ErrorObjectName = objName,
-            ErrorMessage = errorMessage,
+            ErrorObjectName = name,
+            ErrorMessage = message,
             ErrorException = exception,
-            CallerMemberName = memberName,
+            CallerMemberName = stage ?? category ?? memberName,
         };
 
     /// <summary>
     /// Uses the object's MetaName as the error object name.
     /// </summary>
-    public static CollectorError CollectError(IMetaBase obj, string errorMessage, Exception exception, [CallerMemberName] string memberName = "") =>
-        CollectError(obj.MetaName, errorMessage, exception, memberName);
+    public static CollectorError CollectError(IMetaBase item, string message, Exception exception, [CallerMemberName] string memberName = "", string? stage = null) =>
+        CollectError(item.MetaName, message, exception, memberName, stage);
 }

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Qlik.Sense.Client;
 using Ixlalix.Shared.Extensions;
-using Ixlalix.Shared.Interfaces;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Model.QlikAppMetada;

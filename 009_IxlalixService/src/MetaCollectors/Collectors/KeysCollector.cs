@@ -1,4 +1,3 @@
-using Ixlalix.Shared.Interfaces;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Model.QlikAppMetada;

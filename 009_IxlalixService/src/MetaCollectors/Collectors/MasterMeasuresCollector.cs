@@ -6,8 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Qlik.Sense.Client;
 using Qlik.Sense.RestClient;
-using Ixlalix.MetaCollector.Connection;
-using Ixlalix.MetaCollector.ErrorCtrl;
 using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Qlik.Engine;
 using Qlik.Sense.RestClient;
-using Ixlalix.MetaCollector.ErrorCtrl;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;
 

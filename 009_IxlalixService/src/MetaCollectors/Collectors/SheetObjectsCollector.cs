@@ -2,7 +2,6 @@ using System.Collections.Concurrent;
 using Newtonsoft.Json.Linq;
 using Qlik.Engine;
 using Qlik.Sense.Client;
-using Ixlalix.Service.MetaCollectors.Interfaces;
 using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;

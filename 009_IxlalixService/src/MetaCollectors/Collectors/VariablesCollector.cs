@@ -25,7 +25,7 @@ namespace Ixlalix.Service.MetaCollectors.Collectors
             IEnumerable<VariableObjectViewListContainer> items;
             try
             {
-                var app     = await appWrapper.GetAppAsync(startHandshakeMode: false);
+                var app     = await appWrapper.GetAppAsync(forceNew: false);
                 using var variableList = await app.GetVariableListAsync();
                 items       = variableList.Layout.VariableList.Items;
             }

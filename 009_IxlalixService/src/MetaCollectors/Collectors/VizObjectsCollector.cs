@@ -1,4 +1,3 @@
-using Ixlalix.Parser.Structures;
 using Qlik.Engine;
 using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.Model.Base;
