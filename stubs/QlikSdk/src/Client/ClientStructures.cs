@@ -50,7 +50,7 @@ namespace Qlik.Sense.Client
     {
         public string Title { get => Get<string>("title"); set => Set("title", value); }
         public string Description { get => Get<string>("description"); set => Set("description", value); }
-        public double Rank { get => Get<double>("rank"); set => Set("rank", value); }
+        public float Rank { get => Get<float>("rank"); set => Set("rank", value); }
     }
 
     [StjSerialization.JsonConverter(typeof(StructureStjConverterFactory))]
@@ -178,7 +178,7 @@ namespace Qlik.Sense.Client
     {
         public string Title { get => Get<string>("title"); set => Set("title", value); }
         public string Description { get => Get<string>("description"); set => Set("description", value); }
-        public double Rank { get => Get<double>("rank"); set => Set("rank", value); }
+        public float Rank { get => Get<float>("rank"); set => Set("rank", value); }
         public IEnumerable<SheetCell> Cells { get => Get<IEnumerable<SheetCell>>("cells"); set => Set("cells", value); }
     }
 
