@@ -16,6 +16,7 @@ public interface IAuditLoggerService
     Task LogDeletionAuditEventAsync(string eventType, object deletedObject, Action deleteAction, string action, string comment = "", string user = null);
     Task LogDeletionAuditEventWithDeletedStateAsync<T>(string eventType, T deletedObject, Action deleteAction, string action, string comment = "", string user = null) where T : class;
     Task LogCreationAuditEventAsync(string eventType, object createdObject, Action createAction, string action, string comment = "", string user = null);
+    Task LogCreateAuditEventAsync(string eventType, object createdObject, Action createAction, string action, string comment = "", string user = null) => LogCreationAuditEventAsync(eventType, createdObject, createAction, action, comment, user);
     Task LogEditAuditEventAsync(string eventType, object originalObject, object updatedObject, Action editAction, string action, string comment = "", string user = null);
     Task LogLogoutAuditEventAsync(string eventType, IxlalixUser userToLogout, Action logoutAction, string action, string comment = "", string user = null);
 }

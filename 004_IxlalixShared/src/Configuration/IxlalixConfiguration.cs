@@ -4,13 +4,10 @@ using System.Reflection;
 using Microsoft.AspNetCore.DataProtection;
 using Newtonsoft.Json;
 using NLog;
-using Ixlalix.Shared.Interfaces;
 using Ixlalix.Shared.Persistence;
 using Ixlalix.Shared.Protection;
 using Ixlalix.Shared.Product;
 using Ixlalix.Shared.Service;
-using Ixlalix.Shared.Util;
-using Ixlalix.Shared.Validate;
 
 namespace Ixlalix.Shared.Configuration;
 

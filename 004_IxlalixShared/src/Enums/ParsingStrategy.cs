@@ -7,5 +7,12 @@ public enum ParsingStrategy
 {
     PARSER,
     SCANNER,
-    ERROR
+    ERROR,
+    None,
+    Dynamic,
+    Failed,
+    BaseExpressionMathFunctionsMasterItems,
+    SqRvFunction,
+    Parser = PARSER,
+    Error = ERROR
 }

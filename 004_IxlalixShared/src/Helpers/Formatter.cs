@@ -4,7 +4,7 @@ using System.Reflection;
 namespace Ixlalix.Shared.Helpers;
 
 public static class Formatter {
-    public static string ToMBString(long value, string format = "") {
+    public static string ToMBString(this long value, string format = "") {
         var byteSize = ByteSizeLib.ByteSize.FromBytes(value);
         // A non-empty format is joined with the unit, so "0.0" becomes "0.0 MiB".
         return byteSize.ToString(string.IsNullOrEmpty(format) ? "MiB" : format + " MiB");

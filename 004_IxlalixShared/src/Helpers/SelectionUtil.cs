@@ -59,7 +59,7 @@ namespace Ixlalix.Shared.Helpers
                 else
                 {
 
-                    var childMetaIds = metaId.ChildMetaIds;
+                    IEnumerable<MetaId> childMetaIds = metaId.ChildMetaIds;
                     // When a master measure is reached through an expression, function or another
                     // master measure, its expression children are skipped.
                     if (parentId?.MetaEntity is VizObjectExpressionMeta || parentId?.MetaEntity is FunctionMeta || parentId?.MetaEntity is MasterMeasureMeta)

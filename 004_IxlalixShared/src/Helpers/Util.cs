@@ -155,7 +155,7 @@ namespace Ixlalix.Shared.Helpers
             return result;
         }
 
-        public static string EmptyStringToNull(string str)
+        public static string EmptyStringToNull(this string str)
         {
             return str == String.Empty ? null : str;
         }
@@ -187,7 +187,7 @@ namespace Ixlalix.Shared.Helpers
             return str;
         }
 
-        public static string InDoubleQuotes(string str)
+        public static string InDoubleQuotes(this string str)
         {
             return "\"" + str + "\"";
         }
@@ -262,7 +262,7 @@ namespace Ixlalix.Shared.Helpers
             return integerPart == value ? 0 : (value - integerPart).ToString(CultureInfo.InvariantCulture).Length - 2;
         }
 
-        public static string AbbreviateWithEllipsis(string str, int maxLength)
+        public static string AbbreviateWithEllipsis(this string str, int maxLength)
         {
             return str != null && str.Length > maxLength ? str.Substring(0, maxLength) + "..." : str;
         }
@@ -488,7 +488,7 @@ namespace Ixlalix.Shared.Helpers
 
         public static string SerializeJson(object obj) => JsonSerializer.Serialize(obj, _serializeOptions);
 
-        public static T DeserializeJson<T>(string data) => data == null ? default : JsonSerializer.Deserialize<T>(data, _deserializeOptions);
+        public static T DeserializeJson<T>(this string data) => data == null ? default : JsonSerializer.Deserialize<T>(data, _deserializeOptions);
 
         public static byte[] CompressString(string str)
         {

@@ -1,4 +1,7 @@
 using System;
+using Ixlalix.Shared.Model.Apps;
+using Ixlalix.Shared.Model.Extended;
+using Ixlalix.Shared.ViewModels;
 
 namespace Ixlalix.Shared.Mapping
 {
@@ -28,32 +31,32 @@ namespace Ixlalix.Shared.Mapping
             // the same name gets the same route.
             return type.Name switch
             {
-                nameof(Ixlalix.Shared.Model.Views.ActionViewModel) => $"{baseUrl}/actions",
-                nameof(Ixlalix.Shared.Model.Views.AnalysisFlagViewModel) => $"{baseUrl}/flags",
-                nameof(Ixlalix.Shared.Model.Views.AppInfoViewModel) => $"{baseUrl}/appinfo",
-                nameof(Ixlalix.Shared.Model.Views.BookmarkViewModel) => $"{baseUrl}/bookmarks",
-                nameof(Ixlalix.Shared.Model.Views.CalcTimeViewModel) => $"{baseUrl}/calctimes",
-                nameof(Ixlalix.Shared.Model.Views.CollectorErrorViewModel) => $"{baseUrl}/errors",
-                nameof(Ixlalix.Shared.Model.Views.DimensionViewModel) => $"{baseUrl}/dimensions",
-                nameof(Ixlalix.Shared.Model.Views.ExpressionViewModel) => $"{baseUrl}/expressions",
-                nameof(Ixlalix.Shared.Model.Views.ExtensionViewModel) => $"{baseUrl}/extensions",
-                nameof(Ixlalix.Shared.Model.Views.FieldViewModel) => $"{baseUrl}/fields",
-                nameof(Ixlalix.Shared.Model.Views.FunctionViewModel) => $"{baseUrl}/functions",
-                nameof(Ixlalix.Shared.Model.Views.LineageCollectionViewModel) => $"{baseUrl}/lineage",
-                nameof(Ixlalix.Shared.Model.Views.KpiViewModel) => $"{baseUrl}/kpi",
-                nameof(Ixlalix.Shared.Model.Views.KeyViewModel) => $"{baseUrl}/keys",
-                nameof(Ixlalix.Shared.Model.Views.MetaCountView) => $"{baseUrl}/metacounts",
-                nameof(Ixlalix.Shared.Model.Views.MemoryMeta) => $"{baseUrl}/memory",
-                nameof(Ixlalix.Shared.Model.Views.TableViewModel) => $"{baseUrl}/tables",
-                nameof(Ixlalix.Shared.Model.Views.TableFieldView) => $"{baseUrl}/tablefields",
-                nameof(Ixlalix.Shared.Model.Views.ScriptViewModel) => $"{baseUrl}/script",
-                nameof(Ixlalix.Shared.Model.Views.ScriptLogViewModel) => $"{baseUrl}/scriptlog",
-                nameof(Ixlalix.Shared.Model.Views.ScriptLogAnalysis) => $"{baseUrl}/scriptloganalysis",
-                nameof(Ixlalix.Shared.Model.Views.SheetViewModel) => $"{baseUrl}/sheets",
-                nameof(Ixlalix.Shared.Model.Views.SheetExpressionViewModel) => $"{baseUrl}/sheetexpressions",
-                nameof(Ixlalix.Shared.Model.Views.VariableViewModel) => $"{baseUrl}/variables",
-                nameof(Ixlalix.Shared.Model.Views.VizObjectViewModel) => $"{baseUrl}/vizobjects",
-                nameof(Ixlalix.Shared.Model.Views.VizObjectDeepViewModel) => $"{baseUrl}/vizobjects?deep=true",
+                nameof(ActionViewModel) => $"{baseUrl}/actions",
+                nameof(AnalysisFlagViewModel) => $"{baseUrl}/flags",
+                nameof(AppInfoViewModel) => $"{baseUrl}/appinfo",
+                nameof(BookmarkViewModel) => $"{baseUrl}/bookmarks",
+                nameof(CalcTimeViewModel) => $"{baseUrl}/calctimes",
+                nameof(CollectorErrorViewModel) => $"{baseUrl}/errors",
+                nameof(DimensionViewModel) => $"{baseUrl}/dimensions",
+                nameof(ExpressionViewModel) => $"{baseUrl}/expressions",
+                nameof(ExtensionViewModel) => $"{baseUrl}/extensions",
+                nameof(FieldViewModel) => $"{baseUrl}/fields",
+                nameof(FunctionViewModel) => $"{baseUrl}/functions",
+                nameof(LineageCollectionViewModel) => $"{baseUrl}/lineage",
+                nameof(KpiViewModel) => $"{baseUrl}/kpi",
+                nameof(KeyViewModel) => $"{baseUrl}/keys",
+                nameof(MetaCountView) => $"{baseUrl}/metacounts",
+                nameof(MemoryMeta) => $"{baseUrl}/memory",
+                nameof(TableViewModel) => $"{baseUrl}/tables",
+                nameof(TableFieldView) => $"{baseUrl}/tablefields",
+                nameof(ScriptViewModel) => $"{baseUrl}/script",
+                nameof(ScriptLogViewModel) => $"{baseUrl}/scriptlog",
+                nameof(ScriptLogAnalysis) => $"{baseUrl}/scriptloganalysis",
+                nameof(SheetViewModel) => $"{baseUrl}/sheets",
+                nameof(SheetExpressionViewModel) => $"{baseUrl}/sheetexpressions",
+                nameof(VariableViewModel) => $"{baseUrl}/variables",
+                nameof(VizObjectViewModel) => $"{baseUrl}/vizobjects",
+                nameof(VizObjectDeepViewModel) => $"{baseUrl}/vizobjects?deep=true",
                 _ => null
             };
         }

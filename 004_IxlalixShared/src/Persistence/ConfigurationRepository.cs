@@ -16,11 +16,11 @@ namespace Ixlalix.Shared.Persistence
     {
         static readonly Logger logger = LogManager.GetCurrentClassLogger();
         /// <summary>
-        /// True when started with --processmode or when ProcessUtil reports a mode other than None.
+        /// True when started with --processmode or when ProcessUtil reports a mode other than Service.
         /// It is evaluated on every access, as are all paths built from it.
         /// </summary>
         static bool IsProcessMode => Environment.GetCommandLineArgs().Contains("--processmode") ||
-            ((ProcessUtil.GetExecutionMode()) != ProcessUtil.ExecutionMode.None);
+            ((ProcessUtil.GetExecutionMode()) != Enums.ExecutionMode.Service);
 
         /// <summary>
         /// Process mode keeps files per user (LocalApplicationData); otherwise they are shared

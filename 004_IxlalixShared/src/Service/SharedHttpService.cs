@@ -206,6 +206,20 @@ namespace Ixlalix.Shared.Service
             return await _httpClient.DeleteAsync(url);
         }
 
+        public async Task<U> Patch<T, U>(string url, T data) where T : class where U : class
+        {
+            HttpResponseMessage response = await _httpClient.PatchAsJsonAsync(url, data);
+            if (response == null)
+            {
+                throw new ApplicationException("Null response from " + url);
+            }
+            if (response.IsSuccessStatusCode == false)
+            {
+                throw new ApplicationException($"{(int)response.StatusCode} {response.ReasonPhrase} response from {url}");
+            }
+            return await Deserialize<U>(response);
+        }
+
         public async Task Patch(string url, HttpContent content)
         {
             HttpResponseMessage response = await _httpClient.PatchAsync(url, content);

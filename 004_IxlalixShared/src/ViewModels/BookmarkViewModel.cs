@@ -1,4 +1,3 @@
-using Ixlalix.Shared.Model.Apps.Bookmark;
 using Ixlalix.Shared.Model.Base;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,5 +1,4 @@
-using Ixlalix.Shared.Model.Meta.Analysis;
-using Ixlalix.Shared.Model.Meta.Collector;
+using static Ixlalix.Shared.Model.Meta.Collector;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json;
 using System.Text.Json.Serialization;

@@ -1,6 +1,6 @@
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Extensions;
-using Ixlalix.Shared.Model.Meta.Collector;
+using static Ixlalix.Shared.Model.Meta.Collector;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

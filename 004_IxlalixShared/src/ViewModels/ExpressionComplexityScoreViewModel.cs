@@ -1,4 +1,3 @@
-using Ixlalix.Parser;
 
 namespace Ixlalix.Shared.ViewModels
 {

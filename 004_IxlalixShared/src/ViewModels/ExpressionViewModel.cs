@@ -1,4 +1,3 @@
-using Ixlalix.Parser;
 using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.ViewModels.Syntax;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using Qlik.Engine;
 using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.Model;
-using Ixlalix.Shared.Model.Extended.Helpers;
 
 namespace Ixlalix.Shared.ViewModels
 {

@@ -1,7 +1,6 @@
 using Ixlalix.Shared.Enums;
-using Ixlalix.Shared.Interfaces;
 using Ixlalix.Shared.Model.Meta;
-using Ixlalix.Shared.Model.Meta.Collector;
+using static Ixlalix.Shared.Model.Meta.Collector;
 using System.ComponentModel.DataAnnotations;
 
 namespace Ixlalix.Shared.ViewModels;

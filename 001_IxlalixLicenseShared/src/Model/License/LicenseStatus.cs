@@ -15,5 +15,6 @@ public enum LicenseStatus
     ERROR,
     MACHINE_LIMIT_EXCEEDED,
     USAGE_COUNT_EXCEEDED,
-    STALE
+    STALE,
+    InvalidFingerPrint
 }

@@ -8,5 +8,8 @@ public enum LicenseTier
 {
     NONE,
     DESKTOP,
-    ENTERPRISE
+    ENTERPRISE,
+    Community = NONE,
+    Standard = DESKTOP,
+    Enterprise = ENTERPRISE
 }

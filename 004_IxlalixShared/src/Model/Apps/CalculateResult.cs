@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations;
 namespace Ixlalix.Shared.Model.Apps;
 /// <summary>
 /// Result of calculating one object; -1 counts mean the count was never filled in.

@@ -1,3 +1,10 @@
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+using System.Text.Json.Serialization;
+using Ixlalix.Shared.Enums;
+using Ixlalix.Shared.Helpers;
+using Ixlalix.Shared.Model.Extended;
+using Ixlalix.Shared.Model.Meta;
 namespace Ixlalix.Shared.Model.Base;
 
 /// <summary>

@@ -1,3 +1,5 @@
+using System.Runtime.Serialization;
+using System.Text.Json.Serialization;
 using Ixlalix.Shared.Extensions;
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,6 @@
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Syntax;
-using Ixlalix.Shared.Parser.Antlr;
 using System.Text.Json.Serialization;
 
 namespace Ixlalix.Shared.Model.Extended;

@@ -2,9 +2,7 @@ using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Helpers;
 using Ixlalix.Shared.Mapping;
 using Ixlalix.Shared.Model.Base;
-using Ixlalix.Shared.Model.Parse;
 using Ixlalix.Shared.Model.Syntax;
-using Ixlalix.Shared.Parser;
 using System.ComponentModel.DataAnnotations;
 
 namespace Ixlalix.Shared.Model.Extended

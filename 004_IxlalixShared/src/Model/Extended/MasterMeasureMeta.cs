@@ -2,7 +2,6 @@ using Microsoft.Extensions.Configuration;
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Syntax;
-using Ixlalix.Shared.Parser;
 using System.Collections.Generic;
 using System.Linq;
 

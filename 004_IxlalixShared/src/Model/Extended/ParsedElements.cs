@@ -1,6 +1,6 @@
 using Ixlalix.Shared.Enums;
+using Ixlalix.Shared.Model.Expression;
 using Ixlalix.Shared.Model.Syntax;
-using Ixlalix.Shared.Parser;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
@@ -103,8 +103,8 @@ namespace Ixlalix.Shared.Model.Extended
         public int FunctionCount { get; set; }
         public int FunctionNestingDepth { get; set; }
         public string ParseIssues { get; set; } = "";
-        public ParsingStrategy DefParsingStrategy { get; set; }
-        public ParsingStrategy ExpandedDefParsingStrategy { get; set; }
+        public ParsingStrategy DefParsingStrategy { get; set; } = ParsingStrategy.None;
+        public ParsingStrategy ExpandedDefParsingStrategy { get; set; } = ParsingStrategy.None;
         public int HashDefExpanded { get; set; }
         public ExpressionNode RootExpressionNode { get; set; }
         public int NodeCount { get; set; }

@@ -1,6 +1,5 @@
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Syntax;
-using Ixlalix.Shared.Parser;
 
 namespace Ixlalix.Shared.Model.Extended
 {

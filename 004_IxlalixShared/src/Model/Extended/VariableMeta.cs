@@ -1,6 +1,5 @@
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Model.Base;
-using Ixlalix.Shared.Model.Helpers;
 using Ixlalix.Shared.Model.Syntax;
 
 namespace Ixlalix.Shared.Model.Extended

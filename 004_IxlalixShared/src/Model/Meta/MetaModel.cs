@@ -1,4 +1,4 @@
-using Collector;
+using static Ixlalix.Shared.Model.Meta.Collector;
 using Qlik.Engine;
 using Ixlalix.Shared.Converters;
 using Ixlalix.Shared.Enums;
@@ -77,7 +77,7 @@ namespace Ixlalix.Shared.Model.Meta
                 // expressions between the three sources by equality.
                 if (MasterMeasures != null)
                 {
-                    return MasterMeasures.Union(VizObjectExpressions).Union(SheetExpressions);
+                    return MasterMeasures.Union<ExpressionMetaBase>(VizObjectExpressions).Union(SheetExpressions);
                 }
                 return Enumerable.Empty<ExpressionMetaBase>();
             }
@@ -90,7 +90,7 @@ namespace Ixlalix.Shared.Model.Meta
                 // Returns empty when master dimensions were never loaded.
                 if (MasterDimensions != null)
                 {
-                    return MasterDimensions.Union(VizObjectDimensions);
+                    return MasterDimensions.Union<DimensionMetaBase>(VizObjectDimensions);
                 }
                 return Enumerable.Empty<DimensionMetaBase>();
             }

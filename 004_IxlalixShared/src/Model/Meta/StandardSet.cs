@@ -1,6 +1,7 @@
 using System.Text.Json.Serialization;
 using Ixlalix.Shared.Converters;
 using Ixlalix.Shared.Enums;
+using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.Helpers;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Extended;

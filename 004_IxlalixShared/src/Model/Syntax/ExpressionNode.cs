@@ -182,7 +182,7 @@ public class ExpressionNode
             Name _ => _identifierTypeNames[nameList?.Find(x => x.StartLine == node.SpecifiedPosition?.Start.Line)?.IdentifierType ?? ExpressionIdentifier.Type.Name],
             QlikFunction _ => "Function",
             StringLiteral _ => "String",
-            Expression _ => "Expression",
+            Dorretor.AST.Expression _ => "Expression",
             _ => ""
         };
     }
