@@ -97,8 +97,8 @@ public class CollectorsController : BaseController
     [SwaggerResponse(StatusCodes.Status201Created, "The Collector has been created and started.", typeof(CollectorViewModel))]
     public async Task<CreatedResult> PostCreateCollector([FromBody][SwaggerParameter("AppId", Required = true)] CreateCollectorRequestDto collectorRequest)
     {
-        var createdCollector = await Task.Run(() => { return _collectorService.CreateCollector(collectorRequest); });
-        var newUri = new Uri(Url.RouteUrl(RouteData.Values) + "/" + createdCollector.Id, UriKind.Absolute);
+        var createdCollector = await Task.Run(() => { return _collectorService.CreateCollector(collectorRequest.AppId, collectorRequest.CollectorOptions, collectorRequest.ConnectionId, collectorRequest.ReplyEndpoint, collectorRequest.RequestSource); });
+        var newUri = new Uri(Url.RouteUrl(RouteData.Values) + "/" + createdCollector.Id, UriKind.Relative);
         return new CreatedResult(newUri, createdCollector);
     }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.Tracing;
 using System.Linq;
 using NLog;
+using LogLevel = NLog.LogLevel;
 
 namespace Ixlalix.Service.Diagnostics;
 

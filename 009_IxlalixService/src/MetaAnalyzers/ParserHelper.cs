@@ -11,7 +11,7 @@ using Ixlalix.Shared.Model.Meta;
 using Ixlalix.Shared.Model.Syntax;
 using Dorretor;
 using Dorretor.AST;
-using FunctionCall = Ixlalix.Shared.Model.Syntax.FunctionCall;
+using FunctionCall = Ixlalix.Shared.Model.Expression.FunctionCall;
 
 namespace Ixlalix.Service.MetaAnalyzers
 {
@@ -315,7 +315,7 @@ namespace Ixlalix.Service.MetaAnalyzers
                         DistinctKeyword => FunctionCall.Keyword.Distinct,
                         TotalKeyword => FunctionCall.Keyword.Total,
                         AllKeyword => FunctionCall.Keyword.All,
-                        _ => FunctionCall.Keyword.NotDefined
+                        _ => FunctionCall.Keyword.Unknown
                     });
 
                 res.Add(new FunctionCall

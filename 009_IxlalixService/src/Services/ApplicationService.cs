@@ -1,3 +1,4 @@
+using LazyCache;
 using Qlik.Engine;
 using Qlik.Engine.Communication;
 using Qlik.Sense.Client;

@@ -279,7 +279,7 @@ namespace Ixlalix.Service.Services
         {
             try
             {
-                return Assembly.GetExecutingAssembly().GetEmbeddedResourceString("README.md");
+                return System.Reflection.Assembly.GetExecutingAssembly().GetEmbeddedResourceString("README.md");
             }
             catch (Exception ex)
             {

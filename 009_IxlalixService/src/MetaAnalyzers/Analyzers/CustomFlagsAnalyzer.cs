@@ -352,7 +352,7 @@ public static class CustomFlagsAnalyzer
             CustomDescription = description,
             CustomCategory = rule.Category,
             CustomLevel = rule.Level,
-            RefObject = obj,
+            RefObject = baseObj,
             Description = description,
             DetailStrings = detailStrings
         };

@@ -2,6 +2,7 @@ using Ixlalix.Service.MetaCollectors.Collectors;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Model.Meta;
 using Ixlalix.Shared.Model.Syntax;
+using FunctionCall = Ixlalix.Shared.Model.Expression.FunctionCall;
 using System.Collections.Concurrent;
 
 namespace Ixlalix.Service.MetaAnalyzers.Analyzers;

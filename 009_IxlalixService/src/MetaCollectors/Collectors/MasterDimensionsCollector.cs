@@ -107,7 +107,7 @@ namespace Ixlalix.Service.MetaCollectors.Collectors
             }
             catch (Exception ex)
             {
-                resultErrors.Add(ErrorCollector.CollectError(nameof(DimensionObject), $"An exception occurred while collecting master dimensions from the app: {ex.Message}", ex));
+                resultErrors.Add(ErrorCollector.CollectError("DimensionObject", $"An exception occurred while collecting master dimensions from the app: {ex.Message}", ex));
             }
 
             return (resultDimensions, resultExpressions, resultErrors);

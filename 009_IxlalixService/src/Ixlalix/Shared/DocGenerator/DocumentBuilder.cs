@@ -33,7 +33,7 @@ public class DocumentBuilder
 			var context = new TemplateContext()
 			{
 				MemberRenamer = member => member.Name,
-				TemplateLoader = new Service.DocGenerator.IncludeFromDiskLoader(),
+				TemplateLoader = new Ixlalix.Service.DocGenerator.IncludeFromDiskLoader(),
 				LoopLimit = 50000
 			};
 
