@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using Qlik.Engine;
+using Qlik.Engine.Util;
 using Stj = System.Text.Json;
 using StjSerialization = System.Text.Json.Serialization;
 
@@ -58,32 +59,7 @@ namespace Qlik.Engine
             return result;
         }
 
-        private JToken Token(string path)
-        {
-            JToken current = _json;
-            foreach (var part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-            {
-                if (current is JObject o)
-                {
-                    current = o[part];
-                }
-                else if (current is JArray a && int.TryParse(part, out var index))
-                {
-                    current = index < a.Count ? a[index] : null;
-                }
-                else
-                {
-                    return null;
-                }
-
-                if (current == null)
-                {
-                    return null;
-                }
-            }
-
-            return current;
-        }
+        private JToken Token(string path) => StructurePath.Find(_json, path);
 
         public T Get<T>(string path) => Get(path, default(T));
 
@@ -228,6 +204,40 @@ namespace Qlik.Engine
             {
                 writer.WriteRawValue(value.GetJObject().ToString(Formatting.None));
             }
+        }
+    }
+}
+
+namespace Qlik.Engine.Util
+{
+    /// <summary>Path lookup in engine JSON: "a/b/0/c", a leading '/' is allowed.</summary>
+    public static class StructurePath
+    {
+        public static JToken Find(JToken root, string path)
+        {
+            var current = root;
+            foreach (var part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (current is JObject o)
+                {
+                    current = o[part];
+                }
+                else if (current is JArray a && int.TryParse(part, out var index))
+                {
+                    current = index < a.Count ? a[index] : null;
+                }
+                else
+                {
+                    return null;
+                }
+
+                if (current == null)
+                {
+                    return null;
+                }
+            }
+
+            return current;
         }
     }
 }
