@@ -3,10 +3,7 @@ namespace Ixlalix.UI
     /// <summary>
     /// Empty placeholder type; it holds no state or behaviour.
     /// </summary>
-    public class _Imports
+    public partial class _Imports
     {
-        protected void Execute()
-        {
-        }
     }
 }

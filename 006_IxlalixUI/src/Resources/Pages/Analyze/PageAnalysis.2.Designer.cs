@@ -9,46 +9,7 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class PageAnalysis {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal PageAnalysis() {
-        }
-        
-        /// <summary>
-        ///   Returns the cached ResourceManager instance used by this class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Ixlalix.UI.Resources.Pages.Analyze.PageAnalysis", typeof(PageAnalysis).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   Overrides the current thread's CurrentUICulture property for all
-        ///   resource lookups using this strongly typed resource class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
+    public partial class PageAnalysis {
         
         /// <summary>
         ///   Looks up a localized string similar to Clear.
@@ -56,15 +17,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         public static string Button_Clear_Label {
             get {
                 return ResourceManager.GetString("Button_Clear_Label", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///  Looks up a localized string similar to Refresh application list.
-        /// </summary>
-        public static string Button_RefreshApplist_Description {
-            get {
-                return ResourceManager.GetString("Button_RefreshApplist_Description", resourceCulture);
             }
         }
         
@@ -274,15 +226,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to AppTitle.
-        /// </summary>
-        public static string Label_AppTitle {
-            get {
-                return ResourceManager.GetString("Label_AppTitle", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to Base Memory (B).
         /// </summary>
         public static string Label_BaseAppMemory {
@@ -351,15 +294,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         public static string Label_CollectCalctime {
             get {
                 return ResourceManager.GetString("Label_CollectCalctime", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Collected Only.
-        /// </summary>
-        public static string Label_CollectedOnly {
-            get {
-                return ResourceManager.GetString("Label_CollectedOnly", resourceCulture);
             }
         }
         
@@ -463,29 +397,11 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Flags.
-        /// </summary>
-        public static string Label_Flags {
-            get {
-                return ResourceManager.GetString("Label_Flags", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to Functions.
         /// </summary>
         public static string Label_Functions {
             get {
                 return ResourceManager.GetString("Label_Functions", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Imported.
-        /// </summary>
-        public static string Label_Imported {
-            get {
-                return ResourceManager.GetString("Label_Imported", resourceCulture);
             }
         }
         
@@ -508,15 +424,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Memory.
-        /// </summary>
-        public static string Label_Memory {
-            get {
-                return ResourceManager.GetString("Label_Memory", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to New Analysis.
         /// </summary>
         public static string Label_NewAnalysis {
@@ -526,29 +433,11 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Offline.
-        /// </summary>
-        public static string Label_Offline {
-            get {
-                return ResourceManager.GetString("Label_Offline", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to Open.
         /// </summary>
         public static string Label_Open {
             get {
                 return ResourceManager.GetString("Label_Open", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Owner.
-        /// </summary>
-        public static string Label_Owner {
-            get {
-                return ResourceManager.GetString("Label_Owner", resourceCulture);
             }
         }
         
@@ -576,15 +465,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         public static string Label_Progress {
             get {
                 return ResourceManager.GetString("Label_Progress", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Qlik Server.
-        /// </summary>
-        public static string Label_QlikServer {
-            get {
-                return ResourceManager.GetString("Label_QlikServer", resourceCulture);
             }
         }
         
@@ -652,15 +532,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Score.
-        /// </summary>
-        public static string Label_Score {
-            get {
-                return ResourceManager.GetString("Label_Score", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to Script.
         /// </summary>
         public static string Label_Script {
@@ -697,15 +568,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Additional Memory Required (B).
-        /// </summary>
-        public static string Label_Space {
-            get {
-                return ResourceManager.GetString("Label_Space", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to Started.
         /// </summary>
         public static string Label_Started {
@@ -720,15 +582,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         public static string Label_Status {
             get {
                 return ResourceManager.GetString("Label_Status", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Stream.
-        /// </summary>
-        public static string Label_Stream {
-            get {
-                return ResourceManager.GetString("Label_Stream", resourceCulture);
             }
         }
         
@@ -968,24 +821,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to We are sorry, this PoC license has expired.
-        /// </summary>
-        public static string Text_POCLicenseExpired {
-            get {
-                return ResourceManager.GetString("Text_POCLicenseExpired", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to IXLALIX PoC License Expired.
-        /// </summary>
-        public static string Text_POCLicenseExpired_Description {
-            get {
-                return ResourceManager.GetString("Text_POCLicenseExpired_Description", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to The PoC key is limited to {0} analysis runs. You have run {1} analyses..
         /// </summary>
         public static string Text_POCLicenseLimitReached {
@@ -1000,15 +835,6 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         public static string Text_PossibleMissingKeyValue {
             get {
                 return ResourceManager.GetString("Text_PossibleMissingKeyValue", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Refreshing application list....
-        /// </summary>
-        public static string Text_RefreshingApplist {
-            get {
-                return ResourceManager.GetString("Text_RefreshingApplist", resourceCulture);
             }
         }
         

@@ -14,7 +14,7 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Visual Studio.Web.Application.StronglyTypedResourceProxyBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class PageAnalysis {
+    public partial class PageAnalysis {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
