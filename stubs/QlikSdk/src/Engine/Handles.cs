@@ -64,7 +64,6 @@ namespace Qlik.Engine
         Task<bool> DestroyGenericDimensionAsync(string id);
         Task<GenericVariable> GetVariableByNameAsync(string name);
         Task<Field> GetFieldAsync(string fieldName);
-        Task<Field> GetFieldAsync(string fieldName, string stateName);
         Task<bool> ApplyGenericBookmarkAsync(string id);
         Task ClearAllAsync();
         Task ClearAllAsync(bool lockedAlso);
@@ -194,10 +193,8 @@ namespace Qlik.Engine
         public async Task<GenericVariable> GetVariableByNameAsync(string name) =>
             ObjectFromReturnSync<GenericVariable>(await Call("GetVariableByName", ("qName", name)).ConfigureAwait(false));
 
-        public Task<Field> GetFieldAsync(string fieldName) => GetFieldAsync(fieldName, "$");
-
-        public async Task<Field> GetFieldAsync(string fieldName, string stateName) =>
-            ObjectFromReturnSync<Field>(await Call("GetField", ("qFieldName", fieldName), ("qStateName", stateName ?? "$")).ConfigureAwait(false));
+        public async Task<Field> GetFieldAsync(string fieldName) =>
+            ObjectFromReturnSync<Field>(await Call("GetField", ("qFieldName", fieldName), ("qStateName", "$")).ConfigureAwait(false));
 
         public async Task<bool> ApplyGenericBookmarkAsync(string id) =>
             (await Call("ApplyBookmark", ("qId", id)).ConfigureAwait(false)).Value<bool?>("qSuccess") ?? false;
@@ -324,8 +321,6 @@ namespace Qlik.Engine
         public async Task<GenericVariableLayout> GetLayoutAsync() => Wrap<GenericVariableLayout>(await Call("GetLayout").ConfigureAwait(false), "qLayout");
 
         public Task SetStringValueAsync(string value) => Call("SetStringValue", ("qVal", value));
-
-        public Task SetNumValueAsync(double value) => Call("SetNumValue", ("qVal", value));
     }
 
     /// <summary>The engine's Field object (selections on one field).</summary>

@@ -9,7 +9,6 @@ namespace Qlik.Engine
     {
         Task<string> GetAuthenticatedUserAsync();
         NxEngineVersion EngineVersion();
-        Task<NxEngineVersion> EngineVersionAsync();
         Task<string> QTProductAsync();
         Task<bool> IsDesktopModeAsync();
         Task<ProgressData> GetProgressAsync(AsyncHandle handle);
@@ -31,10 +30,8 @@ namespace Qlik.Engine
         public async Task<string> GetAuthenticatedUserAsync() =>
             (await Call("GetAuthenticatedUser", new JObject()).ConfigureAwait(false)).Value<string>("qReturn");
 
-        public NxEngineVersion EngineVersion() => EngineVersionAsync().GetAwaiter().GetResult();
-
-        public async Task<NxEngineVersion> EngineVersionAsync() =>
-            AbstractStructure.Wrap<NxEngineVersion>((await Call("EngineVersion", new JObject()).ConfigureAwait(false))["qVersion"] as JObject);
+        public NxEngineVersion EngineVersion() =>
+            AbstractStructure.Wrap<NxEngineVersion>(Call("EngineVersion", new JObject()).GetAwaiter().GetResult()["qVersion"] as JObject);
 
         public async Task<string> QTProductAsync() =>
             (await Call("QTProduct", new JObject()).ConfigureAwait(false)).Value<string>("qReturn");

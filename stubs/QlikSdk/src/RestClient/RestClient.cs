@@ -11,7 +11,6 @@ namespace Qlik.Sense.RestClient
 {
     public interface IRestClientGeneric
     {
-        Uri BaseUri { get; }
         TimeSpan Timeout { get; set; }
         IRestClient ConnectAsQmc();
         IRestClient ConnectAsHub();
@@ -24,7 +23,6 @@ namespace Qlik.Sense.RestClient
         string Post(string endpoint, string body);
         string Post(string endpoint, byte[] body);
         T Post<T>(string endpoint, string body);
-        Task<string> PostAsync(string endpoint, string body);
         string Delete(string endpoint);
         Task<string> DeleteAsync(string endpoint);
     }
