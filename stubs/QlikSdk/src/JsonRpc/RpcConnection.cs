@@ -13,8 +13,21 @@
 //   are thrown as MethodInvocationException. Messages without "id" (notifications, OnConnected) are ignored.
 // * Handles: Global is -1. Object handles come back as {"qReturn":{"qType":"GenericObject","qHandle":5,"qGenericId":"..."}};
 //   a missing object as {"qReturn":{"qType":null,"qHandle":null}} (or an error), which the SDK maps to null.
-// * Methods used: see /work/qix-wire-notes.md (Global, Doc, GenericObject, GenericMeasure, GenericDimension,
-//   GenericVariable, Field).
+// * Methods used (public QIX names and params):
+//   Global: OpenDoc{qDocName,qNoData}, GetActiveDoc, GetAuthenticatedUser, EngineVersion, QTProduct, IsDesktopMode,
+//           GetProgress{qRequestId = JSON-RPC id of the OpenDoc request}, GetDocList.
+//   Doc: GetAppLayout, GetAppProperties, GetScript, GetTablesAndKeys{qWindowSize,qNullSize,qCellHeight,qSyntheticMode,qIncludeSysVars},
+//        GetFieldDescription{qFieldName}, GetLineage, GetExpressionBNF, CheckExpression{qExpr,qLabels}, ExpandExpression{qExpression},
+//        CreateSessionObject{qProp}, DestroySessionObject{qId}, GetObject{qId}, GetMeasure/GetDimension{qId},
+//        CreateMeasure/CreateDimension{qProp}, DestroyMeasure/DestroyDimension{qId}, GetVariableByName{qName},
+//        GetField{qFieldName,qStateName}, ApplyBookmark{qId}, ClearAll{qLockedAlso,qStateName}, LockAll/UnlockAll{qStateName},
+//        Back, Forward, DoSave, SaveObjects.
+//   GenericObject: GetProperties, GetEffectiveProperties, SetProperties{qProp}, GetLayout, GetInfo, GetChildInfos,
+//        ApplyPatches{qPatches,qSoftPatch}, ClearSoftPatches. GenericMeasure/GenericDimension: GetLayout, GetProperties,
+//        SetProperties, ApplyPatches{qPatches}. GenericVariable: GetLayout, SetStringValue{qVal}.
+//   Field: Select, SelectValues, SelectAll, SelectAlternative, SelectExcluded, SelectPossible, ToggleSelect, Clear,
+//        ClearAllButThis, Lock, Unlock.
+//   The Qlik.Sense.Client list helpers create session objects with q*ListDef (see AppExtensions) and read their layouts.
 using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Security;
