@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Antlr4.Runtime;
-using Dorretor.Antlr;
 
 namespace Dorretor.AST ;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dorretor;
-using Dorretor.Communication.Model;
 
 namespace Dorretor.AST
 {

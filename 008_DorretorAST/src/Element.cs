@@ -1,5 +1,4 @@
 using Dorretor;
-using Dorretor.Communication.Model;
 using Antlr4.Runtime;
 
 namespace Dorretor.AST

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dorretor;
-using Dorretor.Communication.Model;
 using Antlr4.Runtime;
 
 namespace Dorretor.AST

@@ -1,6 +1,5 @@
 using System;
 using Dorretor;
-using Dorretor.Communication.Model;
 using Antlr4.Runtime;
 
 namespace Dorretor.AST

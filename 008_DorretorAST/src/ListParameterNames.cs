@@ -211,6 +211,9 @@ namespace Dorretor.AST
         /// </summary>
         /// <param name="i">Index of the parameter in list.</param>
         /// <returns>Name of searching parameter.</returns>
+        /// <summary>The name of parameter i (the indexer).</summary>
+        public string GetParameter(int i) => this[i];
+
         public string this[int i]
         {
             // Reading is not side-effect free. In repeating mode, a numbered name changes the

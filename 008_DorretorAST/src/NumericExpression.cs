@@ -1,5 +1,4 @@
 using Antlr4.Runtime;
-using IxlalixParser;
 using Dorretor.AST;
 using System;
 using System.Collections.Generic;

@@ -35,5 +35,23 @@ namespace Dorretor.AST
             (node.children as System.Collections.Generic.List<IParseTree>)?.ForEach(child => treeNode.AddChild(child, vocabulary));
             return treeNode;
         }
+
+        /// <summary>Names an argument: the expression becomes the argument of a Parameter.</summary>
+        public static Parameter RenameExpr(this Expression expression, string name)
+        {
+            return new Parameter(name, expression, expression?.SpecifiedPosition, null, expression?.ParseTreeNode);
+        }
+
+        /// <summary>The parameter names of a $(name(arguments)) expansion: $1, $2, ...</summary>
+        public static string GetParameter(int index)
+        {
+            return "$" + (index + 1);
+        }
+
+        /// <summary>Server-side extension arguments have no known names; they are numbered.</summary>
+        public static Parameter ToDummySSEParameter(Expression expression, int index, int count)
+        {
+            return expression.RenameExpr("Parameter" + (index + 1));
+        }
     }
 }

@@ -57,5 +57,18 @@ namespace Dorretor.AST
             }
             return null;
         }
+
+        /// <summary>
+        /// The span from the first to the last token of the rule (the first token when the rule
+        /// matched none); null when considerPosition is false.
+        /// </summary>
+        public static Position ToPosition(this ParserRuleContext ctx, bool considerPosition = true)
+        {
+            if (considerPosition)
+            {
+                return new Position(ctx.Start.StartPoint(), (ctx.Stop ?? ctx.Start).EndPoint());
+            }
+            return null;
+        }
     }
 }

@@ -20,6 +20,8 @@ namespace Dorretor.AST
                 OuterSetExpression = outer;
                 Expression = outer.Expression;
             }
+            if (root != null)
+                root.Parent = this;
             else
             {
                 Expression = root;

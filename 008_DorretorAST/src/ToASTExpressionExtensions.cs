@@ -47,20 +47,20 @@ namespace Dorretor.AST
                 // long.Parse throws OverflowException for digits outside the long range. For
                 // example, 9223372036854775808 fails here rather than becoming a RealLiteral.
                 return new IntLiteral(
-                    val: long.Parse(node.literal().INTEGER().GetText()),
-                    position: node.ToPosition(considerPosition),
-                    parent_0: parent,
-                    parseTreeNode: node);
+                    value: long.Parse(node.literal().INTEGER().GetText()),
+                    specifiedPosition: node.ToPosition(considerPosition),
+                    parent: parent,
+                    context: node);
             }
             if (node.literal().REAL() != null)
             {
                 // The real value is kept as its source text, so no rounding happens while building
                 // the tree.
                 return new RealLiteral(
-                    val: node.literal().REAL().GetText(),
-                    position: node.ToPosition(considerPosition),
-                    parent_0: parent,
-                    parseTreeNode: node);
+                    valueText: node.literal().REAL().GetText(),
+                    specifiedPosition: node.ToPosition(considerPosition),
+                    parent: parent,
+                    context: node);
             }
             // A literal that is neither INTEGER nor REAL is treated as a string. This relies on
             // the literal rule offering only these three forms.
@@ -74,11 +74,11 @@ namespace Dorretor.AST
             // Trim removes every leading and trailing apostrophe, not just one pair. For example,
             // 'abc' becomes abc. Expansions inside the string are built without a parent.
             return new StringLiteral(
-                value: node.GetText().Trim('\''),
-                expansions: node.dollarSignExpansion().Select(container => container.ToAst(considerPosition)).ToList(),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                text: node.GetText().Trim('\''),
+                expressions: node.dollarSignExpansion().Select(container => container.ToAst(considerPosition)).ToList(),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.NameContext to Name</summary>
@@ -87,9 +87,9 @@ namespace Dorretor.AST
         {
             return new Name(
                 ids: node._ids.Select(container => container.ToAst(considerPosition)).ToList(),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.IdContext to QlikId</summary>
@@ -115,10 +115,10 @@ namespace Dorretor.AST
                 name = name.Trim('"');
             }
             return new QlikId(
-                name: name,
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                id: name,
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
         /// <summary>Maps QlikParser.CallExprContext to Expression</summary>
         /// <group>Expressions</group>
@@ -155,18 +155,18 @@ namespace Dorretor.AST
             // The prefix and function-name ids both take the position of the whole call, not the
             // positions of their own tokens, and they have no parent.
             return new SSEFunction(
-                prefix: new QlikId(name: node.prefix.Text, position: node.ToPosition(considerPosition), parent_0: null, parseTreeNode: node),
-               funcName: new QlikId(name: node.funcName.Text, position: node.ToPosition(considerPosition), parent_0: null, parseTreeNode: node),
-               arguments: (System.Collections.Generic.List<Parameter>)(node._arguments.Select((_arguments, index) =>
+                prefix: new QlikId(id: node.prefix.Text, specifiedPosition: node.ToPosition(considerPosition), parent: null, context: node),
+               id: new QlikId(id: node.funcName.Text, specifiedPosition: node.ToPosition(considerPosition), parent: null, context: node),
+               parameters: (System.Collections.Generic.List<Parameter>)(node._arguments.Select((_arguments, index) =>
                {
                    // Each argument is wrapped with its index and the total argument count, so that
                    // parameter naming can depend on position. For example, the second of three
                    // arguments gets index 1 and count 3.
                    return ParserExtensions.ToDummySSEParameter(_arguments.ToAst(considerPosition), index, node._arguments.Count);
                }).ToList()),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.BasicFunctionContext to QlikBasicFunction</summary>
@@ -178,15 +178,15 @@ namespace Dorretor.AST
             ListParameterNames param = new ListParameterNames(node.IDENTIFIER().GetText(), node._arguments.Count);
 
             return new QlikBasicFunction(
-                functionNameId: new QlikId(name: node.IDENTIFIER().GetText(), position: node.ToPosition(considerPosition), parent_0: null, parseTreeNode: node),
-               arguments: node._arguments.Select((_arguments, index) =>
+                id: new QlikId(id: node.IDENTIFIER().GetText(), specifiedPosition: node.ToPosition(considerPosition), parent: null, context: node),
+               parameters: node._arguments.Select((_arguments, index) =>
                {
                    // Argument index i takes parameter name i from the lookup built above.
                    return _arguments.ToAst(considerPosition).RenameExpr(param.GetParameter(index));
                }).ToList(),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.AggrFunctionContext to AggrFunction</summary>
@@ -198,7 +198,7 @@ namespace Dorretor.AST
             {
                 // This keyword is created without position, parent or parse node, so it cannot be
                 // traced back to the source text.
-                fpref.Add((Keyword)(new NoDistinctKeyword(position: null, parent_0: null, parseTreeNode: null)));
+                fpref.Add((Keyword)(new NoDistinctKeyword(specifiedPosition: null, parent: null, context: null)));
             }
             
             
@@ -206,14 +206,14 @@ namespace Dorretor.AST
             // first set expression, if any, becomes const_set, and it is null when none was
             // written.
             return new AggrFunction(
-                functionNameId: new QlikId(name: node.function().GetChild(0).GetText(), position: node.ToPosition(considerPosition), parent_0: null, parseTreeNode: node),
-               expr: node.expression().ToAst(considerPosition),
+                id: new QlikId(id: node.AGGR().GetText(), specifiedPosition: node.ToPosition(considerPosition), parent: null, context: node),
+               expression: node.expression().ToAst(considerPosition),
                 parameters: (System.Collections.Generic.List<AggrParameter>)(node.aggrParameter().Select(container => container.ToAst(considerPosition)).ToList()),
-                fpref: fpref,
-                const_set: node.setExpression().ElementAtOrDefault(0)?.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                keywords: fpref,
+                setExpression: node.setExpression().ElementAtOrDefault(0)?.ToAst(considerPosition),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
 
@@ -243,13 +243,13 @@ namespace Dorretor.AST
                 keywords.Add(node.allKeyword().ElementAt(0).ToAst(considerPosition));
             }
             return new QlikSetExpressionFunction(
-                functionNameId: new QlikId(name: functionName, position: node.ToPosition(considerPosition), parent_0: null, parseTreeNode: node),
-               arguments: node.expression().Select((expression, index) => expression.ToAst(considerPosition).RenameExpr(param.GetParameter(index))).ToList(),
+                id: new QlikId(id: functionName, specifiedPosition: node.ToPosition(considerPosition), parent: null, context: node),
+               parameters: node.expression().Select((expression, index) => expression.ToAst(considerPosition).RenameExpr(param.GetParameter(index))).ToList(),
                 keywords: keywords,
-                const_set: node.setExpression().ElementAtOrDefault(0)?.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                setExpression: node.setExpression().ElementAtOrDefault(0)?.ToAst(considerPosition),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.AggrParameterContext to AggrParameter</summary>
@@ -257,16 +257,16 @@ namespace Dorretor.AST
         public static AggrParameter ToAst(this QlikParser.AggrParameterContext node, bool considerPosition = true, Node parent = null)
         {
             // A missing sort type is passed on as an empty string, and a missing ordering becomes
-            // OrderingValue.Default. A nested aggrParameter turns into a linked chain through
+            // OrderingValue.UNSPECIFIED. A nested aggrParameter turns into a linked chain through
             // nextParameter, built recursively with the same parent.
             return new AggrParameter(
-                expr: node.name().ToAst(considerPosition),
-                sorttype: AggrParameter.ToSortType(node?.sort_type?.GetText() ?? string.Empty),
-                ordering: node?.ordering != null ? AggrParameter.ToOrdering(node?.ordering) : OrderingValue.Default,
-                nextParameter: node.aggrParameter()?.ToAst(considerPosition, parent),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                name: node.name().ToAst(considerPosition),
+                sortType: AggrParameter.ToSortType(node?.sort_type?.GetText() ?? string.Empty),
+                ordering: node?.ordering != null ? AggrParameter.ToOrdering(node?.ordering) : OrderingValue.UNSPECIFIED,
+                parameter: node.aggrParameter()?.ToAst(considerPosition, parent),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.KeywordFunctionsContext to QlikKeywordFunction</summary>
@@ -280,12 +280,12 @@ namespace Dorretor.AST
 
             // totalKeyword is optional here, so keyword is null when it is absent.
             return new QlikKeywordFunction(
-                functionNameId: new QlikId(name: functionName, position: node.ToPosition(considerPosition), parent_0: null, parseTreeNode: node),                
-                arguments: node.expression().Select((expression, index) => expression.ToAst(considerPosition).RenameExpr(param.GetParameter(index))).ToList(),
-               keyword: node.totalKeyword()?.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                id: new QlikId(id: functionName, specifiedPosition: node.ToPosition(considerPosition), parent: null, context: node),                
+                parameters: node.expression().Select((expression, index) => expression.ToAst(considerPosition).RenameExpr(param.GetParameter(index))).ToList(),
+               total: node.totalKeyword()?.ToAst(considerPosition),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.DollarSignExpansionContext to DollarSignExpansion</summary>
@@ -297,23 +297,23 @@ namespace Dorretor.AST
             if (node.name() != null)
             {
                 return new DollarSignExpansion(
-                       functionName: node.name().ToAst(considerPosition, null),
-                       arguments: node._arguments.Select((_arguments, index) => _arguments.ToAst(considerPosition).RenameExpr(ParserExtensions.GetParameter(index))).ToList(),
-                       expr: null,
-                       position: node.ToPosition(considerPosition),
-                       parent_0: parent,
-                       parseTreeNode: node);
+                       name: node.name().ToAst(considerPosition, null),
+                       parameters: node._arguments.Select((_arguments, index) => _arguments.ToAst(considerPosition).RenameExpr(ParserExtensions.GetParameter(index))).ToList(),
+                       expression: null,
+                       specifiedPosition: node.ToPosition(considerPosition),
+                       parent: parent,
+                       context: node);
             }
             else
             {
                 // In the expression form, functionName and arguments are null rather than empty.
                 return new DollarSignExpansion(
-                       functionName: null,
-                       arguments: null,
-                       expr: node.expr.ToAst(considerPosition, null),
-                       position: node.ToPosition(considerPosition),
-                       parent_0: parent,
-                       parseTreeNode: null);
+                       name: null,
+                       parameters: null,
+                       expression: node.expr.ToAst(considerPosition, null),
+                       specifiedPosition: node.ToPosition(considerPosition),
+                       parent: parent,
+                       context: null);
             }
         }
 
@@ -322,11 +322,11 @@ namespace Dorretor.AST
         public static UnaryNumericExpression ToAst(this QlikParser.UnaryNumericExprContext node, bool considerPosition = true, Node parent = null)
         {
             return new UnaryNumericExpression(
-                operator_0: node.@operator.ToAst(considerPosition, parent),
-               expr: node.expression().ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                op: node.@operator.ToAst(considerPosition, parent),
+               expression: node.expression().ToAst(considerPosition),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.BinaryBitExprContext to BinaryBitExpression</summary>
@@ -334,12 +334,12 @@ namespace Dorretor.AST
         public static BinaryBitExpression ToAst(this QlikParser.BinaryBitExprContext node, bool considerPosition = true, Node parent = null)
         {
             return new BinaryBitExpression(
-                operator_0: node.@operator.ToAst(considerPosition, parent),
+                op: node.@operator.ToAst(considerPosition, parent),
                left: node.left.ToAst(considerPosition),
                right: node.right.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.BinaryBitOperatorContext to BinaryBitOperator</summary>
@@ -356,12 +356,12 @@ namespace Dorretor.AST
         public static BinaryLogicalExpression ToAst(this QlikParser.LogicalExprContext node, bool considerPosition = true, Node parent = null)
         {
             return new BinaryLogicalExpression(
-                operator_0: node.@operator.ToAst(considerPosition, parent),
+                op: node.@operator.ToAst(considerPosition, parent),
                left: node.left.ToAst(considerPosition),
                right: node.right.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.LogicalOperatorContext to LogicalOperator</summary>
@@ -379,12 +379,12 @@ namespace Dorretor.AST
             // BinaryNumericExpression. Precedence is preserved only by the shape of the tree the
             // parser built.
             return new BinaryNumericExpression(
-                operator_0: node.@operator.ToAst(considerPosition, parent),
+                op: node.@operator.ToAst(considerPosition, parent),
                left: node.left.ToAst(considerPosition),
                right: node.right.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.AddSubExprContext to BinaryNumericExpression</summary>
@@ -394,12 +394,12 @@ namespace Dorretor.AST
             // The operator takes its own parent argument, while the left and right operands are
             // built without a parent.
             return new BinaryNumericExpression(
-                operator_0: node.@operator.ToAst(considerPosition, parent),
+                op: node.@operator.ToAst(considerPosition, parent),
                left: node.left.ToAst(considerPosition),
                right: node.right.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.StarSlashOperatorContext to NumericOperator</summary>
@@ -423,12 +423,12 @@ namespace Dorretor.AST
         {
             node.relationalOperator();
             return new RelationalExpression(
-                operator_0: node.@operator.ToAst(considerPosition, parent),
+                op: node.@operator.ToAst(considerPosition, parent),
                left: node.left.ToAst(considerPosition),
                right: node.right.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.RelationalOperatorContext to RelationalOperator</summary>
@@ -443,12 +443,12 @@ namespace Dorretor.AST
         public static StringExpression ToAst(this QlikParser.StringExprContext node, bool considerPosition = true, Node parent = null)
         {
             return new StringExpression(
-                operator_0: node.@operator.ToAst(considerPosition),
+                op: node.@operator.ToAst(considerPosition),
                left: node.left.ToAst(considerPosition),
                right: node.right.ToAst(considerPosition),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.StringOperatorContext to StringOperator</summary>
@@ -466,9 +466,9 @@ namespace Dorretor.AST
             // list, not null.
             return new TotalKeyword(
                 names: node.name().Select((name_0) => name_0.ToAst(considerPosition)).ToList(),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.AllKeywordContext to AllKeyword</summary>
@@ -478,9 +478,9 @@ namespace Dorretor.AST
             // Each name listed after ALL becomes a Name. ALL with no names gives an empty list.
             return new AllKeyword(
                 names: node.name().Select((name_0) => name_0.ToAst(considerPosition)).ToList(),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.BitNotExprContext to BitNotExpression</summary>
@@ -489,10 +489,10 @@ namespace Dorretor.AST
         {
             // The operand receives this node's parent argument, not this node.
             return new BitNotExpression(
-                expr: node.expression().ToAst(considerPosition, parent),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                expression: node.expression().ToAst(considerPosition, parent),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
         /// <summary>Maps QlikParser.NotExprContext to NotExpression</summary>
@@ -501,10 +501,10 @@ namespace Dorretor.AST
         {
             // The operand receives this node's parent argument, not this node.
             return new NotExpression(
-                expr: node.expression().ToAst(considerPosition, parent),
-                position: node.ToPosition(considerPosition),
-                parent_0: parent,
-                parseTreeNode: node);
+                expression: node.expression().ToAst(considerPosition, parent),
+                specifiedPosition: node.ToPosition(considerPosition),
+                parent: parent,
+                context: node);
         }
 
     }

@@ -1,4 +1,3 @@
-using IxlalixParser;
 using Dorretor.AST;
 using System.Linq;
 
@@ -126,7 +125,7 @@ namespace Dorretor.AST
                     SymbolSetIdentifier.ToSymbol(node),
                     node.GetText(),
                     node.ToPosition(considerPosition),
-                    parent, node: node),
+                    parent, context: node),
 
             { } when node.name() != null =>
                 new NameSetIdentifier(node.name().ToAst(considerPosition), node.ToPosition(considerPosition), parent, node),
@@ -150,7 +149,7 @@ namespace Dorretor.AST
             // parent.
             var list = node.setIdentifier().Select(c => c.ToAst(considerPosition)).ToList();
             if (node.setIdentifier().Length < 2)
-                list.Add(new EmptySetIdentifier(node.ToPosition(considerPosition), node: node));
+                list.Add(new EmptySetIdentifier(node.ToPosition(considerPosition), context: node));
 
             return new ColonSetIdentifier(list, node.ToPosition(considerPosition), parent, node);
         }
@@ -195,7 +194,7 @@ namespace Dorretor.AST
                 // expression stands in its place.
                 AssignFieldSelection assignSelection = new AssignFieldSelection(
                     FieldSelectionOperator.ASSIGN,
-                    field: null, expression: node.fieldOnTheFly().expression().ToAst(considerPosition),
+                    name: null, expression: node.fieldOnTheFly().expression().ToAst(considerPosition),
                     node.elementSetExpression()?.ToAst(considerPosition, isComplement: false),
                     node.ToPosition(considerPosition), parent, node);
 
@@ -208,7 +207,7 @@ namespace Dorretor.AST
                 var operand = node.elementSetExpression()?.ToAst(considerPosition, isComplement: false);
 
                 AssignFieldSelection assignSelection = new AssignFieldSelection(
-                    FieldSelectionOperator.EQUAL, target, null,
+                    FieldSelectionOperator.ASSIGN, target, null,
                     operand,
                     node.ToPosition(considerPosition), parent, node);
 

@@ -1,4 +1,3 @@
-using IxlalixParser;
 using Dorretor.AST;
 
 namespace Dorretor.AST

@@ -20,6 +20,14 @@ namespace Dorretor
             Position = position;
         }
 
+        public Issue(IssueType issueType, string message) : this(issueType, message, null)
+        {
+        }
+
+        public Issue(RecognitionException exception, Position position) : this(IssueType.SYNTACTIC, exception.Message, position)
+        {
+        }
+
         public IssueType IssueType { get => issueType; private set => issueType = value; }
 
         public string Message { get => message; private set => message = value; }

@@ -3,7 +3,6 @@ using Dorretor.AST;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static QlikParser;
 
 namespace Dorretor
 {
