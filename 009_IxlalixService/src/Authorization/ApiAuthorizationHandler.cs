@@ -4,12 +4,13 @@ using Microsoft.Extensions.Logging;
 using Ixlalix.Service.Data;
 using Ixlalix.Service.Services;
 using Ixlalix.Shared.Service;
+using Ixlalix.Shared.Protection;
 
 namespace Ixlalix.Service.Authorization;
 
 /// <summary>
 /// Admits a caller either when API checking is off or when the caller is an authenticated principal
-/// carrying a "IXLALIX Anonymous" claim, with API keys checked further.
+/// carrying a claim issued by ApiProtection.QDA, with API keys (named "user") checked further.
 /// </summary>
 public class ApiAuthorizationHandler : AuthorizationHandler<ApiAuthorizationRequirement>
 {
@@ -53,17 +54,17 @@ public class ApiAuthorizationHandler : AuthorizationHandler<ApiAuthorizationRequ
         // them while checking is on.
         if (context!.User.Identity!.IsAuthenticated)
         {
-            if (context.User.HasClaim(c => c.Issuer == "IXLALIX Anonymous"))
+            if (context.User.HasClaim(c => c.Issuer == ApiProtection.QDA))
             {
                 if (context.User.Identity.Name == "Read-Only User")
                 {
                     context.Succeed(requirement);
                 }
-                else if (context.User.Identity.Name == "API Key" && ValidateApiKey(context.User))
+                else if (context.User.Identity.Name == "user" && ValidateApiKey(context.User))
                 {
                     context.Succeed(requirement);
                 }
-                else if (context.User.Identity.Name != "API Key")
+                else if (context.User.Identity.Name != "user")
                 {
                     context.Succeed(requirement);
                 }

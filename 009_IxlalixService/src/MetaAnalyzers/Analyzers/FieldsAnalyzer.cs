@@ -1,5 +1,6 @@
 using Ixlalix.Service.Helpers;
 using Ixlalix.Service.MetaCollectors.Collectors;
+using Ixlalix.Shared;
 using Ixlalix.Shared.Model.Meta;
 using System.Text.RegularExpressions;
 

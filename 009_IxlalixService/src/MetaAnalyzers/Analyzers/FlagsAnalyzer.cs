@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using Qlik.Engine;
 using Ixlalix.Service.MetaCollectors.Collectors;
+using Ixlalix.Shared;
 using Ixlalix.Shared.Configuration;
 using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Helpers;
