@@ -316,9 +316,6 @@ fragment RESERVED_252 : '\u0000' ;
 fragment RESERVED_253 : '\u0000' ;
 fragment RESERVED_254 : '\u0000' ;
 fragment RESERVED_255 : '\u0000' ;
-fragment RESERVED_256 : '\u0000' ;
-fragment RESERVED_257 : '\u0000' ;
-fragment RESERVED_258 : '\u0000' ;
 
 // ---- right after the mark: the opening quote ------------------------------------------------
 mode QUOTE_START;
@@ -339,14 +336,17 @@ SQ_END        : SQ_CLOSE -> type(SINGLE_QUOTE), popMode ;
 mode DOUBLE_QUOTED;
 DQ_CHARS : ~["]+ -> more ;
 DQ_END   : DQ_CLOSE -> type(TEXT), popMode ;
+DQ_UNTERMINATED : EOF -> type(UNEXPECTED_CHAR), popMode ;
 
 mode SQUARE_QUOTED;
 SB_CHARS : ~[\]]+ -> more ;
 SB_END   : SB_CLOSE -> type(TEXT), popMode ;
+SB_UNTERMINATED : EOF -> type(UNEXPECTED_CHAR), popMode ;
 
 mode GRAVE_QUOTED;
 GR_CHARS : ~[`]+ -> more ;
 GR_END   : GR_CLOSE -> type(TEXT), popMode ;
+GR_UNTERMINATED : EOF -> type(UNEXPECTED_CHAR), popMode ;
 
 // ---- $( ... ) inside a 'string' ---------------------------------------------------------------
 mode EXPANSION;

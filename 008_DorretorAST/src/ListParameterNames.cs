@@ -195,7 +195,7 @@ namespace Dorretor.AST
                     this.isRepeatedParam = true;
                     break;
                 // Table lookup, or six empty names. No repetition happens here, so an index at or
-                // past the list length throws.
+                // past the list length gets an empty name.
                 default:
                     this.parametersName = GetParametersName(name);
                     // Functions found only in the table, such as "indicesimulationmodel4", follow
@@ -206,24 +206,25 @@ namespace Dorretor.AST
             }
         }
 
+        /// <summary>The name of parameter i (the indexer).</summary>
+        public string GetParameter(int i) => this[i];
+
         /// <summary>
         /// This indexator returns name of [i] parameter of our unknown function from list.
         /// </summary>
         /// <param name="i">Index of the parameter in list.</param>
         /// <returns>Name of searching parameter.</returns>
-        /// <summary>The name of parameter i (the indexer).</summary>
-        public string GetParameter(int i) => this[i];
-
         public string this[int i]
         {
             // Reading is not side-effect free. In repeating mode, a numbered name changes the
             // counter, so reading the same index twice gives two different names.
             get
             {
-                // This is the fixed-list path. The caller must keep i below the list length.
+                // This is the fixed-list path. An index past the list (more arguments than listed
+                // names) gets an empty name, like the unnamed slots of the default list.
                 if (!this.isRepeatedParam)
                 {
-                    return this.parametersName[i];
+                    return i < this.parametersName.Count ? this.parametersName[i] : string.Empty;
                 }
 
                 // Every slot before the last listed name is returned as is. The last slot is
