@@ -155,7 +155,7 @@ public static class Rest
 
     static JObject CloudUser(JObject u) => new()
     {
-        ["id"] = u["id"], ["tenantId"] = "standin", ["status"] = "active", ["subject"] = Subject(u), ["name"] = u["name"],
+        ["id"] = u["id"], ["tenantId"] = "standin", ["status"] = "active", ["subject"] = Subject(u), ["name"] = u["displayName"] ?? u["name"],
         ["email"] = u["email"] ?? $"{u["userId"]}@localhost", ["roles"] = u["roles"] ?? new JArray(), ["assignedGroups"] = new JArray()
     };
 
