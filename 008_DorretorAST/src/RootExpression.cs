@@ -20,13 +20,14 @@ namespace Dorretor.AST
                 OuterSetExpression = outer;
                 Expression = outer.Expression;
             }
-            if (root != null)
-                root.Parent = this;
             else
             {
                 Expression = root;
                 OuterSetExpression = outerSetExpression;
             }
+            // The root adopts its expression, so the tree can be walked from it.
+            if (root != null)
+                root.Parent = this;
         }
         public OuterSetExpression OuterSetExpression { get; }
         public Expression Expression { get; }
