@@ -1,7 +1,7 @@
 // Stand-in Qlik Sense server for local runs and tests: layouts computed from properties, as the engine
 // does: q*ListDef → lists of the app's items with the qData paths asked for, qHyperCubeDef → qHyperCube,
 // qListObjectDef → qListObject, qChildListDef → qChildList, qSelectionObjectDef → qSelectionObject,
-// qStringExpression/qValueExpression → their values.
+// qStaticContentUrlDef → qStaticContentUrl, qStringExpression/qValueExpression → their values.
 using Newtonsoft.Json.Linq;
 
 namespace QlikEngine;
@@ -11,7 +11,7 @@ public partial class QixSession
     public QApp App => _app;
 
     static readonly string[] Lists = { "appobjectlist", "measurelist", "dimensionlist", "variablelist", "bookmarklist", "fieldlist", "extensionlist" };
-    static readonly string[] Defs = Lists.Concat(new[] { "hypercube", "listobject", "childlist", "selectionobject", "undoinfo" }).ToArray();
+    static readonly string[] Defs = Lists.Concat(new[] { "hypercube", "listobject", "childlist", "selectionobject", "undoinfo", "staticcontenturl" }).ToArray();
 
     public JObject Layout(Item it)
     {
@@ -78,6 +78,7 @@ public partial class QixSession
                     "childlist" => ChildList(it, d),
                     "selectionobject" => SelectionObject(),
                     "undoinfo" => new JObject { ["qUndoCount"] = Sel.BackCount, ["qRedoCount"] = Sel.ForwardCount },
+                    "staticcontenturl" => new JObject { ["qUrl"] = d["qUrl"] ?? "" },
                     _ => new JObject { ["qItems"] = ListItems(name, d) }
                 };
             }
@@ -113,8 +114,9 @@ public partial class QixSession
         JObject layout = null;
         foreach (var (k, p) in qData ?? new JObject())
         {
-            var v = Resolve(it.Props, (string)p);
-            if (v == null && !string.IsNullOrEmpty((string)p)) v = Resolve(layout ??= Layout(it), (string)p);
+            // A path is read in the properties and computed there (defs and expressions), else read in the layout.
+            var v = Resolve(Effective(it), (string)p);
+            v = v != null ? Compute(v.DeepClone(), it) : string.IsNullOrEmpty((string)p) ? null : Resolve(layout ??= Layout(it), (string)p);
             data[k] = v?.DeepClone();
         }
         return data;

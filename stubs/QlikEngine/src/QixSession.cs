@@ -109,6 +109,8 @@ public partial class QixSession
 
     JObject Create(string type, JObject prop, bool session, string parentId = null)
     {
+        if ((string)prop.SelectToken("qInfo.qId") is { Length: > 0 } wanted && _app.Items.ContainsKey(wanted))
+            throw new QixException(3, "Already exists", wanted);
         var kind = type == "GenericObject" ? "GenericObject" : type;
         var it = kind == "GenericObject" ? _app.AddTree(new JObject { ["qProperty"] = prop.DeepClone() }, parentId, session) : _app.Add(kind, (JObject)prop.DeepClone(), null, session);
         it.Tag = session ? this : null;

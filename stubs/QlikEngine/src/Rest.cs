@@ -184,7 +184,9 @@ public static class Rest
     static IEnumerable<JObject> AppObjects(QApp a)
     {
         yield return AppRecord(a);
-        foreach (var it in a.Items.Values.Where(i => !i.IsSession && i.ParentId == null))
+        List<Item> items;
+        lock (a) items = a.Items.Values.Where(i => !i.IsSession && i.ParentId == null).ToList();
+        foreach (var it in items)
         {
             var meta = a.MetaOf(it);
             yield return new JObject
