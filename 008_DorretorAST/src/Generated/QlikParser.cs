@@ -1163,6 +1163,58 @@ public partial class QlikParser : Parser {
 			case ORDER_BY_A2Z:
 			case ORDER_BY_Z2A:
 			case ORDER_BY_LOAD_ORDER:
+			case FIRST_SORTED_VALUE:
+			case MODE:
+			case MAX:
+			case MIN:
+			case ONLY:
+			case SUM:
+			case COUNT:
+			case MISSING_COUNT:
+			case NULL_COUNT:
+			case NUMERIC_COUNT:
+			case TEXT_COUNT:
+			case AVG:
+			case CORREL:
+			case FRACTILE:
+			case FRACTILE_EXC:
+			case KURTOSIS:
+			case LINEST_R2:
+			case LINEST_DF:
+			case LINEST_F:
+			case LINEST_M:
+			case LINEST_SEB:
+			case LINEST_SEM:
+			case LINEST_SEY:
+			case LINEST_SSREG:
+			case LINEST_SSRESID:
+			case MEDIAN:
+			case SKEW:
+			case STDEV:
+			case STERR:
+			case STEYX:
+			case CONCAT:
+			case MAX_STRING:
+			case MIN_STRING:
+			case GEOREDUCEGEOMETRY:
+			case ABOVE:
+			case IRR:
+			case NPV:
+			case XIRR:
+			case XNPV:
+			case ROWNO:
+			case BELOW:
+			case BOTTOM:
+			case TOP:
+			case NOOFROWS:
+			case AFTER:
+			case BEFORE:
+			case FIRST:
+			case LAST:
+			case COLUMNNO:
+			case NOOFCOLUMNS:
+			case RANK:
+			case HRANK:
 			case IDENTIFIER:
 				EnterOuterAlt(_localctx, 1);
 				{
@@ -1200,6 +1252,58 @@ public partial class QlikParser : Parser {
 		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode ORDER_BY_A2Z() { return GetToken(QlikParser.ORDER_BY_A2Z, 0); }
 		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode ORDER_BY_Z2A() { return GetToken(QlikParser.ORDER_BY_Z2A, 0); }
 		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode ORDER_BY_LOAD_ORDER() { return GetToken(QlikParser.ORDER_BY_LOAD_ORDER, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode FIRST_SORTED_VALUE() { return GetToken(QlikParser.FIRST_SORTED_VALUE, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MODE() { return GetToken(QlikParser.MODE, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MAX() { return GetToken(QlikParser.MAX, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MIN() { return GetToken(QlikParser.MIN, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode ONLY() { return GetToken(QlikParser.ONLY, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode SUM() { return GetToken(QlikParser.SUM, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode COUNT() { return GetToken(QlikParser.COUNT, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MISSING_COUNT() { return GetToken(QlikParser.MISSING_COUNT, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode NULL_COUNT() { return GetToken(QlikParser.NULL_COUNT, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode NUMERIC_COUNT() { return GetToken(QlikParser.NUMERIC_COUNT, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode TEXT_COUNT() { return GetToken(QlikParser.TEXT_COUNT, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode AVG() { return GetToken(QlikParser.AVG, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode CORREL() { return GetToken(QlikParser.CORREL, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode FRACTILE() { return GetToken(QlikParser.FRACTILE, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode FRACTILE_EXC() { return GetToken(QlikParser.FRACTILE_EXC, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode KURTOSIS() { return GetToken(QlikParser.KURTOSIS, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_R2() { return GetToken(QlikParser.LINEST_R2, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_DF() { return GetToken(QlikParser.LINEST_DF, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_F() { return GetToken(QlikParser.LINEST_F, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_M() { return GetToken(QlikParser.LINEST_M, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_SEB() { return GetToken(QlikParser.LINEST_SEB, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_SEM() { return GetToken(QlikParser.LINEST_SEM, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_SEY() { return GetToken(QlikParser.LINEST_SEY, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_SSREG() { return GetToken(QlikParser.LINEST_SSREG, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LINEST_SSRESID() { return GetToken(QlikParser.LINEST_SSRESID, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MEDIAN() { return GetToken(QlikParser.MEDIAN, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode SKEW() { return GetToken(QlikParser.SKEW, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode STDEV() { return GetToken(QlikParser.STDEV, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode STERR() { return GetToken(QlikParser.STERR, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode STEYX() { return GetToken(QlikParser.STEYX, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode CONCAT() { return GetToken(QlikParser.CONCAT, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MAX_STRING() { return GetToken(QlikParser.MAX_STRING, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode MIN_STRING() { return GetToken(QlikParser.MIN_STRING, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode GEOREDUCEGEOMETRY() { return GetToken(QlikParser.GEOREDUCEGEOMETRY, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode ABOVE() { return GetToken(QlikParser.ABOVE, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode IRR() { return GetToken(QlikParser.IRR, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode NPV() { return GetToken(QlikParser.NPV, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode XIRR() { return GetToken(QlikParser.XIRR, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode XNPV() { return GetToken(QlikParser.XNPV, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode ROWNO() { return GetToken(QlikParser.ROWNO, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode BELOW() { return GetToken(QlikParser.BELOW, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode BOTTOM() { return GetToken(QlikParser.BOTTOM, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode TOP() { return GetToken(QlikParser.TOP, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode NOOFROWS() { return GetToken(QlikParser.NOOFROWS, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode AFTER() { return GetToken(QlikParser.AFTER, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode BEFORE() { return GetToken(QlikParser.BEFORE, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode FIRST() { return GetToken(QlikParser.FIRST, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LAST() { return GetToken(QlikParser.LAST, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode COLUMNNO() { return GetToken(QlikParser.COLUMNNO, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode NOOFCOLUMNS() { return GetToken(QlikParser.NOOFCOLUMNS, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode RANK() { return GetToken(QlikParser.RANK, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode HRANK() { return GetToken(QlikParser.HRANK, 0); }
 		public BasicIdContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
@@ -1217,7 +1321,7 @@ public partial class QlikParser : Parser {
 			{
 			State = 202;
 			_la = TokenStream.LA(1);
-			if ( !(((((_la - 51)) & ~0x3f) == 0 && ((1L << (_la - 51)) & 1152921504606847039L) != 0)) ) {
+			if ( !(((((_la - 51)) & ~0x3f) == 0 && ((1L << (_la - 51)) & 1441151880758558719L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
 			}
 			else {
@@ -1854,6 +1958,58 @@ public partial class QlikParser : Parser {
 			case ORDER_BY_A2Z:
 			case ORDER_BY_Z2A:
 			case ORDER_BY_LOAD_ORDER:
+			case FIRST_SORTED_VALUE:
+			case MODE:
+			case MAX:
+			case MIN:
+			case ONLY:
+			case SUM:
+			case COUNT:
+			case MISSING_COUNT:
+			case NULL_COUNT:
+			case NUMERIC_COUNT:
+			case TEXT_COUNT:
+			case AVG:
+			case CORREL:
+			case FRACTILE:
+			case FRACTILE_EXC:
+			case KURTOSIS:
+			case LINEST_R2:
+			case LINEST_DF:
+			case LINEST_F:
+			case LINEST_M:
+			case LINEST_SEB:
+			case LINEST_SEM:
+			case LINEST_SEY:
+			case LINEST_SSREG:
+			case LINEST_SSRESID:
+			case MEDIAN:
+			case SKEW:
+			case STDEV:
+			case STERR:
+			case STEYX:
+			case CONCAT:
+			case MAX_STRING:
+			case MIN_STRING:
+			case GEOREDUCEGEOMETRY:
+			case ABOVE:
+			case IRR:
+			case NPV:
+			case XIRR:
+			case XNPV:
+			case ROWNO:
+			case BELOW:
+			case BOTTOM:
+			case TOP:
+			case NOOFROWS:
+			case AFTER:
+			case BEFORE:
+			case FIRST:
+			case LAST:
+			case COLUMNNO:
+			case NOOFCOLUMNS:
+			case RANK:
+			case HRANK:
 			case IDENTIFIER:
 				EnterOuterAlt(_localctx, 1);
 				{
@@ -2623,6 +2779,58 @@ public partial class QlikParser : Parser {
 			case ORDER_BY_A2Z:
 			case ORDER_BY_Z2A:
 			case ORDER_BY_LOAD_ORDER:
+			case FIRST_SORTED_VALUE:
+			case MODE:
+			case MAX:
+			case MIN:
+			case ONLY:
+			case SUM:
+			case COUNT:
+			case MISSING_COUNT:
+			case NULL_COUNT:
+			case NUMERIC_COUNT:
+			case TEXT_COUNT:
+			case AVG:
+			case CORREL:
+			case FRACTILE:
+			case FRACTILE_EXC:
+			case KURTOSIS:
+			case LINEST_R2:
+			case LINEST_DF:
+			case LINEST_F:
+			case LINEST_M:
+			case LINEST_SEB:
+			case LINEST_SEM:
+			case LINEST_SEY:
+			case LINEST_SSREG:
+			case LINEST_SSRESID:
+			case MEDIAN:
+			case SKEW:
+			case STDEV:
+			case STERR:
+			case STEYX:
+			case CONCAT:
+			case MAX_STRING:
+			case MIN_STRING:
+			case GEOREDUCEGEOMETRY:
+			case ABOVE:
+			case IRR:
+			case NPV:
+			case XIRR:
+			case XNPV:
+			case ROWNO:
+			case BELOW:
+			case BOTTOM:
+			case TOP:
+			case NOOFROWS:
+			case AFTER:
+			case BEFORE:
+			case FIRST:
+			case LAST:
+			case COLUMNNO:
+			case NOOFCOLUMNS:
+			case RANK:
+			case HRANK:
 			case INTEGER:
 			case IDENTIFIER:
 				EnterOuterAlt(_localctx, 1);
@@ -2720,6 +2928,58 @@ public partial class QlikParser : Parser {
 			case ORDER_BY_A2Z:
 			case ORDER_BY_Z2A:
 			case ORDER_BY_LOAD_ORDER:
+			case FIRST_SORTED_VALUE:
+			case MODE:
+			case MAX:
+			case MIN:
+			case ONLY:
+			case SUM:
+			case COUNT:
+			case MISSING_COUNT:
+			case NULL_COUNT:
+			case NUMERIC_COUNT:
+			case TEXT_COUNT:
+			case AVG:
+			case CORREL:
+			case FRACTILE:
+			case FRACTILE_EXC:
+			case KURTOSIS:
+			case LINEST_R2:
+			case LINEST_DF:
+			case LINEST_F:
+			case LINEST_M:
+			case LINEST_SEB:
+			case LINEST_SEM:
+			case LINEST_SEY:
+			case LINEST_SSREG:
+			case LINEST_SSRESID:
+			case MEDIAN:
+			case SKEW:
+			case STDEV:
+			case STERR:
+			case STEYX:
+			case CONCAT:
+			case MAX_STRING:
+			case MIN_STRING:
+			case GEOREDUCEGEOMETRY:
+			case ABOVE:
+			case IRR:
+			case NPV:
+			case XIRR:
+			case XNPV:
+			case ROWNO:
+			case BELOW:
+			case BOTTOM:
+			case TOP:
+			case NOOFROWS:
+			case AFTER:
+			case BEFORE:
+			case FIRST:
+			case LAST:
+			case COLUMNNO:
+			case NOOFCOLUMNS:
+			case RANK:
+			case HRANK:
 			case IDENTIFIER:
 				{
 				State = 405;
@@ -2913,7 +3173,7 @@ public partial class QlikParser : Parser {
 				State = 436;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
-				if ((((_la) & ~0x3f) == 0 && ((1L << _la) & 141863666361304068L) != 0) || _la==IDENTIFIER) {
+				if ((((_la) & ~0x3f) == 0 && ((1L << _la) & -2251521714551804L) != 0) || ((((_la - 64)) & ~0x3f) == 0 && ((1L << (_la - 64)) & 175921860444159L) != 0)) {
 					{
 					State = 435;
 					elementSetExpression(0);
@@ -2932,7 +3192,7 @@ public partial class QlikParser : Parser {
 				State = 441;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
-				if ((((_la) & ~0x3f) == 0 && ((1L << _la) & 141863666361304068L) != 0) || _la==IDENTIFIER) {
+				if ((((_la) & ~0x3f) == 0 && ((1L << _la) & -2251521714551804L) != 0) || ((((_la - 64)) & ~0x3f) == 0 && ((1L << (_la - 64)) & 175921860444159L) != 0)) {
 					{
 					State = 440;
 					elementSetExpression(0);
@@ -2951,7 +3211,7 @@ public partial class QlikParser : Parser {
 				State = 446;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
-				if ((((_la) & ~0x3f) == 0 && ((1L << _la) & 141863666361304068L) != 0) || _la==IDENTIFIER) {
+				if ((((_la) & ~0x3f) == 0 && ((1L << _la) & -2251521714551804L) != 0) || ((((_la - 64)) & ~0x3f) == 0 && ((1L << (_la - 64)) & 175921860444159L) != 0)) {
 					{
 					State = 445;
 					elementSetExpression(0);
@@ -3082,6 +3342,58 @@ public partial class QlikParser : Parser {
 			case ORDER_BY_A2Z:
 			case ORDER_BY_Z2A:
 			case ORDER_BY_LOAD_ORDER:
+			case FIRST_SORTED_VALUE:
+			case MODE:
+			case MAX:
+			case MIN:
+			case ONLY:
+			case SUM:
+			case COUNT:
+			case MISSING_COUNT:
+			case NULL_COUNT:
+			case NUMERIC_COUNT:
+			case TEXT_COUNT:
+			case AVG:
+			case CORREL:
+			case FRACTILE:
+			case FRACTILE_EXC:
+			case KURTOSIS:
+			case LINEST_R2:
+			case LINEST_DF:
+			case LINEST_F:
+			case LINEST_M:
+			case LINEST_SEB:
+			case LINEST_SEM:
+			case LINEST_SEY:
+			case LINEST_SSREG:
+			case LINEST_SSRESID:
+			case MEDIAN:
+			case SKEW:
+			case STDEV:
+			case STERR:
+			case STEYX:
+			case CONCAT:
+			case MAX_STRING:
+			case MIN_STRING:
+			case GEOREDUCEGEOMETRY:
+			case ABOVE:
+			case IRR:
+			case NPV:
+			case XIRR:
+			case XNPV:
+			case ROWNO:
+			case BELOW:
+			case BOTTOM:
+			case TOP:
+			case NOOFROWS:
+			case AFTER:
+			case BEFORE:
+			case FIRST:
+			case LAST:
+			case COLUMNNO:
+			case NOOFCOLUMNS:
+			case RANK:
+			case HRANK:
 			case IDENTIFIER:
 				{
 				State = 456;
@@ -3996,7 +4308,7 @@ public partial class QlikParser : Parser {
 		1,42,0,4,2,52,56,64,43,0,2,4,6,8,10,12,14,16,18,20,22,24,26,28,30,32,34,
 		36,38,40,42,44,46,48,50,52,54,56,58,60,62,64,66,68,70,72,74,76,78,80,82,
 		84,0,16,1,0,30,31,1,0,32,33,2,0,34,34,43,43,1,0,40,42,1,0,35,37,2,0,51,
-		56,111,111,2,0,114,114,117,117,1,0,48,49,1,0,51,56,1,0,57,90,1,0,91,108,
+		108,111,111,2,0,114,114,117,117,1,0,48,49,1,0,51,56,1,0,57,90,1,0,91,108,
 		2,0,112,112,115,115,2,0,113,113,116,116,2,0,30,31,33,33,1,0,26,29,2,0,
 		30,31,38,38,635,0,87,1,0,0,0,2,112,1,0,0,0,4,160,1,0,0,0,6,162,1,0,0,0,
 		8,164,1,0,0,0,10,166,1,0,0,0,12,168,1,0,0,0,14,170,1,0,0,0,16,175,1,0,
