@@ -173,9 +173,9 @@ fragment OTHER_QUOTE                                                            
     | '`' {IsNotRightAfterMark()}?
     ;
 
-LT     : TOP_LEVEL '<' ;                                                         // 117
-GT     : TOP_LEVEL '>' ;                                                         // 118
-EQ     : TOP_LEVEL '=' ;                                                         // 119
+LT     : '<' TOP_LEVEL ;                                                         // 117
+GT     : '>' TOP_LEVEL ;                                                         // 118
+EQ     : '=' TOP_LEVEL ;                                                         // 119
 SET_LT : '<' ;                                                                   // 120
 
 fragment TOP_LEVEL : {GetBraceDepth() == 0}? ;                                   // 121, predicate 7
