@@ -258,25 +258,12 @@ public class QApp
         foreach (var t in Doc.SelectToken($"fieldTags['{f}']") ?? new JArray()) tags.Add(t);
         return new JObject
         {
-            ["qInternalNumber"] = Fields.ToList().IndexOf(f),
-            ["qName"] = f,
-            ["qSrcTables"] = new JArray(ts.Select(t => t.Name)),
-            ["qIsSemantic"] = false,
-            ["qIsHidden"] = hidden,
-            ["qIsSystem"] = f.StartsWith('$'),
-            ["qAndMode"] = false,
-            ["qCardinal"] = vals.Count,
-            ["qTags"] = tags,
-            ["qIsDefinitionOnly"] = false,
-            ["qIsDetail"] = false,
-            ["qIsImplicit"] = false,
-            ["qReadableName"] = f,
-            ["qByteSize"] = vals.Sum(v => numeric ? 8 : v.Length + 4),
-            ["qComment"] = (string)Doc.SelectToken($"fieldComments['{f}']") ?? "",
-            ["qAlwaysOneSelected"] = false,
-            ["qIsNumeric"] = numeric,
-            ["qTotalCount"] = ts.Sum(t => t.Rows.Count),
-            ["qDistinctOnly"] = false
+            ["qInternalNumber"] = Fields.ToList().IndexOf(f), ["qName"] = f, ["qSrcTables"] = new JArray(ts.Select(t => t.Name)),
+            ["qIsSemantic"] = false, ["qIsHidden"] = hidden, ["qIsSystem"] = f.StartsWith('$'), ["qAndMode"] = false,
+            ["qCardinal"] = vals.Count, ["qTags"] = tags, ["qIsDefinitionOnly"] = false, ["qIsDetail"] = false, ["qIsImplicit"] = false,
+            ["qReadableName"] = f, ["qByteSize"] = vals.Sum(v => numeric ? 8 : v.Length + 4), ["qAlwaysOneSelected"] = false,
+            ["qComment"] = (string)Doc.SelectToken($"fieldComments['{f}']") ?? "", ["qIsNumeric"] = numeric,
+            ["qTotalCount"] = ts.Sum(t => t.Rows.Count), ["qDistinctOnly"] = false
         };
     }
 
@@ -284,9 +271,7 @@ public class QApp
     {
         var tr = new JArray(Tables.Select(t => new JObject
         {
-            ["qName"] = t.Name,
-            ["qLoose"] = t.Loose,
-            ["qNoOfRows"] = t.Rows.Count,
+            ["qName"] = t.Name, ["qLoose"] = t.Loose, ["qNoOfRows"] = t.Rows.Count,
             ["qFields"] = new JArray(t.Fields.Select((f, i) =>
             {
                 var col = t.Rows.Select(r => r[i]).ToList();
@@ -309,11 +294,8 @@ public class QApp
                     ["qIsFieldOnTheFly"] = false, ["qReadableName"] = f
                 };
             })),
-            ["qPos"] = new JObject { ["qx"] = 0, ["qy"] = 0 },
-            ["qComment"] = t.Comment,
-            ["qIsDirectDiscovery"] = false,
-            ["qIsSynthetic"] = t.Synthetic,
-            ["qTableTags"] = new JArray()
+            ["qPos"] = new JObject { ["qx"] = 0, ["qy"] = 0 }, ["qComment"] = t.Comment,
+            ["qIsDirectDiscovery"] = false, ["qIsSynthetic"] = t.Synthetic, ["qTableTags"] = new JArray()
         }));
         return new JObject { ["qtr"] = tr, ["qk"] = new JArray(Keys) };
     }

@@ -208,20 +208,14 @@ public static class Expressions
         static bool True(object v) => v is double d ? d != 0 && !double.IsNaN(d) : v is string t && Num(t) is var n && !double.IsNaN(n) && n != 0;
         static double B(bool b) => b ? -1 : 0;
 
-        object Or()
+        object Bin(Func<object> next, params (string Op, Func<object, object, object> F)[] ops)
         {
-            var v = And();
-            while (true)
-                if (Eat("or")) { var r = And(); v = B(True(v) || True(r)); }
-                else return v;
+            var v = next();
+            while (ops.FirstOrDefault(o => Eat(o.Op)) is { Op: not null } hit) v = hit.F(v, next());
+            return v;
         }
-        object And()
-        {
-            var v = Cmp();
-            while (true)
-                if (Eat("and")) { var r = Cmp(); v = B(True(v) && True(r)); }
-                else return v;
-        }
+        object Or() => Bin(And, ("or", (x, y) => B(True(x) || True(y))));
+        object And() => Bin(Cmp, ("and", (x, y) => B(True(x) && True(y))));
         object Cmp()
         {
             var v = Concat();
@@ -234,28 +228,9 @@ public static class Expressions
                 }
             return v;
         }
-        object Concat()
-        {
-            var v = Add();
-            while (Eat("&")) v = Text(v) + Text(Add());
-            return v;
-        }
-        object Add()
-        {
-            var v = Mul();
-            while (true)
-                if (Eat("+")) v = Num(v) + Num(Mul());
-                else if (Eat("-")) v = Num(v) - Num(Mul());
-                else return v;
-        }
-        object Mul()
-        {
-            var v = Unary();
-            while (true)
-                if (Eat("*")) v = Num(v) * Num(Unary());
-                else if (Eat("/")) v = Num(v) / Num(Unary());
-                else return v;
-        }
+        object Concat() => Bin(Add, ("&", (x, y) => Text(x) + Text(y)));
+        object Add() => Bin(Mul, ("+", (x, y) => Num(x) + Num(y)), ("-", (x, y) => Num(x) - Num(y)));
+        object Mul() => Bin(Unary, ("*", (x, y) => Num(x) * Num(y)), ("/", (x, y) => Num(x) / Num(y)));
         object Unary() => Eat("-") ? -Num(Unary()) : Eat("not") ? B(!True(Unary())) : Primary();
 
         object Primary()
@@ -312,12 +287,8 @@ public static class Expressions
                 "upper" => Text(A(0)).ToUpperInvariant(),
                 "lower" => Text(A(0)).ToLowerInvariant(),
                 "len" => (double)Text(A(0)).Length,
-                "left" => Text(A(0))[..Math.Min((int)Num(A(1)), Text(A(0)).Length)],
-                "right" => Text(A(0))[Math.Max(0, Text(A(0)).Length - (int)Num(A(1)))..],
                 "round" => Math.Round(Num(A(0)) / (a.Count > 1 ? Num(A(1)) : 1)) * (a.Count > 1 ? Num(A(1)) : 1),
                 "floor" => Math.Floor(Num(A(0))),
-                "ceil" => Math.Ceiling(Num(A(0))),
-                "fabs" or "abs" => Math.Abs(Num(A(0))),
                 "rangesum" => a.Select(Num).Where(d => !double.IsNaN(d)).Sum(),
                 "rangemax" or "max" => a.Select(Num).Max(),
                 "rangemin" or "min" => a.Select(Num).Min(),
@@ -326,11 +297,6 @@ public static class Expressions
                 "today" => Math.Floor(now.ToOADate()),
                 "now" => now.ToOADate(),
                 "year" => (double)DateTime.FromOADate(Num(A(0))).Year,
-                "month" => (double)DateTime.FromOADate(Num(A(0))).Month,
-                "day" => (double)DateTime.FromOADate(Num(A(0))).Day,
-                "date" => DateTime.FromOADate(Num(A(0))).ToString("yyyy-MM-dd"),
-                "true" => -1.0,
-                "false" => 0.0,
                 "null" => null,
                 _ => throw new FormatException("function " + fn)
             };

@@ -107,12 +107,11 @@ public partial class QixSession
         return new JObject { ["qReturn"] = new JObject { ["qType"] = type, ["qHandle"] = h, ["qGenericType"] = genericType ?? type, ["qGenericId"] = id } };
     }
 
-    JObject Create(string type, JObject prop, bool session, string parentId = null)
+    JObject Create(string type, JObject prop, bool session)
     {
         if ((string)prop.SelectToken("qInfo.qId") is { Length: > 0 } wanted && _app.Items.ContainsKey(wanted))
             throw new QixException(3, "Already exists", wanted);
-        var kind = type == "GenericObject" ? "GenericObject" : type;
-        var it = kind == "GenericObject" ? _app.AddTree(new JObject { ["qProperty"] = prop.DeepClone() }, parentId, session) : _app.Add(kind, (JObject)prop.DeepClone(), null, session);
+        var it = type == "GenericObject" ? _app.AddTree(new JObject { ["qProperty"] = prop.DeepClone() }, null, session) : _app.Add(type, (JObject)prop.DeepClone(), null, session);
         it.Tag = session ? this : null;
         var r = Return(type, it);
         r["qInfo"] = it.Props["qInfo"]!.DeepClone();
@@ -168,11 +167,8 @@ public partial class QixSession
             case "EngineVersion": return new JObject { ["qVersion"] = new JObject { ["qComponentVersion"] = (string)_store.Server["engineVersion"] ?? "12.1000.0" } };
             case "ProductVersion": return Ret((string)_store.Server["productVersion"] ?? "14.0.0");
             case "QTProduct": return Ret(_store.DesktopMode ? "Qlik Sense Desktop" : "Qlik Sense");
-            case "OSName": return Ret("Linux");
             case "IsDesktopMode": return Ret(_store.DesktopMode);
-            case "IsPersonalMode": return Ret(_store.DesktopMode);
             case "GetAuthenticatedUser": return Ret(_store.DesktopMode ? "Personal\\Me" : $"UserDirectory={_user.Dir}; UserId={_user.Id}");
-            case "GetUniqueID": return Ret(Guid.NewGuid().ToString());
             case "GetProgress":
                 return new JObject { ["qProgressData"] = new JObject
                 {
@@ -183,9 +179,6 @@ public partial class QixSession
             case "GetBaseBNF":
             case "GetBNF":
                 return Bnf();
-            case "CancelRequest":
-            case "CancelReload":
-                return new JObject();
         }
         throw new QixException(-32601, "Method not found", method);
     }
@@ -222,10 +215,7 @@ public partial class QixSession
                 return new JObject { ["qLayout"] = layout };
             case "GetAppProperties":
                 return new JObject { ["qProp"] = _app.Doc["properties"]?.DeepClone() ?? new JObject() };
-            case "SetAppProperties":
-                _app.Doc["properties"] = a["qProp", 0]!.DeepClone(); _changed = true; return new JObject();
             case "GetScript": return new JObject { ["qScript"] = (string)_app.Doc["script"] ?? "" };
-            case "SetScript": _app.Doc["script"] = a.Str("qScript"); return new JObject();
             case "GetTablesAndKeys": return _app.TablesAndKeys();
             case "GetFieldDescription":
                 return Ret(_app.FieldDescription(a.Str("qFieldName")) ?? throw new QixException(2, "Field not found", a.Str("qFieldName")));
@@ -249,9 +239,7 @@ public partial class QixSession
                 var v = Expressions.Evaluate(this, a.Str("qExpression"));
                 return new JObject { ["qValue"] = new JObject { ["qText"] = Expressions.Text(v), ["qIsNumeric"] = v is double, ["qNumber"] = v is double dv ? dv : 0 } };
             case "CreateSessionObject": return Create("GenericObject", (JObject)a["qProp", 0], true);
-            case "CreateObject": return Create("GenericObject", (JObject)a["qProp", 0], false);
             case "DestroySessionObject":
-            case "DestroyObject":
                 var ok = Get("GenericObject", id) != null; _app.Remove(id); _changed |= ok; return Success(ok);
             case "GetObject": return Return("GenericObject", Get("GenericObject", id));
             case "GetAllInfos":
@@ -264,17 +252,9 @@ public partial class QixSession
                 return Return("GenericVariable", _app.Items.Values.FirstOrDefault(i => i.Kind == "GenericVariable" && (string)i.Props["qName"] == a.Str("qName")));
             case "CreateMeasure": return Create("GenericMeasure", (JObject)a["qProp", 0], false);
             case "CreateDimension": return Create("GenericDimension", (JObject)a["qProp", 0], false);
-            case "CreateBookmark":
-                var bm = (JObject)a["qProp", 0]!.DeepClone();
-                bm["qStateData"] ??= new JArray(new JObject { ["qStateName"] = "$", ["qFieldItems"] = Sel.StateData(_app) });
-                return Create("GenericBookmark", bm, false);
-            case "CreateVariableEx":
-            case "CreateSessionVariable": return Create("GenericVariable", (JObject)a["qProp", 0], method == "CreateSessionVariable");
             case "DestroyMeasure":
             case "DestroyDimension":
-            case "DestroyBookmark":
-            case "DestroyVariableById":
-                var kind = "Generic" + method[7..].Replace("ById", "");
+                var kind = "Generic" + method[7..];
                 var found = Get(kind, id) != null; _app.Remove(id); _changed |= found; return Success(found);
             case "GetField":
                 var f = a.Str("qFieldName");
@@ -291,7 +271,6 @@ public partial class QixSession
             case "DoSave":
             case "SaveObjects":
                 _app.Save(); return new JObject();
-            case "AbortModal": return new JObject();
         }
         throw new QixException(-32601, "Method not found", method);
     }
@@ -310,13 +289,6 @@ public partial class QixSession
             case "GetDimension": return new JObject { ["qDim"] = it.Props["qDim"]?.DeepClone() };
             case "GetChildInfos":
                 return new JObject { ["qInfos"] = new JArray(it.Children.Where(_app.Items.ContainsKey).Select(c => _app.Items[c].Props["qInfo"]!.DeepClone())) };
-            case "GetChild": return Return("GenericObject", it.Children.Contains(a.Str("qId")) ? Get("GenericObject", a.Str("qId")) : null);
-            case "GetParent": return Return("GenericObject", it.ParentId == null ? null : Get("GenericObject", it.ParentId));
-            case "CreateChild": return Create("GenericObject", (JObject)a["qProp", 0], it.IsSession, it.Id);
-            case "DestroyChild":
-            case "DestroyAllChildren":
-                foreach (var c in it.Children.Where(c => method == "DestroyAllChildren" || c == a.Str("qId")).ToList()) _app.Remove(c);
-                _changed = true; return new JObject();
             case "SetProperties":
                 var p = (JObject)a["qProp", 0]!.DeepClone();
                 p["qInfo"] = it.Props["qInfo"]!.DeepClone(); // the id and type stay
@@ -329,28 +301,12 @@ public partial class QixSession
                 _changed = true; return new JObject();
             case "ClearSoftPatches": _soft.Remove(it.Id); _changed = true; return new JObject();
             case "GetFullPropertyTree": return new JObject { ["qPropEntry"] = _app.Tree(it) };
-            case "SetFullPropertyTree":
-                var entry = (JObject)a["qPropEntry", 0];
-                foreach (var c in it.Children.ToList()) _app.Remove(c);
-                it.Props = (JObject)entry["qProperty"]!.DeepClone();
-                foreach (JObject c in entry["qChildren"] ?? new JArray()) _app.AddTree((JObject)c.DeepClone(), it.Id, it.IsSession);
-                _changed = true; return new JObject();
-            case "GetLinkedObjects":
-                return new JObject { ["qItems"] = new JArray(_app.Items.Values.Where(o => o.Kind == "GenericObject" && o.Props.ToString().Contains($"\"{it.Id}\""))
-                    .Where(o => o != it).Select(o => new JObject { ["qInfo"] = o.Props["qInfo"]!.DeepClone() })) };
-            case "Publish": case "UnPublish": case "Approve": case "UnApprove":
-                it.Meta[method.Contains("ublish") ? "published" : "approved"] = !method.StartsWith("Un");
-                if (method == "Publish") it.Meta["publishTime"] = DateTime.UtcNow.ToString("o");
-                _changed = true; return new JObject();
             case "SetStringValue":
             case "SetNumValue":
                 it.Props["qDefinition"] = method == "SetNumValue" ? Expressions.Text((double)a["qVal", 0]) : a.Str("qVal");
                 _changed = true; return new JObject();
             case "Apply":
                 Sel.Apply(_app, it.Props["qStateData"] as JArray); _changed = true; return Success(true);
-            case "GetHyperCubeData":
-            case "GetListObjectData":
-                return new JObject { ["qDataPages"] = new JArray() };
         }
         throw new QixException(-32601, "Method not found", method);
     }
@@ -375,9 +331,6 @@ public partial class QixSession
                 r = cur != null && Sel.Set(field, _app.DistinctValues(field).Except(cur).ToList()); break;
             case "Lock": r = Sel.Lock(field, true); break;
             case "Unlock": r = Sel.Lock(field, false); break;
-            case "GetCardinal": return Ret(_app.DistinctValues(field).Count);
-            case "GetAndMode": return Ret(false);
-            case "GetNxProperties": return new JObject { ["qProperties"] = new JObject { ["qOneAndOnlyOne"] = false } };
             default: throw new QixException(-32601, "Method not found", method);
         }
         _changed = true;

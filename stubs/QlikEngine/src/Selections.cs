@@ -93,15 +93,6 @@ public class Selections
             }
     }
 
-    public JArray StateData(QApp app) => new(_sel.Select(kv => new JObject
-    {
-        ["qDef"] = new JObject { ["qName"] = kv.Key, ["qType"] = "PRESENT" },
-        ["qLocked"] = _locked.Contains(kv.Key),
-        ["qSelectInfo"] = new JObject { ["qRangeLo"] = -1e300, ["qRangeHi"] = -1e300, ["qNumberFormat"] = new JObject(), ["qSoftLock"] = false },
-        ["qValues"] = new JArray(kv.Value.Select(v => new JObject { ["qText"] = v, ["qIsNumeric"] = app.IsNumeric(kv.Key, v), ["qNumber"] = app.IsNumeric(kv.Key, v) ? double.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : 0 })),
-        ["qExcludedValues"] = new JArray(), ["qAndMode"] = false, ["qOneAndOnlyOne"] = false
-    }));
-
     /// <summary>The rows of each table that the selections leave possible. The tables on the paths
     /// between selected tables are joined (each keeps only rows with partners in the others), and from
     /// there the restriction spreads outward through key fields, never back.</summary>
