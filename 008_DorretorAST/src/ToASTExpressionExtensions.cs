@@ -202,7 +202,7 @@ namespace Dorretor.AST
             }
             
             
-            // The function name is taken from the first child token of the function rule. Only the
+            // The function name is taken from the AGGR token as written. Only the
             // first set expression, if any, becomes const_set, and it is null when none was
             // written.
             return new AggrFunction(
