@@ -30,4 +30,13 @@ public static class Constants
     public const string Sharp = "#";
     public const string Slash = "/";
     public const string Equal = "=";
+    public const string TableModelMissing = "Table model missing";
+    public const string IxlalixDocumentationFileName = "Ixlalix.Shared.xml";
+    public const string IxlalixKpiCatalogReadMeFileName = "README.md";
+    public const string LOCALSTORAGE_USER_PREFERENCES = "ixlalix-user-preferences";
+
+    public static class Tags
+    {
+        public const string SYSTEM_FIELD = "$system";
+    }
 }

@@ -21,7 +21,12 @@ public enum ComparisonOperator
     NotStartsWith,
     NotEndsWith,
     IsEmpty,
-    NotIsEmpty
+    NotIsEmpty,
+    Equal = Equals,
+    NotEqual = NotEquals,
+    IsNullOrEmpty = IsEmpty,
+    IsNotNullOrEmpty = NotIsEmpty,
+    IsNotEmpty = NotIsEmpty
 }
 
 [JsonConverter(typeof(JsonStringEnumConverter))]

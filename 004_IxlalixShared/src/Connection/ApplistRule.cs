@@ -12,5 +12,8 @@ public enum ApplistRule
 {
     app,
     stream,
-    owner
+    owner,
+    Engine,
+    Resource,
+    AllStreams
 }

@@ -9,5 +9,9 @@ namespace Ixlalix.Shared.Connection;
 public enum QcsAuthMethod
 {
     apikey,
-    oauth
+    oauth,
+    ApiKey = apikey,
+    OAuth = oauth,
+    OAuth2 = oauth,
+    ClientIdSecret = oauth
 }

@@ -9,5 +9,6 @@ namespace Ixlalix.Shared.Connection;
 public enum SecurityRuleContext
 {
     hub, 
-    QMC
+    QMC,
+    Qmc = QMC
 }

@@ -87,6 +87,7 @@ public sealed class ServerConnectionConfiguration : IEquatable<ServerConnectionC
     public string QlikHeaderName { get; set; } = "";
     public string AuthGroups { get; set; } = "";
     public ApplistRule ApplistRule { get; set; } = default;
+    internal bool ActivateApplistByEngineRule => ApplistRule == ApplistRule.Engine;
     public SecurityRuleContext SecurityRuleContext { get; set; } = default;
     public bool UseForAnalysis { get; set; } = true;
     public bool UseForLogin { get; set; } = false;

@@ -14,5 +14,19 @@ public enum ServerConnectionType
     QCS,
     WINDOWS,
     QLIKLOGIN,
-    HEADER
+    HEADER,
+    // Names the service and UI use for the types above.
+    Anonymous = DESKTOP,
+    QlikSenseDesktop = DESKTOP,
+    local = DESKTOP,
+    CurrentWindowsUser = CERTIFICATE,
+    TrustedWindows = NTLM,
+    HubWindows = WINDOWS,
+    Qcs = QCS,
+    qcs = QCS,
+    QlikSaaS = QCS,
+    HubHeader = QLIKLOGIN,
+    HubAnonymousHeader = HEADER,
+    StaticHeader = HEADER,
+    Proxy = HEADER
 }

@@ -7,5 +7,16 @@ public enum DimensionType
 {
     Named,
     Calculated,
-    Missing
+    Missing,
+    Conditional,
+    Drilldown,
+    DRILLDOWN = Drilldown,
+    Simple = Named,
+    SimpleDimension = Named,
+    Field = Named,
+    RegularField = Named,
+    NormalDimension = Named,
+    ComplexDimension = Calculated,
+    Expression = Calculated,
+    Invalid = Missing
 }

@@ -7,5 +7,11 @@ public enum KpiScope
 {
     All,
     Base,
-    User
+    User,
+    AppFlags,
+    CollectionOnly,
+    Dimensions,
+    Expressions,
+    Selected_entry_point_app_with_all_sub_app_KPIs,
+    AllData = All
 }

@@ -8,5 +8,9 @@ public enum QlikPlatform
     Unknown,
     Enterprise,
     Cloud,
-    Desktop
+    Desktop,
+    Data,
+    QSEWindows = Enterprise,
+    ClientManaged = Enterprise,
+    QlikDesktop = Desktop
 }

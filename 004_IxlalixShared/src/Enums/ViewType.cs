@@ -56,5 +56,19 @@ public enum ViewType
     VARIABLES_EXPORT,
     VIZOBJECTS,
     VIZOBJECTSDEEP,
-    VIZOBJECTS_EXPORT
+    VIZOBJECTS_EXPORT,
+    SynKeyDetails,
+    SyntheticFieldDetails,
+    OverviewUsage,
+    RibbonSummary,
+    // Names the service uses for the members above.
+    Actions = ACTIONS, AppInfo = APPINFO, AppInfo_Export = APPINFO_EXPORT, Bookmarks = BOOKMARKS, Bookmarks_Export = BOOKMARKS_EXPORT,
+    CalcTimes = CALCTIMES, CalcTimes_Export = CALCTIMES_EXPORT, Dimensions = DIMENSIONS, Dimensions_Export = DIMENSIONS_EXPORT,
+    Expressions = EXPRESSIONS, Expressions_Export = EXPRESSIONS_EXPORT, Extensions = EXTENSIONS, CollectorErrors = ERRORS, CollectorErrors_Export = ERRORS_EXPORT, Errors = ERRORS,
+    Fields = FIELDS, Fields_Export = FIELDS_EXPORT, AnalysisFlags = FLAGS, AnalysisFlags_Export = FLAGS_EXPORT, Flags = FLAGS, Functions = FUNCTIONS, Functions_Export = FUNCTIONS_EXPORT,
+    Keys = KEYS, Lineage = LINEAGE, Lineage_Export = LINEAGE_EXPORT, LinkTable_Export = LINKTABLE_EXPORT, MasterDimensions = MASTERDIMENSIONS, MasterMeasures = MASTERMEASURES,
+    Memory = MEMORY, MetaCounts = METACOUNTS, Script = SCRIPT, ScriptLog = SCRIPTLOG, Log = SCRIPTLOG, Script_Export = SCRIPT_EXPORT,
+    Sheets = SHEETS, SheetExpression = SHEETEXPRESSIONS, SheetExpressions = SHEETEXPRESSIONS, Sheets_Export = SHEETS_EXPORT, SheetObjects = SHEETOBJECTS, SheetObjects_Export = SHEETOBJECTS_EXPORT,
+    SynKeys = SYNKEYS, Tables = TABLES, Tables_Export = TABLES_EXPORT, TableFields = TABLEFIELDS, TableFields_Export = TABLEFIELDS_EXPORT, Variables = VARIABLES, Variables_Export = VARIABLES_EXPORT,
+    Vizobjects = VIZOBJECTS, VizObjects = VIZOBJECTS, VizobjectsDeep = VIZOBJECTSDEEP, VizObjectsDeep = VIZOBJECTSDEEP, Vizobjects_Export = VIZOBJECTS_EXPORT
 }

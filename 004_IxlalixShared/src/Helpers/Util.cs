@@ -135,7 +135,7 @@ namespace Ixlalix.Shared.Helpers
         /// A null value matches only a null choice; otherwise the value's own Equals decides, so a
         /// boxed 1 does not match 1L.
         /// </summary>
-        public static bool IsOneOf(object value, params object[] choices)
+        public static bool IsOneOf(this object value, params object[] choices)
         {
             bool result = false;
             foreach (object choice in choices)

@@ -24,10 +24,9 @@ namespace Ixlalix.Shared.Persistence
     public class CollectionRepoContext : DbContext
     {
         /// <summary>
-        /// Combining two paths where the second is already rooted in repoFolder gives just that
-        /// second path, so the database file always sits in repoFolder.
+        /// The database file sits in repoFolder.
         /// </summary>
-        private string repoPath = Path.GetFullPath(Path.Combine(repoFolder, $"{repoFolder}/ixlalix-service-repo.db"));
+        private string repoPath = Path.GetFullPath(Path.Combine(repoFolder, "ixlalix-service-repo.db"));
         /// <summary>
         /// Read once when the type loads, like in the file repository.
         /// </summary>
@@ -36,7 +35,11 @@ namespace Ixlalix.Shared.Persistence
         public DbSet<SerializedCollector> SerializedCollectors { get; set; }
 
         protected override void OnConfiguring(DbContextOptionsBuilder options)
-            => options.UseSqlite($"Data Source={repoPath}");
+        {
+            // SQLite creates the file but not its folder.
+            Directory.CreateDirectory(repoFolder);
+            options.UseSqlite($"Data Source={repoPath}");
+        }
     }
 
     /// <summary>

@@ -12,12 +12,15 @@ public class UiRepoContext : DbContext
     /// repoFolder is combined with a path that already starts with repoFolder; the result is made
     /// absolute.
     /// </summary>
-    private string repoPath = Path.GetFullPath(Path.Combine(repoFolder, $"{repoFolder}/ixlalix-ui-repo.db"));
+    private string repoPath = Path.GetFullPath(Path.Combine(repoFolder, "ixlalix-ui-repo.db"));
 
     public DbSet<SerializedFlagState> SerializedFlagStates { get; set; }
 
-    protected override void OnConfiguring(DbContextOptionsBuilder options) =>
+    protected override void OnConfiguring(DbContextOptionsBuilder options)
+    {
+        Directory.CreateDirectory(repoFolder);
         options.UseSqlite($"Data Source={repoPath}");
+    }
 }
 
 public class SerializedFlagState

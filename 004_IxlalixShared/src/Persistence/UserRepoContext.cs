@@ -11,14 +11,17 @@ public class UserRepoContext : DbContext
     
     // Specify the database file path
     private string repoPath = Path.GetFullPath(
-        Path.Combine(repoFolder, $"{repoFolder}/ixlalix-user-repo.db"));
+        Path.Combine(repoFolder, "ixlalix-user-repo.db"));
 
     // Define the IxlalixUser entity
     public DbSet<SerializedIxlalixUserBase> SerializedIxlalixUserBases { get; set; }
 
     // Configure the DbContext
-    protected override void OnConfiguring(DbContextOptionsBuilder options) =>
+    protected override void OnConfiguring(DbContextOptionsBuilder options)
+    {
+        Directory.CreateDirectory(repoFolder);
         options.UseSqlite($"Data Source={repoPath}");
+    }
 }
 
 public class SerializedIxlalixUserBase

@@ -35,6 +35,20 @@ namespace Ixlalix.Shared.Product
         private static string _helpPrefix => $"V{Major}.{Minor}";
 
         /// <summary>
+        /// Parts of the update server address; the version check reads
+        /// UpdateServerPrimary + UpdateServerPath + "/ixlalix-version.txt".
+        /// </summary>
+        public static string UpdateServerPrimary => "https://updates.product.example";
+        public static string UpdateServerPath => "/download";
+        public static string LauncherSetupUpdate => "ixlalix-version.txt";
+
+        /// <summary>
+        /// The offline-activation public key is not part of the source; it stays empty, so offline
+        /// activation is refused.
+        /// </summary>
+        public static string PublicKeyBase64 => "";
+
+        /// <summary>
         /// Declared static, so it hides rather than overrides object.ToString and must be called as
         /// ProductInfo.ToString().
         /// </summary>

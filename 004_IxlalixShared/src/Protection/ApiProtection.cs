@@ -21,6 +21,10 @@ namespace Ixlalix.Shared.Protection
 
         private const string Defaultssuer = "ixlalix-api";
         private const string DefaultAudience = "ixlalix-api";
+        /// <summary>
+        /// Issuer and audience that the service checks on every token.
+        /// </summary>
+        public const string QDA = Defaultssuer;
 
         /// <summary>
         /// Internal tokens carry only the name "internal" and last 1200 days.

@@ -34,7 +34,7 @@ namespace Ixlalix.Shared.Protection
                 using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Ixlalix.Shared.Certs.DataProtection.pfx");
                 using var memoryStream = new MemoryStream((int)stream.Length);
                 stream.CopyTo(memoryStream);
-                return new X509Certificate2(memoryStream.ToArray(), "<certificate-password>".ToCharArray(), X509KeyStorageFlags.DefaultKeySet);
+                return new X509Certificate2(memoryStream.ToArray(), "CERTIFICATE_PASSWORD_PLACEHOLDER".ToCharArray(), X509KeyStorageFlags.DefaultKeySet);
             }
             catch (Exception ex)
             {

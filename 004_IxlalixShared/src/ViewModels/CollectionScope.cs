@@ -8,5 +8,10 @@ public enum CollectionScope
     Unknown,
     All,
     Published,
-    Unpublished
+    Unpublished,
+    File,
+    None = Unknown,
+    ContentPublished = Published,
+    ContentUnpublished = Unpublished,
+    Full = All
 }

@@ -60,6 +60,8 @@ public class ProposedDimensionChange : IProposedChange
     public enum DimensionChangeType
     {
         Create,
-        Delete
+        Delete,
+        Copy,
+        Destroy = Delete
     }
 }

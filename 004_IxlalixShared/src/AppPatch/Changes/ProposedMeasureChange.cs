@@ -66,6 +66,8 @@ public class ProposedMeasureChange : IProposedChange
     public enum MeasureChangeType
     {
         Create,
-        Delete
+        Delete,
+        Copy,
+        Destroy = Delete
     }
 }

@@ -8,5 +8,6 @@ public enum AggregateWarningType
     MemberNotResolved,
     CollectorVersionSkew,
     AnalysisVersionSkew,
-    FieldIdentityCollision
+    FieldIdentityCollision,
+    MissingAnalysis
 }

@@ -13,5 +13,12 @@ public enum AnalysisFlagCategory
         Practice,
         Performance,
         Custom,
-        Undefined
+        Undefined,
+        DataModel,
+        Internal,
+        Management,
+        Miscellaneous,
+        Visualisation,
+        flag_all = All,
+        unknown = Undefined
     }

@@ -9,5 +9,13 @@ public enum AnalysisFlagLevel
 {
     Info,
     Warning,
-    Error
+    Error,
+    Caution,
+    Critical,
+    Major,
+    Minor,
+    Low,
+    Debug,
+    Opportunity,
+    Optimization
 }

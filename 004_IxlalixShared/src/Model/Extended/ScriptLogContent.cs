@@ -10,6 +10,12 @@ namespace Ixlalix.Shared.Model.Extended
         /// Stored in Error when reading the log was refused.
         /// </summary>
         public const string ErrorForbidden = "Forbidden";
+        /// <summary>
+        /// Content that stands for a failure (the log file is missing, or no path was given); the
+        /// view mapping moves it to Error.
+        /// </summary>
+        public const string FileNotFoundString = "Script log file not found";
+        public const string FilePathNullOrWhiteSpaceString = "Script log file path is empty";
 
         public string Content { get; set; } = "";
         public string Error { get; set; } = "";

@@ -12,5 +12,16 @@ public enum CollectorStatus
     Collected,
     Analyzing,
     Ready,
-    Error
+    Error,
+    // Names the service uses for the states above.
+    NotStarted = Created,
+    Collecting = CollectingProperties,
+    BenchMarking = CollectingCalctime,
+    Running = Analyzing,
+    Stored = Collected,
+    Idle = Collected,
+    Success = Ready,
+    Completed = Ready,
+    Failed = Error,
+    Stopped = Error
 }

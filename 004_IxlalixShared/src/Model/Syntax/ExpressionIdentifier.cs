@@ -73,6 +73,10 @@ public class ExpressionIdentifier
         /// <summary>
         /// Fallback used by ExpressionNode when no identifier matches a name.
         /// </summary>
-        Name
+        Name,
+        Data_Edit_Table_Value,
+        Data_Edit_Table_Old_Value,
+        Const,
+        dimension
     }
 }

@@ -8,5 +8,7 @@ public enum IxlalixUserStatus
     Created,
     Validated,
     Quarantined,
-    Deleted
+    Deleted,
+    NEW = Created,
+    ACTIVE = Validated
 }
