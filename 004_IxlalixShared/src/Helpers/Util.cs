@@ -278,7 +278,7 @@ namespace Ixlalix.Shared.Helpers
             return obj.GetType().InvokeMember(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod, null, obj, args);
         }
 
-        public static string GetEmbeddedResourceString(Assembly assembly, string resourceName)
+        public static string GetEmbeddedResourceString(this Assembly assembly, string resourceName)
         {
             using (Stream resourceStream = assembly.GetManifestResourceStream(resourceName))
             {

@@ -10,13 +10,13 @@ namespace Ixlalix.Shared.Mapping;
 /// </summary>
 public static class DetailComposer
 {
-    public static IEnumerable<MetaPropertyViewModel> AsProperties(object obj) => AsProperties(obj, null);
+    public static IEnumerable<MetaPropertyViewModel> AsProperties(this object obj) => AsProperties(obj, null);
     /// <summary>
     /// A null groupFilter means no filtering. Otherwise only properties whose Display GroupName is
     /// one of the space- or comma-separated names are kept, e.g. "main, extra" gives
     /// ["main","extra"].
     /// </summary>
-    public static IEnumerable<MetaPropertyViewModel> AsProperties(object obj, string groupFilter)
+    public static IEnumerable<MetaPropertyViewModel> AsProperties(this object obj, string groupFilter)
     {
         // A null groups array accepts every property. A property without a DisplayAttribute has a
         // null group name and never matches a non-null filter.

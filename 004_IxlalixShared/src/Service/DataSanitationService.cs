@@ -6,6 +6,12 @@ namespace Ixlalix.Shared.Service;
 
 public class DataSanitationService : IDataSanitationService
 {
+    /// <summary>
+    /// Name of the audit-event field (machine and process details) that the service leaves out of
+    /// the audit log text.
+    /// </summary>
+    public const string AUDIT_DATA_ID = "Environment";
+
     private readonly ILogger<DataSanitationService> _logger;
 
     public DataSanitationService(ILogger<DataSanitationService> logger)
