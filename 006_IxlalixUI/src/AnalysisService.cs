@@ -5,8 +5,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json;
 using Polly;
-using Ixlalix.Parser;
-using Ixlalix.Script.Syntax.Definitions;
 using Ixlalix.Shared;
 using Ixlalix.Shared.Configuration;
 using Ixlalix.Shared.Connection;
@@ -28,7 +26,6 @@ using Ixlalix.Shared.Service;
 using Ixlalix.Shared.ViewModels;
 using Ixlalix.Shared.ViewModels.Syntax;
 using Ixlalix.UI.Service;
-using Ixlalix.UI.Service.Analysis;
 using Ixlalix.UI.Mapping;
 using Dorretor;
 using Dorretor.AST;
@@ -524,7 +521,7 @@ internal sealed partial class AnalysisService : IAnalysisService
             return null;
         }
 
-        var path = $"{Urls.App_GetAppbookmarks}{appId}/{GetConnectionId()}";
+        var path = $"{Urls.App_GetAppbookmarks}{appId}/bookmarks?connectionId={GetConnectionId()}";
         async Task<BaseResponse<AppBookmarks>> response() => await _httpService.Get<BaseResponse<AppBookmarks>>(path);
 
         // A forced refresh fetches directly and does not update the cached entry, so later
@@ -722,7 +719,7 @@ internal sealed partial class AnalysisService : IAnalysisService
                 return null!;
             }
 
-            var path = $"{Urls.App_GetApp}{appId}/{GetConnectionId()}";
+            var path = $"{Urls.App_GetApp}{appId}/metadata?connectionId={GetConnectionId()}";
             var result = await _httpService.Get<BaseResponse<AppAdditionalMeta>>(path);
 
             if (result.IsSuccessful)

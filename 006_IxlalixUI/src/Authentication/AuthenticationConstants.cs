@@ -16,6 +16,11 @@ namespace Ixlalix.UI.Authentication
         /// <summary>
         /// A new PathString on every read; compared by value in the middleware.
         /// </summary>
+        public const string CookieScheme = "Cookies";
+        public const string NegotiateScheme = "Negotiate";
+        // Challenges go to the cookie scheme, whose login is LoginController's /login.
+        public const string BasicScheme = CookieScheme;
+
         public static PathString LoginWindowsPath => new PathString("/login/windows");
     }
 }

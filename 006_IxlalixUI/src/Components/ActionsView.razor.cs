@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Ixlalix.Shared.Resources;
 using Ixlalix.Shared.ViewModels;
 using Ixlalix.UI.Components.DropdownItems;
-using Ixlalix.UI.Services;
 using Syncfusion.Blazor.Grids;
 
 namespace Ixlalix.UI.Components;

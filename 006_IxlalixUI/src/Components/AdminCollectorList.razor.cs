@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Ixlalix.Shared.Model.Extended;
-using Ixlalix.Shared.Model.Meta.Collector;
+using static Ixlalix.Shared.Model.Meta.Collector;
 using Ixlalix.Shared.Resources;
 using Ixlalix.Shared.ViewModels;
 using Ixlalix.UI.Components.DropdownItems;

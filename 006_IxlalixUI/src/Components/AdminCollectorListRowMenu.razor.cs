@@ -5,7 +5,6 @@ using Ixlalix.UI.Model;
 using Ixlalix.UI.Resources.Components;
 using Ixlalix.UI.Resources.Pages.Admin;
 using Ixlalix.UI.Resources.Pages.Analyze;
-using Ixlalix.UI.Security;
 using Ixlalix.UI.Service;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Web;
 
 using Ixlalix.Shared.ViewModels;
 using Ixlalix.Shared.ViewModels.Syntax;
-using Ixlalix.UI.Models.Filters;
 using Ixlalix.UI.Components.DropdownItems;
 using Ixlalix.UI.Components.Dialogs;
 using Ixlalix.UI.Helpers;
@@ -14,8 +13,6 @@ using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Popups;
 using Ixlalix.Shared.Models;
-using Ixlalix.Shared.Models.Scored;
-using Ixlalix.Shared.Models.Scripting;
 using System.Net;
 
 

@@ -24,6 +24,10 @@ public class IxlalixGridToolbar<TItem> : ComponentBase
 	[Parameter]
 	public SfGridCommon<TItem> GridCommon { get; set; } = default!;
 
+	/// <summary>The name the grids pass GridCommon under.</summary>
+	[Parameter]
+	public SfGridCommon<TItem> Grid { get => GridCommon; set => GridCommon = value; }
+
 	[Parameter]
 	public RenderFragment? ChildContent { get; set; }
 

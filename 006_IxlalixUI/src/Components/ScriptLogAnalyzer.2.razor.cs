@@ -1,4 +1,3 @@
-using Blazor.TreeView;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
@@ -12,23 +11,13 @@ namespace Ixlalix.UI.Components;
 
 public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
 {
-    private ScriptLogParseResult? parseResult;
-    private bool isLoading = false;
-    private bool darkMode = false;
-    private int pendingRenders = 0;
-    private DataSourceSummary? selectedSource;
-    private List<DataSourceSummary>? dataSources;
     [Inject] IJSRuntime JsRuntime { get; set; } = null!;
     [Inject] IProfileService ProfileService { get; set; } = null!;
     [Inject] Ixlalix.UI.Service.ScriptLog.ScriptColorizer Colorizer { get; set; } = null!;
     [Inject] Ixlalix.UI.Service.ScriptLog.ScriptLogParserService ParserService { get; set; } = null!;
 
     // Filter fields
-    private string fieldFilter = string.Empty;
-    private string filterText = string.Empty;
-    private HashSet<int> errorLines = new();
 
-    private static readonly HashSet<string> lineNumberedSourceTypes = new();
 
     /// <summary>
     /// Maps a source type, case-insensitively, to an icon class. Unknown types get the generic file

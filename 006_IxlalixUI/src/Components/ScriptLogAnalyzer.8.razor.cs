@@ -5,11 +5,6 @@ namespace Ixlalix.UI.Components;
 
 public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
 {
-    /// <summary>
-    /// Summary of one data source, aggregated over the statements that read it.
-    /// </summary>
-    private record DataSourceSummary(string SourceType, string SourcePath, string? LibConnectionName, List<string> Tables, List<string> FieldNames, int StatementCount, long TotalRows, TimeSpan TotalDuration);
-
     private class DisplayItem
     {
         public List<ScriptLogStatement> Statements { get; init; } = new();

@@ -1,4 +1,3 @@
-using Blazor.TreeView;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Ixlalix.Shared.Enums;

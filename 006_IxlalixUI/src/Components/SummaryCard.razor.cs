@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Service;
 using Ixlalix.Shared.ViewModels;
-using Ixlalix.UI.Components.Pages.Analyze;
 using Ixlalix.UI.Helpers;
 using Ixlalix.UI.Service;
 using Ixlalix.UI.Resources.Components;

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Ixlalix.Shared;
 using Ixlalix.Shared.Helpers;
-using Ixlalix.Shared.Licensing;
 using Ixlalix.Shared.Mapping;
 using Ixlalix.Shared.Resources;
 using Ixlalix.Shared.ViewModels;
@@ -14,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
-using static Ixlalix.Shared.Helpers.Enumeration;
 
 namespace Ixlalix.UI.Components
 {

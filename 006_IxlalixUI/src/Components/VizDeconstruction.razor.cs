@@ -116,14 +116,14 @@ public partial class VizDeconstruction
             expr.CalculateResult = null;
         }
     }
-    async Task<Shared.Model.Apps.CalculateResult> CalculateDim(DimensionViewModel dim)
+    async Task<Ixlalix.Shared.Model.Apps.CalculateResult> CalculateDim(DimensionViewModel dim)
     {
         // Dimensions are calculated without the chart filter; only the bookmark applies, and only
         // while SelectionEnabled is true.
         var calculateRes = await AnalysisService.Calculate(Collector.AppId, [dim.Def], [], SelectionEnabled ? Collector.Bookmark : string.Empty, string.Empty).ConfigureAwait(false);
         return calculateRes.Data;
     }
-    async Task<Shared.Model.Apps.CalculateResult> CalculateExpression(ExpressionViewModel expr)
+    async Task<Ixlalix.Shared.Model.Apps.CalculateResult> CalculateExpression(ExpressionViewModel expr)
     {
         var dims = new string[] { };
         // Only expressions whose property path has "ValueList", and doesn't end in
@@ -165,11 +165,11 @@ public partial class VizDeconstruction
     {
         public bool Checked { get; set; } = true;
         public DimensionViewModel Dimension { get; set; }
-        public Shared.Model.Apps.CalculateResult CalculateResult { get; set; }
+        public Ixlalix.Shared.Model.Apps.CalculateResult CalculateResult { get; set; }
     }
     public class DeconstructExpression
     {
         public ExpressionViewModel Expression { get; set; }
-        public Shared.Model.Apps.CalculateResult CalculateResult { get; set; }
+        public Ixlalix.Shared.Model.Apps.CalculateResult CalculateResult { get; set; }
     }
 }

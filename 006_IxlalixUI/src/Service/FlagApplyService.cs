@@ -5,7 +5,6 @@ using Microsoft.Extensions.Logging;
 using Qlik.Engine;
 using Ixlalix.Shared.AppPatch;
 using Ixlalix.Shared.AppPatch.Changes;
-using Ixlalix.Shared.Dto.Requests.Collector.Value;
 using Ixlalix.Shared.Dto.Responses;
 using Ixlalix.Shared.Helpers;
 using Ixlalix.Shared.Model.Extended;
@@ -16,10 +15,8 @@ using Ixlalix.Shared.ViewModels.Syntax;
 using Qlik.Sense.Client;
 
 using Ixlalix.Shared.Model.Syntax;
-using Ixlalix.Shared.ViewModels.Profiles;
 using Newtonsoft.Json.Linq;
 
-using Ixlalix.Shared.Dto.Requests.App;
 
 using System.Web;
 using Ixlalix.Shared.Enums;

@@ -5,8 +5,6 @@ using Ixlalix.Shared.Connection;
 using Ixlalix.Shared.Dto.Responses;
 using Ixlalix.Shared.Model;
 using Ixlalix.Shared.Model.Apps;
-using Ixlalix.Shared.Model.CloudSyndication;
-using Ixlalix.Shared.Model.CloudSyndication.IxlalixApi;
 using Ixlalix.Shared.Model.Meta;
 using Ixlalix.Shared.Model.Service;
 using Ixlalix.Shared.Model.User;

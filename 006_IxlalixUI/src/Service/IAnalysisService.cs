@@ -20,7 +20,7 @@ namespace Ixlalix.UI.Service
         /// The filter and kpiScope arguments narrow which items are returned. By default it is
         /// filtered with app-level flag scope.
         /// </summary>
-        Task<IEnumerable<T>> GetViewAsync<T>(string collectorId, bool filter = true, Shared.Enums.KpiScope kpiScope = Shared.Enums.KpiScope.AppFlags);
+        Task<IEnumerable<T>> GetViewAsync<T>(string collectorId, bool filter = true, Ixlalix.Shared.Enums.KpiScope kpiScope = Ixlalix.Shared.Enums.KpiScope.AppFlags);
 
         Task<String> GetMetaRaw(string collectorId, int id);
         /// <summary>
@@ -65,7 +65,7 @@ namespace Ixlalix.UI.Service
         void RemoveFromCache(string collectorId);
         Task<BaseResponse<Ixlalix.Shared.Model.Apps.CalculateResult>> Calculate(string appId, string[] dimensions, string[] measures, string bookmarkTitle, string chartFilter);
 
-        Task<Shared.Connection.ServerConnectionConfiguration> GetCurrentConnectionConfiguration();
+        Task<Ixlalix.Shared.Connection.ServerConnectionConfiguration> GetCurrentConnectionConfiguration();
 
         Task<ParseExpressionResponseDto<ExpressionNodeViewModel>> ParseExpression(string expression, List<ExpressionIdentifierViewModel> nameList);
 
@@ -87,7 +87,7 @@ namespace Ixlalix.UI.Service
         /// Ensures the collector is loaded; called before analysis requests. Tries to start
         /// the collector (from cache, disk or server) and waits briefly for it to be available.
         /// </summary>
-        Task<Shared.Model.LoadAnalysisResult> EnsureCollectorLoadedAsync(string collectorId, int timeoutSeconds = 180, int pollIntervalMs = 500);
+        Task<Ixlalix.Shared.Model.LoadAnalysisResult> EnsureCollectorLoadedAsync(string collectorId, int timeoutSeconds = 180, int pollIntervalMs = 500);
 
         /// <summary>
         /// Analyses an uploaded script log file.

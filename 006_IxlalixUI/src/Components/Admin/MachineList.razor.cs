@@ -6,7 +6,6 @@ using Syncfusion.Blazor.Buttons;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Ixlalix.License.Shared.Model.License;
-using Ixlalix.UI.Components.Common;
 using Ixlalix.UI.Service;
 
 namespace Ixlalix.UI.Components.Admin

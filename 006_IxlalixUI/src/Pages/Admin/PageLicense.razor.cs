@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Ixlalix.License.Shared.Model.License;
-using Ixlalix.Shared.Constants;
+using static Ixlalix.Shared.Constants;
 using Ixlalix.Shared.Helpers;
 using Ixlalix.Shared.Service;
 using Ixlalix.UI.Components;
