@@ -69,7 +69,7 @@ namespace Ixlalix.Service.Services
                 ViewType.MasterMeasures              => model.MasterMeasures,
                 ViewType.MasterDimensions            => model.MasterDimensions,
                 ViewType.Memory                      => [model.Memory.ToView()],
-                ViewType.SyntheticFieldDetails       => model.TableFields.Where(x => x.KeyType != KeyType.None)
+                ViewType.SyntheticFieldDetails       => model.TableFields.Where(x => x.KeyType != Qlik.Engine.KeyType.NOT_KEY)
                                                             .Select(x => x.ToView()),
                 ViewType.OverviewUsage               => [model.KpiView],
                 ViewType.RibbonSummary               => GetRibonBucketCounts(model),
@@ -279,7 +279,7 @@ namespace Ixlalix.Service.Services
         {
             try
             {
-                return System.Reflection.Assembly.GetExecutingAssembly().GetEmbeddedResourceString("README.md");
+                return Util.GetEmbeddedResourceString(System.Reflection.Assembly.GetExecutingAssembly(), "README.md");
             }
             catch (Exception ex)
             {
@@ -375,7 +375,7 @@ namespace Ixlalix.Service.Services
                 IMetaBaseViewModel? refView = MapMetaBaseToViewModel(reference.MetaEntity);
                 // MapMetaBaseToViewModel returns null for meta types not listed in its switch, and
                 // the result is passed on as it is.
-                details.Add(refView.AsProperties(Sources[0]));
+                details.Add(DetailComposer.AsProperties(refView, Sources[0]));
             }
             return details;
 

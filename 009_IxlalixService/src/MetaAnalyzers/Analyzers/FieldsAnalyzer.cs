@@ -44,7 +44,7 @@ public static class FieldsAnalyzer
                     // = 9 bytes. A field found in no table gets 0.
                     field.IndexBytes = (long)Math.Ceiling(field.PointerBits * (double)metaFieldsGroup.Where(x => x?.Field == field.Name).Select(x => x.Sum).FirstOrDefault() / 8d);
                     field.TotalBytes = field.ByteSize + field.IndexBytes;
-                    field.KeyCount = model.TableFields.Count(x => x?.FieldName == field.Name && x.KeyType != KeyType.NONE);
+                    field.KeyCount = model.TableFields.Count(x => x?.FieldName == field.Name && x.KeyType != Qlik.Engine.KeyType.NOT_KEY);
                     // Each table where the field is a key counts as one use, so key fields are
                     // marked used in AnalyzePost.
                     field.IncrementUseCount(field.KeyCount);

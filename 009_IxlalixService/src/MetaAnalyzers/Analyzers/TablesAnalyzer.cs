@@ -46,7 +46,7 @@ public static class TablesAnalyzer
                     obj.NonKeyUseCount = totalBitsNeeded.Where(x => x?.Table == obj.Name).Select(x => x.Sum).FirstOrDefault();
 
                     obj.TableFields = model.TableFields.Where(x => x?.TableName == obj.Name).ToList();
-                    obj.KeyCount = obj.TableFields.Count(x => x.KeyType != Ixlalix.Shared.Enums.KeyType.None);
+                    obj.KeyCount = obj.TableFields.Count(x => x.KeyType != Qlik.Engine.KeyType.NOT_KEY);
                     // A table without key fields counts as an island only when the model holds
                     // more than one table.
                     obj.IsIsland = obj.KeyCount == 0 && model.Tables.Count > 1;
