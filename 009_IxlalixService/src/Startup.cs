@@ -274,7 +274,7 @@ namespace Ixlalix.Service
                 endpoints.MapControllers();
                 endpoints.MapHub<NotificationsHub>("/api/hub");
                 // Scalar reads the same JSON that Swashbuckle serves for the v1 document.
-                endpoints.MapScalarApiReference("/swagger/v1/swagger.json", options =>
+                endpoints.MapScalarApiReference("/scalar", options =>
                 {
                     options
                         .WithTitle("IXLALIX API")

@@ -42,8 +42,8 @@ public class ServiceStatusData
         IsAlive = true;
         MachineName = Environment.MachineName;
         HostName = Dns.GetHostName();
-        // Falls back to a placeholder when no Windows identity name is available.
-        UserName = WindowsIdentity.GetCurrent()?.Name ?? "????";
+        // Falls back to a placeholder when no user name is available; Windows identities exist only on Windows.
+        UserName = (OperatingSystem.IsWindows() ? WindowsIdentity.GetCurrent()?.Name : Environment.UserName) ?? "????";
     }
 
     public override string ToString()
