@@ -27,11 +27,13 @@ namespace Ixlalix.Shared.Model.Meta
         // Use to invoke filtering logic. Reflects MetacontentExclusionList
         public List<SheetExpressionMeta> SheetExpressions { get; set; } = new List<SheetExpressionMeta>();
 
+        [JsonConverter(typeof(ConcurrentBagConvertor<FunctionMeta>))]
         public ConcurrentBag<FunctionMeta> Functions { get; set; } = new ConcurrentBag<FunctionMeta>();
         public List<ExtensionMeta> Extensions { get; set; } = new List<ExtensionMeta>();
 
         // Should always be populated. Check for count > 0 before SDA
         // or Kpi Dashboard processing
+        [JsonConverter(typeof(ConcurrentBagConvertor<CollectorError>))]
         public ConcurrentBag<CollectorError> CollectorErrors { get; set; } = new ConcurrentBag<CollectorError>();
         public List<CalcTimeMeta> CalcTimes { get; set; } = new List<CalcTimeMeta>();
         public List<AnalysisFlag> AnalysisFlags { get; set; } = new List<AnalysisFlag>();
