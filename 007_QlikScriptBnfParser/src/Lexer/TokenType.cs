@@ -75,5 +75,25 @@ public enum TokenType
     Ampersand,
 
     /// <summary>Unknown/unrecognized token</summary>
-    Unknown
+    Unknown,
+
+    // Kinds the UI's script colorizer (006) names; the lexer does not produce them.
+    Function,
+    BinaryString,
+    NumberIntegerValue,
+    NumberFloatValue,
+    NumberHexadecimalValue,
+    Dot,
+    Variable,
+
+    // Names the UI's script colorizer (006) uses for the kinds above.
+    EOF = EndOfFile,
+    WhiteSpace = Whitespace,
+    Comment = LineComment,
+    NumberActualValue = Number,
+    DollarSignExpansion = DollarExpansion,
+    ComparisonOperator = Comparison,
+    OpenArgument = LeftParen,
+    CloseArgument = RightParen,
+    Assignment = Equals
 }

@@ -16,5 +16,18 @@ public enum LicenseStatus
     MACHINE_LIMIT_EXCEEDED,
     USAGE_COUNT_EXCEEDED,
     STALE,
-    InvalidFingerPrint
+    InvalidFingerPrint,
+    Blocked,
+    Revoked,
+    // Names the UI (006) uses for the states above.
+    None = NOT_VALIDATED,
+    Valid = VALID,
+    Active = VALID,
+    Invalid = INVALID,
+    NotFound = NOT_FOUND,
+    Expired = EXPIRED,
+    Suspended = SUSPENDED,
+    CantConnect = ERROR,
+    MachineLimitExceeded = MACHINE_LIMIT_EXCEEDED,
+    LicenseExpired = STALE
 }

@@ -11,5 +11,11 @@ public enum LicenseTier
     ENTERPRISE,
     Community = NONE,
     Standard = DESKTOP,
-    Enterprise = ENTERPRISE
+    Enterprise = ENTERPRISE,
+    Trial,
+    // Names the UI (006) uses for the tiers above.
+    Unlicensed = NONE,
+    Basic = NONE,
+    Paid = DESKTOP,
+    Pro = ENTERPRISE
 }
