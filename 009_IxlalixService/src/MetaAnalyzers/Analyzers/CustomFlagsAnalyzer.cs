@@ -78,23 +78,24 @@ public static class CustomFlagsAnalyzer
     }
 
     /// <summary>
-    /// Returns null for names it does not know, which the caller reports as unsupported;
-    /// single-object types are wrapped in a one-item sequence.
+    /// Names are the meta type names that CustomFlagPropertyDiscovery offers (and GetMetaType
+    /// resolves). Returns null for names it does not know, which the caller reports as
+    /// unsupported; single-object types are wrapped in a one-item sequence.
     /// </summary>
     private static IEnumerable<MetaBase>? GetMetaObjects(MetaModel model, string targetMetaType) => targetMetaType switch
     {
-        "Table" => model.Tables,
-        "Field" => model.Fields,
-        "Variable" => model.Variables,
-        "Sheet" => model.Sheets,
-        "Script" => [model.Script],
-        "Bookmark" => model.Bookmarks,
-        "DimensionMeta" => model.MasterDimensions,
-        "MeasureMeta" => model.MasterMeasures,
-        "AppInfo" => model.AppInfo is null ? Array.Empty<AppInfoMeta>() : [model.AppInfo],
+        "TableMeta" => model.Tables,
+        "FieldMeta" => model.Fields,
+        "VariableMeta" => model.Variables,
+        "SheetMeta" => model.Sheets,
+        "ScriptMeta" => [model.Script],
+        "BookmarkMeta" => model.Bookmarks,
+        "MasterDimensionMeta" => model.MasterDimensions,
+        "MasterMeasureMeta" => model.MasterMeasures,
+        "AppInfoMeta" => model.AppInfo is null ? Array.Empty<AppInfoMeta>() : [model.AppInfo],
         "LineageMeta" => model.Lineage?.LineageMetas,
-        "TableFields" => model.TableFields,
-        "VizObjects" => model.VizObjects,
+        "TableFieldMeta" => model.TableFields,
+        "VizObjectMeta" => model.VizObjects,
         _ => null
     };
 
