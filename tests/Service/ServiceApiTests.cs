@@ -1,0 +1,74 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Sockets;
+using System.Text;
+using Ixlalix.Service;
+using Ixlalix.Shared.Persistence;
+using Ixlalix.Shared.Protection;
+using Microsoft.Extensions.Hosting;
+
+namespace Ixlalix.Tests.Service;
+
+/// <summary>
+/// The service as Program/Startup join it, started on a free loopback port with its settings in a
+/// folder of its own (XDG_DATA_HOME, so these run in the collection that runs alone).
+/// </summary>
+[Collection("XdgDataHome")]
+public class ServiceApiTests
+{
+    public ServiceApiTests()
+    {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("ixlalix-service-tests").FullName);
+    }
+
+    private static async Task<(IHost Host, HttpClient Client)> StartService()
+    {
+        NLog.LogManager.Configuration ??= new NLog.Config.LoggingConfiguration();
+
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+
+        var config = ConfigurationRepository.GetConfiguration();
+        config.ApiPort = port;
+        config.ApiAuth = true;
+        ConfigurationRepository.SaveConfiguration(config);
+
+        var host = Program.CreateHostBuilder(["--console"]).Build();
+        await host.StartAsync();
+        return (host, new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") });
+    }
+
+    [Fact]
+    public async Task Ping_answers()
+    {
+        var (host, client) = await StartService();
+        using (host)
+        {
+            var response = await client.GetAsync("/api/v1/collectors/ping");
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            await host.StopAsync();
+        }
+    }
+
+    [Fact]
+    public async Task Protected_route_needs_an_enabled_api_key()
+    {
+        var token = ApiProtection.GenerateUserApiKey("test", DateTime.UtcNow.AddDays(1));
+        var keyId = ConfigurationRepository.GetApiConfiguration().ApiKeys.Single(k => k.Token == token).Id;
+        var (host, client) = await StartService();
+        using (host)
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/v1/apikeys")).StatusCode);
+
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("/api/v1/apikeys")).StatusCode);
+
+            var disable = new StringContent("{\"enabled\":false}", Encoding.UTF8, "application/json");
+            Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"/api/v1/apikeys/{keyId}", disable)).StatusCode);
+            Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("/api/v1/apikeys")).StatusCode);
+            await host.StopAsync();
+        }
+    }
+}
