@@ -348,7 +348,7 @@ public class CollectorService : ICollectorService
                 _collectionRepository.ImportCollection(collectorId, modelStream, archiveStream).GetAwaiter().GetResult();
                 _collectionRepository.UpdateCollector(collector).GetAwaiter().GetResult();
                 
-                var message = $"Import Collection {collectorId} of app {Collector(collectorId).AppName} was successful";
+                var message = $"Success: Import Collection {collectorId} of app {Collector(collectorId).AppName} was successful";
                 _logger.LogInformation(message);
                 return new CommandResponse(message, collectorId);
             }
