@@ -21,3 +21,13 @@ namespace Ixlalix.UI.Pages.Analyze
 {
     public partial class PageApplist : ComponentBase { }
 }
+
+namespace Ixlalix.UI.Components
+{
+    public partial class ExpressionComplexityScoreTable : ComponentBase { }
+}
+
+namespace Ixlalix.UI.Components.Dialogs
+{
+    public partial class AnalysisScoreBreakdownTableDialog : ComponentBase { }
+}

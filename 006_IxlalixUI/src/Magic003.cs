@@ -222,4 +222,13 @@ internal sealed class UserBaseUpgradeService : IHostedService
 internal static class LoggerHolder
 {
     static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
+
+    /// <summary>The minimum level of the UI log (the logLevel variable its rules read).</summary>
+    public static string GetMinLogLevel() => NLog.LogManager.Configuration?.Variables["logLevel"]?.Render(NLog.LogEventInfo.CreateNullEvent());
+
+    public static void SetMinLogLevel(string level)
+    {
+        NLog.LogManager.Configuration.Variables["logLevel"] = NLog.LogLevel.FromString(level).Name;
+        NLog.LogManager.ReconfigExistingLoggers();
+    }
 }

@@ -185,7 +185,7 @@ public class Startup
         if (ixlalixConfiguration.RepoType == "LiteDB")
         {
             logger.Info("Connecting to LiteDB repository");
-            services.AddDbContext<UiRepoContext>(optionsAction: null);
+            services.AddDbContext<UiRepoContext>(optionsAction: (Action<Microsoft.EntityFrameworkCore.DbContextOptionsBuilder>)null);
             services.AddScoped<IUiRepository, UiRepository>();
         }
         else
@@ -195,7 +195,7 @@ public class Startup
         }
 
         // Configure the User and Setting Repository
-        services.AddDbContext<UserRepoContext>(optionsAction: null);
+        services.AddDbContext<UserRepoContext>(optionsAction: (Action<Microsoft.EntityFrameworkCore.DbContextOptionsBuilder>)null);
         services.AddScoped<IUserRepository, UserRepository>();
 
         services.AddSingleton(Configuration);

@@ -13,6 +13,11 @@ namespace Ixlalix.UI
         public const string MenuIconStyle = "fal";
 
         /// <summary>
+        /// CSS class that gives a grid the page's remaining height.
+        /// </summary>
+        public const string GridHeight = "grid-height";
+
+        /// <summary>
         /// Default width for numeric columns in Grid at 200% zoom
         /// </summary>
         public const string GridNumericColumnWidth = "120";

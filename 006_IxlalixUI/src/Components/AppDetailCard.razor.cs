@@ -24,7 +24,7 @@ public class AppDetailCard : ComponentBase
 
         // Only the first row of each view is used; an empty result leaves the field null and every
         // row then shows an empty value through the null-conditional access.
-        _appInfo = (await _analysisService.GetViewAsync<AppInfoViewModel>(CollectorId, excludeInternalTables: true)).FirstOrDefault();
+        _appInfo = (await _analysisService.GetViewAsync<AppInfoViewModel>(CollectorId, false)).FirstOrDefault();
         _appKpis = (await _analysisService.GetViewAsync<KpiViewModel>(CollectorId, false)).FirstOrDefault();
         _loaded = true;
     }

@@ -92,7 +92,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 		{
 			builder.OpenComponent<ViewItemDetail>(22);
 			builder.AddComponentParameter(23, "DetailMetaIds", DetailMetaIds);
-			builder.AddComponentParameter(24, "OnClosingDetail", EventCallback.Factory.Create(this, new Action(OnCloseItemDetail)));
+			builder.AddComponentParameter(24, "OnClosingDetail", EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
 			builder.AddComponentReferenceCapture(25, component => ItemDetailsDialog = (ViewItemDetail)component);
 			builder.CloseComponent();
 		}
@@ -108,7 +108,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 		builder.AddComponentParameter(3, "OnContextMenuClick", EventCallback.Factory.Create<ContextMenuClickEventArgs<DimensionViewModel>>(this, OnContextMenuClick));
 		// Excel export goes through ExcelQueryCellInfoHandler cell by cell, so exported values can
 		// differ from what the grid shows.
-		builder.AddComponentParameter(4, "ExcelQueryCellInfoEvent", new Action<ExcelQueryCellInfoEventArgs<DimensionViewModel>>(ExcelQueryCellInfoHandler));
+		builder.AddComponentParameter(4, "ExcelQueryCellInfoEvent", new System.Action<ExcelQueryCellInfoEventArgs<DimensionViewModel>>(ExcelQueryCellInfoHandler));
 		// Load, ActionBegin and ActionComplete are bound to handlers in the shared base grid
 		// class, which manages paging, sorting and filter state.
 		builder.AddComponentParameter(5, "Load", EventCallback.Factory.Create<object>(this, new Func<Task>(GridOnLoad)));

@@ -56,7 +56,7 @@ namespace Ixlalix.UI.Components
                 20, GridContextMenuItems,
                 21, true,
                 22, new RenderFragment(BuildGridContent),
-                202, new Action<SfGrid<FieldViewModel>>(CaptureDataGrid));
+                202, new System.Action<SfGrid<FieldViewModel>>(CaptureDataGrid));
             builder.CloseElement();
 
             // The detail dialog exists only while DetailMetaIds is set. Clearing the ids, which
@@ -66,7 +66,7 @@ namespace Ixlalix.UI.Components
             {
                 builder.OpenComponent<ViewItemDetail>(203);
                 builder.AddComponentParameter(204, StringTable.bhg(-874728092), DetailMetaIds);
-                builder.AddComponentParameter(205, StringTable.bhg(-874728102), EventCallback.Factory.Create(this, new Action(OnCloseItemDetail)));
+                builder.AddComponentParameter(205, StringTable.bhg(-874728102), EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
                 builder.AddComponentReferenceCapture(206, CaptureItemDetailsDialog);
                 builder.CloseComponent();
             }
@@ -87,7 +87,7 @@ namespace Ixlalix.UI.Components
             builder.AddMarkupContent(25, StringTable.bhg(-874729636));
 
             builder.OpenComponent<GridEvents<FieldViewModel>>(26);
-            builder.AddComponentParameter(27, StringTable.bhg(-874728137), EventCallback.Factory.Create<ContextMenuClickEventArgs<FieldViewModel>>(this, new Action<ContextMenuClickEventArgs<FieldViewModel>>(OnContextMenuClick)));
+            builder.AddComponentParameter(27, StringTable.bhg(-874728137), EventCallback.Factory.Create<ContextMenuClickEventArgs<FieldViewModel>>(this, new System.Action<ContextMenuClickEventArgs<FieldViewModel>>(OnContextMenuClick)));
             // The load handler is wrapped as EventCallback<object>. The Func<Task> overload is
             // used, so the event argument is ignored.
             builder.AddComponentParameter(28, StringTable.bhg(-874728172), EventCallback.Factory.Create<object>(this, new Func<Task>(GridOnLoad)));

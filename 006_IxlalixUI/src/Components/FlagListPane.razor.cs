@@ -375,7 +375,7 @@ namespace Ixlalix.UI.Components
         /// Notes are appended in order, so the last one is the latest; FormatLatestStatusNote
         /// relies on that order. The timestamp is local time.
         /// </summary>
-        private static void AddStatusNote(AnalysisFlagViewModel flag, string username, string statusChange, string note)
+        internal static void AddStatusNote(AnalysisFlagViewModel flag, string username, string statusChange, string note)
         {
             // Creates the list on first use so Add never sees null.
             var _ = flag.StatusNotes ??= new();
@@ -392,7 +392,7 @@ namespace Ixlalix.UI.Components
         /// Returns an empty string when there are no notes; the note text is added after a blank
         /// line only when present.
         /// </summary>
-        private static string FormatLatestStatusNote(AnalysisFlagViewModel flag)
+        internal static string FormatLatestStatusNote(AnalysisFlagViewModel flag)
         {
             var latestNote = flag.StatusNotes?.LastOrDefault();
             if (latestNote == null) return string.Empty;

@@ -36,7 +36,7 @@ namespace Ixlalix.UI.Components
         {
             // Treats a lookup that returns its own key as having no description; a missing
             // resource returns null, which also differs from the key and so counts as present.
-            return Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Description") != BaseKey + "_Description";
+            return Ixlalix.Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Description") != BaseKey + "_Description";
         }
 
         private Position GetTooltipPosition()
@@ -69,7 +69,7 @@ namespace Ixlalix.UI.Components
             {
                 builder.OpenComponent<SfTooltip>(0);
                 builder.AddComponentParameter(1, "CssClass", "grid-header-tooltip");
-                builder.AddComponentParameter(2, "Content", Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Description"));
+                builder.AddComponentParameter(2, "Content", Ixlalix.Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Description"));
                 builder.AddComponentParameter(3, "Position", GetTooltipPosition());
                 builder.AddAttribute(4, "ChildContent", (RenderFragment)(content =>
                 {
@@ -78,7 +78,7 @@ namespace Ixlalix.UI.Components
                     // CssClass is added last, so a null value leaves a trailing space in the class
                     // list.
                     content.AddAttribute(7, "class", "grid-header " + GetTextAlignClass() + " " + GetTooltipIcon() + " " + CssClass);
-                    content.AddContent(8, Label ?? Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Label"));
+                    content.AddContent(8, Label ?? Ixlalix.Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Label"));
                     content.CloseElement();
                 }));
                 builder.CloseComponent();
@@ -86,7 +86,7 @@ namespace Ixlalix.UI.Components
             }
             builder.OpenElement(9, "span");
             builder.AddAttribute(10, "class", "grid-header " + GetTextAlignClass() + " " + CssClass);
-            builder.AddContent(11, Label ?? Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Label"));
+            builder.AddContent(11, Label ?? Ixlalix.Shared.Resources.MetaPropertyResources.ResourceManager.GetString(BaseKey + "_Label"));
             builder.CloseElement();
         }
     }

@@ -37,14 +37,14 @@ public class IxlalixGridToolbar<TItem> : ComponentBase
 	/// </summary>
 	private async Task OnExportClicked(MenuEventArgs args)
 	{
-		var kpiLabel = Shared.ViewModelHelpers.ViewUtil.LabelForType(typeof(TItem));
+		var kpiLabel = Ixlalix.Shared.ViewModelHelpers.ViewUtil.LabelForType(typeof(TItem));
 		var envLabel = string.Empty;
 
 		// Without a cascaded CollectorId the file name carries only the label for TItem, with no
 		// app prefix.
 		if (this.CollectorId is not null)
 		{
-			var apps = await this.AnalyzerSvc.GetViewAsync<Shared.ViewModels.AppInfoViewModel>(this.CollectorId);
+			var apps = await this.AnalyzerSvc.GetViewAsync<Ixlalix.Shared.ViewModels.AppInfoViewModel>(this.CollectorId);
 
 			var appInfo = apps.FirstOrDefault();
 			// Spaces in the app title become underscores, so a title "My App" and a label "Sales"

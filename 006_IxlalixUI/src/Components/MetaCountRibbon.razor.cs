@@ -89,7 +89,7 @@ namespace Ixlalix.UI.Components
             // for Dispose to miss.
             if (!_loaded)
             {
-                var metaCounts = await _analysisSvc.GetViewAsync<MetaCountView>(CollectorId, metaOnly: true);
+                var metaCounts = await _analysisSvc.GetViewAsync<MetaCountView>(CollectorId);
                 // Model tables are left out of the ribbon; the rest follow the numeric order of
                 // their bucket.
                 _metaCountList = metaCounts.Where(x => x.Bucket != RibbonBucket.ModelTable)

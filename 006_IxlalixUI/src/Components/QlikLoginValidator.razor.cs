@@ -73,7 +73,7 @@ namespace Ixlalix.UI.Components
             Logger.LogDebug($"<{nameof(connectionConfiguration.ConnectionType)} = {connectionConfiguration?.ConnectionType.ToString() ?? "null"}");
             // Sign-in matters only for a Qlik-login connection or a QCS connection using OAuth2
             // with user impersonation; all others return false.
-            if (connectionConfiguration!.IsQlikLogin || (connectionConfiguration.IsQcs && connectionConfiguration.QcsAuthMethod == Shared.Connection.QcsAuthMethod.OAuth2 && connectionConfiguration.QcsImpersonateUser))
+            if (connectionConfiguration!.IsQlikLogin || (connectionConfiguration.IsQcs && connectionConfiguration.QcsAuthMethod == Ixlalix.Shared.Connection.QcsAuthMethod.OAuth2 && connectionConfiguration.QcsImpersonateUser))
             {
                 bool isAuthenticated = ApplicationStateService.ApplicationState.User.QlikUser.IsAuthenticated;
                 bool connectionValidated = false;

@@ -101,8 +101,7 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
             // is copied first because cancellationSource is disposed and nulled in finally.
             parseResult = await Task.Run(() =>
             {
-                var analyzer = new Qlik.Script.ScriptLog.ScriptLogAnalyzer();
-                return analyzer.Parse(content, token);
+                return ParserService.ParseLog(content, token);
             }, token);
 
             if (parseResult.Success)

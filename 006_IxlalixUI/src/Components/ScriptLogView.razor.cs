@@ -24,7 +24,7 @@ public partial class ScriptLogView : ComponentBase
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
-        var scriptLogViews = await AnalysisService.GetViewAsync<ScriptLogViewModel>(Collector.Id, fromCache: true, kpiScope: KpiScope.CollectionOnly);
+        var scriptLogViews = await AnalysisService.GetViewAsync<ScriptLogViewModel>(Collector.Id, false, kpiScope: KpiScope.CollectionOnly);
         // With no view returned, an empty model is used, so rendering moves past the wait
         // indicator.
         _scriptLogView = scriptLogViews.FirstOrDefault() ?? new ScriptLogViewModel();

@@ -230,7 +230,7 @@ public partial class SheetsView : SfGridCommon<SheetViewModel>
         {
             __builder.OpenComponent<ViewItemDetail>(296);
             __builder.AddComponentParameter(297, "CurrentMetaIds", DetailMetaIds);
-            __builder.AddComponentParameter(298, "OnCloseDialog", EventCallback.Factory.Create(this, new Action(OnCloseItemDetail)));
+            __builder.AddComponentParameter(298, "OnCloseDialog", EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
             __builder.AddComponentReferenceCapture(299, (object __value) => { ItemDetailsDialog = (ViewItemDetail)__value; });
             __builder.CloseComponent();
         }

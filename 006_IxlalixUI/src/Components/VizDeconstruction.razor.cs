@@ -89,7 +89,7 @@ public partial class VizDeconstruction
         {
             // Only checked drilldown dimensions get a standalone calculation; other dimensions
             // keep the null result set by ResetCalculateResults.
-            if (dim.Checked && dim.Dimension.DimensionType == Shared.Enums.DimensionType.DRILLDOWN)
+            if (dim.Checked && dim.Dimension.DimensionType == Ixlalix.Shared.Enums.DimensionType.DRILLDOWN)
             {
                 var res = await CalculateDim(dim.Dimension);
                 dim.CalculateResult = res;
@@ -133,7 +133,7 @@ public partial class VizDeconstruction
         {
             // Non-drilldown definitions are cut at the first comma, so "A,B" is sent as "A".
             // Drilldown definitions are sent whole.
-            dims = DeconstructDimensions.Where(x => x.Checked).Select(x => x.Dimension.DimensionType == Shared.Enums.DimensionType.DRILLDOWN ? x.Dimension.Def : x.Dimension.Def.Split(',')[0]).ToArray();
+            dims = DeconstructDimensions.Where(x => x.Checked).Select(x => x.Dimension.DimensionType == Ixlalix.Shared.Enums.DimensionType.DRILLDOWN ? x.Dimension.Def : x.Dimension.Def.Split(',')[0]).ToArray();
         }
         // The chart filter is passed only when it is non-empty and its checkbox is still ticked.
         // An empty string means no filter.

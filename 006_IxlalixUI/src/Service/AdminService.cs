@@ -213,7 +213,7 @@ internal sealed partial class AdminService : IAdminService
         try
         {
             var restClient = new RestClient(Ixlalix.Shared.Persistence.ConfigurationRepository.GetConfiguration().ApiBaseAddress ?? string.Empty);
-            restClient.Authenticator = new JwtAuthenticator(Shared.Protection.ApiProtection.GenerateInternalToken());
+            restClient.Authenticator = new JwtAuthenticator(Ixlalix.Shared.Protection.ApiProtection.GenerateInternalToken());
             var fileArray = new Byte[infile.Size];
             int bytesRead;
             int currentFileLocation = 0, remainingBytes = (int)infile.Size;

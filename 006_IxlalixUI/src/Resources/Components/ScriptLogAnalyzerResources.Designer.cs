@@ -463,5 +463,6 @@ namespace Ixlalix.UI.Resources.Components {
                 return ResourceManager.GetString("Title_WildcardLoad", resourceCulture);
             }
         }
+        public static string JsScrollToError => ResourceManager.GetString(nameof(JsScrollToError), resourceCulture);
     }
 }

@@ -31,5 +31,16 @@ namespace Ixlalix.UI.Resources.Pages.Admin {
         public static string Tab_ServiceStatus => ResourceManager.GetString(nameof(Tab_ServiceStatus), Culture);
         public static string Tab_SslCertificates => ResourceManager.GetString(nameof(Tab_SslCertificates), Culture);
         public static string Tab_SupportFiles => ResourceManager.GetString(nameof(Tab_SupportFiles), Culture);
+        public static string SslCert_Label_Expiration => ResourceManager.GetString(nameof(SslCert_Label_Expiration), Culture);
+        public static string SslCert_Label_FriendlyName => ResourceManager.GetString(nameof(SslCert_Label_FriendlyName), Culture);
+        public static string SslCert_Label_Heading => ResourceManager.GetString(nameof(SslCert_Label_Heading), Culture);
+        public static string SslCert_Label_Issuer => ResourceManager.GetString(nameof(SslCert_Label_Issuer), Culture);
+        public static string SslCert_Label_SerialNumber => ResourceManager.GetString(nameof(SslCert_Label_SerialNumber), Culture);
+        public static string SslCert_Label_ServerAuth => ResourceManager.GetString(nameof(SslCert_Label_ServerAuth), Culture);
+        public static string SslCert_Label_SslTestResult => ResourceManager.GetString(nameof(SslCert_Label_SslTestResult), Culture);
+        public static string SslCert_Label_Subject => ResourceManager.GetString(nameof(SslCert_Label_Subject), Culture);
+        public static string SslCert_Label_Thumbprint => ResourceManager.GetString(nameof(SslCert_Label_Thumbprint), Culture);
+        public static string SslCert_Label_Valid => ResourceManager.GetString(nameof(SslCert_Label_Valid), Culture);
+        public static string SupportPackage_Button_CreatePackage_Label => ResourceManager.GetString(nameof(SupportPackage_Button_CreatePackage_Label), Culture);
     }
 }

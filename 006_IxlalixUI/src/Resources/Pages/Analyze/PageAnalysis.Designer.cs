@@ -790,5 +790,33 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
         ///   Localized string: Note: This app is currently displayed because the 'Show imported apps' preference is enabled. Policy overrides and prioritization rules configured in Qlik Sense do not apply to imported apps.
         /// </summary>
         public static string Label_NotCollectedPolicyImported => ResourceManager.GetString(nameof(Label_NotCollectedPolicyImported), resourceCulture);
+        public static string Header_MemoryConsumption => ResourceManager.GetString(nameof(Header_MemoryConsumption), resourceCulture);
+        public static string Label_UsageOfResourcesDuringReload => ResourceManager.GetString(nameof(Label_UsageOfResourcesDuringReload), resourceCulture);
+        public static string Viz_Dimension_Header_Cardinal => ResourceManager.GetString(nameof(Viz_Dimension_Header_Cardinal), resourceCulture);
+        public static string Viz_Dimension_Header_Def => ResourceManager.GetString(nameof(Viz_Dimension_Header_Def), resourceCulture);
+        public static string Viz_Dimension_Header_IsMaster => ResourceManager.GetString(nameof(Viz_Dimension_Header_IsMaster), resourceCulture);
+        public static string Viz_Dimension_Header_Label => ResourceManager.GetString(nameof(Viz_Dimension_Header_Label), resourceCulture);
+        public static string Viz_Expression_Header_Def => ResourceManager.GetString(nameof(Viz_Expression_Header_Def), resourceCulture);
+        public static string Viz_Expression_Header_IsMaster => ResourceManager.GetString(nameof(Viz_Expression_Header_IsMaster), resourceCulture);
+        public static string Viz_Expression_Header_Label => ResourceManager.GetString(nameof(Viz_Expression_Header_Label), resourceCulture);
+        public static string Viz_Expression_Header_SettingsLocation => ResourceManager.GetString(nameof(Viz_Expression_Header_SettingsLocation), resourceCulture);
+        public static string Viz_Header_CalcConditionUnfulfilled => ResourceManager.GetString(nameof(Viz_Header_CalcConditionUnfulfilled), resourceCulture);
+        public static string Viz_Header_CalcTime => ResourceManager.GetString(nameof(Viz_Header_CalcTime), resourceCulture);
+        public static string Viz_Header_ContextSetExpression => ResourceManager.GetString(nameof(Viz_Header_ContextSetExpression), resourceCulture);
+        public static string Viz_Header_Id => ResourceManager.GetString(nameof(Viz_Header_Id), resourceCulture);
+        public static string Viz_Header_IsMaster => ResourceManager.GetString(nameof(Viz_Header_IsMaster), resourceCulture);
+        public static string Viz_Header_LibraryId => ResourceManager.GetString(nameof(Viz_Header_LibraryId), resourceCulture);
+        public static string Viz_Header_NumOfColumns => ResourceManager.GetString(nameof(Viz_Header_NumOfColumns), resourceCulture);
+        public static string Viz_Header_NumOfRows => ResourceManager.GetString(nameof(Viz_Header_NumOfRows), resourceCulture);
+        public static string Viz_Header_SheetName => ResourceManager.GetString(nameof(Viz_Header_SheetName), resourceCulture);
+        public static string Viz_Header_StateName => ResourceManager.GetString(nameof(Viz_Header_StateName), resourceCulture);
+        public static string Viz_Header_Title => ResourceManager.GetString(nameof(Viz_Header_Title), resourceCulture);
+        public static string Viz_Header_Type => ResourceManager.GetString(nameof(Viz_Header_Type), resourceCulture);
+        public static string Viz_Header_UseCountBase => ResourceManager.GetString(nameof(Viz_Header_UseCountBase), resourceCulture);
+        public static string Viz_Header_VizClass => ResourceManager.GetString(nameof(Viz_Header_VizClass), resourceCulture);
+        public static string Warn_DescriptionPotentialCSV => ResourceManager.GetString(nameof(Warn_DescriptionPotentialCSV), resourceCulture);
+        public static string Warn_DescriptionPotentiallyXSS => ResourceManager.GetString(nameof(Warn_DescriptionPotentiallyXSS), resourceCulture);
+        public static string Warn_DescriptionSanitized => ResourceManager.GetString(nameof(Warn_DescriptionSanitized), resourceCulture);
+        public static string Warning_AppWasNotReloaded => ResourceManager.GetString(nameof(Warning_AppWasNotReloaded), resourceCulture);
     }
 }

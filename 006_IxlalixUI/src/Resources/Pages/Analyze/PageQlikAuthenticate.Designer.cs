@@ -82,5 +82,7 @@ namespace Ixlalix.UI.Resources.Pages.Analyze {
                 return ResourceManager.GetString("Text_LoginToIxlalix", resourceCulture);
             }
         }
+        public static string Error_NoConnection => ResourceManager.GetString(nameof(Error_NoConnection), resourceCulture);
+        public static string Text_Login_WindowAuthentication => ResourceManager.GetString(nameof(Text_Login_WindowAuthentication), resourceCulture);
     }
 }
