@@ -22,7 +22,7 @@ namespace Syncfusion.Blazor.Grids
 
     public class FilterSettings
     {
-        public Operator Operator { get; set; } = Operator.StartsWith;
+        public Operator? Operator { get; set; }
     }
 
     public class GridFilterColumn
@@ -879,20 +879,22 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public RenderFragment<object>? DisplayTemplate { get; set; }
         [Parameter] public RenderFragment<object>? EditTemplate { get; set; }
 
-        private bool _registered;
+        private bool? _lastVisible;
 
         public override async Task SetParametersAsync(ParameterView parameters)
         {
-            // Visibility changed by the column chooser or ShowColumns/HideColumns outlives re-renders.
+            // Visibility changed by the column chooser or ShowColumns/HideColumns outlives re-renders
+            // that pass the same Visible as before.
             var visible = Visible;
             await base.SetParametersAsync(parameters);
-            if (_registered) Visible = visible;
+            var given = Visible;
+            if (_lastVisible == given) Visible = visible;
+            _lastVisible = given;
         }
 
         protected override void OnInitialized()
         {
             Grid?.Register(g => g.Columns.Add(this));
-            _registered = true;
         }
 
         public void Dispose() => Grid?.Columns.Remove(this);
