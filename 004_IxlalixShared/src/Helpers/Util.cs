@@ -278,6 +278,20 @@ namespace Ixlalix.Shared.Helpers
             return obj.GetType().InvokeMember(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod, null, obj, args);
         }
 
+        /// <summary>
+        /// Appends the text of a log file to result; a ".gz" file is decompressed first. The file
+        /// may still be open for writing by the logger.
+        /// </summary>
+        public static void UnzipFile(string filePath, ref string result)
+        {
+            using var file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            using Stream stream = Path.GetExtension(filePath).Equals(".gz", StringComparison.OrdinalIgnoreCase)
+                ? new System.IO.Compression.GZipStream(file, System.IO.Compression.CompressionMode.Decompress)
+                : file;
+            using var reader = new StreamReader(stream);
+            result += reader.ReadToEnd();
+        }
+
         public static string GetEmbeddedResourceString(this Assembly assembly, string resourceName)
         {
             using (Stream resourceStream = assembly.GetManifestResourceStream(resourceName))

@@ -118,5 +118,35 @@ namespace Ixlalix.Shared.Resources {
                 return ResourceManager.GetString("Value.Label", resourceCulture);
             }
         }
+
+        public static string Text_Loading_a_published_Qlik_Sense_App {
+            get {
+                return ResourceManager.GetString("Text.Loading_a_published_Qlik_Sense_App", resourceCulture);
+            }
+        }
+
+        public static string Text_Loading_a_Qlik_Sense_App {
+            get {
+                return ResourceManager.GetString("Text.Loading_a_Qlik_Sense_App", resourceCulture);
+            }
+        }
+
+        public static string Text_Reload_Simulation {
+            get {
+                return ResourceManager.GetString("Text.Reload_Simulation", resourceCulture);
+            }
+        }
+
+        public static string Text_Selected_one_app {
+            get {
+                return ResourceManager.GetString("Text.Selected_one_app", resourceCulture);
+            }
+        }
+
+        public static string Total_Label {
+            get {
+                return ResourceManager.GetString("Total.Label", resourceCulture);
+            }
+        }
     }
 }

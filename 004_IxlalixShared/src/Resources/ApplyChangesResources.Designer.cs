@@ -202,5 +202,23 @@ namespace Ixlalix.Shared.Resources {
                 return ResourceManager.GetString("Text.UnexpectedCurrentValue", resourceCulture);
             }
         }
+
+        public static string Error_RetrieveCohorts {
+            get {
+                return ResourceManager.GetString("Error.RetrieveCohorts", resourceCulture);
+            }
+        }
+
+        public static string Label_Success {
+            get {
+                return ResourceManager.GetString("Label.Success", resourceCulture);
+            }
+        }
+
+        public static string Label_Fail {
+            get {
+                return ResourceManager.GetString("Label.Fail", resourceCulture);
+            }
+        }
     }
 }

@@ -293,5 +293,11 @@ namespace Ixlalix.Shared.Resources {
                 return ResourceManager.GetString("UserName", resourceCulture);
             }
         }
+
+        public static string FilterClear {
+            get {
+                return ResourceManager.GetString("FilterClear", resourceCulture);
+            }
+        }
     }
 }

@@ -2652,5 +2652,17 @@ namespace Ixlalix.Shared.Resources {
                 return ResourceManager.GetString("Viz.VizClass.Label", resourceCulture);
             }
         }
+
+        public static string General_Flag {
+            get {
+                return ResourceManager.GetString("General.Flag", resourceCulture);
+            }
+        }
+
+        public static string Table_HasLabel {
+            get {
+                return ResourceManager.GetString("Table.HasLabel", resourceCulture);
+            }
+        }
     }
 }

@@ -11,6 +11,11 @@ namespace Ixlalix.Shared.ViewModels
 	/// </summary>
 	public class DimensionViewModel : MetaBaseViewModel
 	{
+        /// <summary>
+        /// Meta id type of the master items these views stand for.
+        /// </summary>
+        public static MetaIdViewModel GetMetaId => new() { Type = "MasterDimensionMeta" };
+
         [Display(Name = "Master Dimension", GroupName = "FlagDetail")]
         public bool IsMasterDimension { get; set; }
         [Display(Name = "In Master Library", AutoGenerateField = false)]

@@ -11,6 +11,11 @@ namespace Ixlalix.Shared.ViewModels
 	/// </summary>
 	public class ExpressionViewModel : MetaBaseViewModel, IParseableExpressionViewModel
 	{
+        /// <summary>
+        /// Meta id type of the master items these views stand for.
+        /// </summary>
+        public static MetaIdViewModel GetMetaId => new() { Type = "MasterMeasureMeta" };
+
         [Display(Name = "Master Measure", GroupName = "FlagDetail")]
         public bool IsMasterMeasure => LibraryId != null && LibraryId.Length > 0;
         [Display(Name = "In Master Library", AutoGenerateField = false)]

@@ -18,6 +18,15 @@ public class ProposedPropertyChange
     public NxPatch Patch { get; init; }
     public bool Enabled = true;
 
+    /// <summary>
+    /// Labels (by name) of the property a value change applies to.
+    /// </summary>
+    public enum ChangeValueProperty
+    {
+        Expression,
+        Library_Id
+    }
+
     public ProposedPropertyChange() { }
 
     public ProposedPropertyChange GetUndoChange()
