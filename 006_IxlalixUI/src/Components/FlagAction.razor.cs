@@ -108,23 +108,23 @@ public partial class FlagAction : ComponentBase
             switch (type)
             {
                 case AnalysisFlagType.ExpressionContainsSet:
-                    return new[] { nameof(Expression.Value) };
+                    return new[] { "Value" };
                 case AnalysisFlagType.HardCoded:
-                    return new[] { nameof(Expression.Value) };
+                    return new[] { "Value" };
                 case AnalysisFlagType.ExpressionMissingIndentation:
-                    return new[] { nameof(Expression.Value) };
+                    return new[] { "Value" };
                 case AnalysisFlagType.MeasureWithIndentation:
-                    return new[] { nameof(MasterMeasure.MetaDescription), nameof(MasterMeasure.Value) };
+                    return new[] { "MetaDescription", "Value" };
                 case AnalysisFlagType.DimensionWithIndentation:
-                    return new[] { nameof(MasterDimension.MetaDescription) };
+                    return new[] { "MetaDescription" };
                 case AnalysisFlagType.MeasureUsesRange:
-                    return new[] { nameof(MasterMeasure.Value) };
+                    return new[] { "Value" };
                 case AnalysisFlagType.ObjectExpressionWithIndentation:
-                    return new[] { nameof(Expression.MetaDescription), nameof(Expression.Value) };
+                    return new[] { "MetaDescription", "Value" };
                 case AnalysisFlagType.ExpressionWithIndentation:
-                    return new[] { nameof(Expression.MetaDescription) };
+                    return new[] { "MetaDescription" };
                 case AnalysisFlagType.ObjectExpressionUsesRange:
-                    return new[] { nameof(Expression.Value) };
+                    return new[] { "Value" };
                 default:
                     return new string[0];
             }

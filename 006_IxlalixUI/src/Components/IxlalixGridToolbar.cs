@@ -37,7 +37,7 @@ public class IxlalixGridToolbar<TItem> : ComponentBase
 	/// </summary>
 	private async Task OnExportClicked(MenuEventArgs args)
 	{
-		var kpiLabel = Ixlalix.Shared.ViewModelHelpers.ViewUtil.LabelForType(typeof(TItem));
+		var kpiLabel = ViewUtil.LabelForType(typeof(TItem));
 		var envLabel = string.Empty;
 
 		// Without a cascaded CollectorId the file name carries only the label for TItem, with no

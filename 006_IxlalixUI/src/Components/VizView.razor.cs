@@ -5,6 +5,8 @@ using Ixlalix.UI.Components.DropdownItems;
 using Ixlalix.UI.Resources.Pages.Analyze;
 using Ixlalix.Shared.Resources;
 using Syncfusion.Blazor.Grids;
+using Syncfusion.Blazor.DropDowns;
+using VizObject = Ixlalix.Shared.ViewModels.VizObjectViewModel;
 
 namespace Ixlalix.UI.Components;
 
@@ -20,6 +22,14 @@ public partial class VizView : SfGridCommon<VizObjectViewModel>
     }
 
     private List<DropdownItem>? itemDef;
+    private List<DropdownItem>? itemTypes;
+    private List<DropdownItem>? itemBooleans;
+    private List<DropdownItem>? itemVisibility;
+    private List<DropdownItem>? itemStates;
+    private SfDropDownList<string, DropdownItem>? ColumnInfo;
+    private SfDropDownList<string, DropdownItem>? VisibilityColumn;
+    private SfDropDownList<string, DropdownItem>? UnfulfilledColumn;
+    private SfDropDownList<string, DropdownItem>? StateColumn;
     private GridFlagColumn? DefColumn;
     private int VizId = 0;
     private void VizIdChanged(int arg) => VizId = arg;
@@ -53,7 +63,11 @@ public partial class VizView : SfGridCommon<VizObjectViewModel>
     protected override async Task InitDropdownsAsync()
     {
         var dataset = await GetDropdownSource();
-        itemDef = DropdownListFactory.GetFlagDropdownList(nameof(VizObject.Def), dataset);
+        itemDef = DropdownListFactory.GetFlagDropdownList("Def", dataset);
+        itemTypes = DropdownListFactory.GetDropdownList(nameof(VizObject.Type), dataset);
+        itemBooleans = DropdownListFactory.GetDropdownList("Boolean", new[] { bool.TrueString, bool.FalseString });
+        itemVisibility = DropdownListFactory.GetDropdownList(nameof(VizObject.ItemVisibility), dataset);
+        itemStates = DropdownListFactory.GetDropdownList(nameof(VizObject.StateName), dataset);
     }
 
     /// <summary>
