@@ -102,10 +102,10 @@ namespace Syncfusion.Blazor.Navigations
             if (_selected >= 0 && _selected < Items.Count)
             {
                 var item = Items[_selected];
-                b.OpenRegion(19);
+                b.OpenElement(19, "div");
                 b.SetKey(item);
                 b.AddContent(20, item.ContentTemplate);
-                b.CloseRegion();
+                b.CloseElement();
             }
             b.CloseElement();
             b.CloseElement();
