@@ -18,6 +18,7 @@ namespace Syncfusion.Blazor.Grids
     public enum TextAlign { Left = 0, Right = 1, Center = 2, Justify = 3 }
     public enum SortDirection { Ascending = 0, Descending = 1 }
     public enum ColumnType { None = 0, String = 1, Number = 2, Boolean = 3, Date = 4, DateOnly = 5, TimeOnly = 6, Integer = 7, DateTime = 8, CheckBox = 9 }
+    public enum EditMode { Normal, Dialog, Batch }
     public enum AggregateType { Sum, Average, Max, Min, Count, TrueCount, FalseCount, Custom }
 
     public class FilterSettings
@@ -154,6 +155,7 @@ namespace Syncfusion.Blazor.Grids
         public GridSelectionSettings? SelectionSettings { get; set; }
         public GridTemplates? Templates { get; set; }
         public GridGroupSettings? GroupSettings { get; set; }
+        public GridEditSettings? EditSettings { get; set; }
         public GridFilterSettings FilterSettings { get; } = new();
         public List<GridSortColumn> SortColumns { get; } = new();
         public List<GridAggregateColumn> AggregateColumns { get; } = new();
@@ -400,9 +402,120 @@ namespace Syncfusion.Blazor.Grids
         private class PersistColumn { public string? Field { get; set; } public bool Visible { get; set; } }
         private class PersistState { public List<PersistColumn>? Columns { get; set; } public List<PersistColumn>? Sort { get; set; } }
 
-        public Task EndEditAsync() => RaiseComplete(new ActionEventArgs<TValue> { RequestType = Action.Save });
+        // ---- editing (GridEditSettings, toolbar items Add/Edit/Delete/Update/Cancel) --------
 
-        public Task CloseEditAsync() => RaiseComplete(new ActionEventArgs<TValue> { RequestType = Action.Cancel });
+        private TValue? _editRow;
+        private TValue? _editData;
+        private bool _editing, _adding;
+
+        public async Task AddRecordAsync()
+        {
+            if (EditSettings?.AllowAdding != true || _editing) return;
+            var args = new ActionEventArgs<TValue> { RequestType = Action.Add };
+            await RaiseBegin(args);
+            if (args.Cancel) return;
+            _editData = Activator.CreateInstance<TValue>();
+            foreach (var c in Columns.Where(c => c.DefaultValue != null && !string.IsNullOrEmpty(c.Field))) SetField(_editData, c.Field!, c.DefaultValue);
+            (_editRow, _editing, _adding) = (default, true, true);
+            await Rerender();
+        }
+
+        public async Task StartEditAsync()
+        {
+            if (EditSettings?.AllowEditing != true || _editing || _selected.Count == 0) return;
+            var row = _selected[0];
+            var args = new ActionEventArgs<TValue> { RequestType = Action.BeginEdit, Data = row, RowData = row };
+            await RaiseBegin(args);
+            if (args.Cancel) return;
+            _editData = (TValue)typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.Invoke(row, null)!;
+            (_editRow, _editing, _adding) = (row, true, false);
+            await Rerender();
+        }
+
+        /// <summary>Saves the row being edited: ActionBegin(Save) with Data the edited values and RowData the row, which may cancel.</summary>
+        public async Task EndEditAsync()
+        {
+            if (!_editing) return;
+            var args = new ActionEventArgs<TValue> { RequestType = Action.Save, Data = _editData!, RowData = _adding ? _editData! : _editRow! };
+            await RaiseBegin(args);
+            if (args.Cancel) return;
+            var row = _adding ? _editData! : _editRow!;
+            if (_adding) { if (DataSource is IList<TValue> list) list.Insert(0, row); }
+            else foreach (var prop in typeof(TValue).GetProperties().Where(x => x.CanRead && x.CanWrite && x.GetIndexParameters().Length == 0)) prop.SetValue(row, prop.GetValue(_editData));
+            (_editing, _adding, _editRow, _editData) = (false, false, default, default);
+            await Rerender();
+            await RaiseComplete(new ActionEventArgs<TValue> { RequestType = Action.Save, Data = row, RowData = row });
+        }
+
+        public async Task CloseEditAsync()
+        {
+            if (!_editing) return;
+            (_editing, _adding, _editRow, _editData) = (false, false, default, default);
+            await Rerender();
+            await RaiseComplete(new ActionEventArgs<TValue> { RequestType = Action.Cancel });
+        }
+
+        public async Task DeleteRecordAsync()
+        {
+            if (EditSettings?.AllowDeleting != true) return;
+            foreach (var row in _selected.ToList())
+            {
+                var args = new ActionEventArgs<TValue> { RequestType = Action.Delete, Data = row, RowData = row };
+                await RaiseBegin(args);
+                if (args.Cancel) continue;
+                _selected.Remove(row);
+                if (DataSource is IList<TValue> list) list.Remove(row);
+                await Rerender();
+                await RaiseComplete(new ActionEventArgs<TValue> { RequestType = Action.Delete, Data = row, RowData = row });
+            }
+        }
+
+        private static void SetField(object? target, string field, object? value)
+        {
+            var prop = target?.GetType().GetProperty(field);
+            if (prop != null && prop.CanWrite && SfUtil.TryConvert(value, prop.PropertyType, out var v)) prop.SetValue(target, v);
+        }
+
+        private Task ToolbarClick(string item) => item.ToLowerInvariant() switch
+        {
+            "add" => AddRecordAsync(),
+            "edit" => StartEditAsync(),
+            "delete" => DeleteRecordAsync(),
+            "update" => EndEditAsync(),
+            "cancel" => CloseEditAsync(),
+            "excelexport" => ExportToExcelAsync(),
+            "csvexport" => ExportToCsvAsync(),
+            _ => Task.CompletedTask,
+        };
+
+        private void BuildEditRow(RenderTreeBuilder b, List<GridColumn> cols, bool hasDetail)
+        {
+            b.OpenElement(200, "tr");
+            b.AddAttribute(201, "class", "e-editedrow");
+            if (hasDetail) { b.OpenElement(202, "td"); b.CloseElement(); }
+            foreach (var c in cols)
+            {
+                b.OpenElement(203, "td");
+                b.SetKey(c);
+                var prop = string.IsNullOrEmpty(c.Field) ? null : typeof(TValue).GetProperty(c.Field);
+                if (c.EditTemplate != null) b.AddContent(204, c.EditTemplate, _editData);
+                else if (prop == null || !prop.CanWrite || !c.AllowEditing || (c.IsPrimaryKey && !_adding)) b.AddContent(205, SfUtil.Format(SfUtil.GetValue(_editData, c.Field), c.Format));
+                else
+                {
+                    var field = c.Field!;
+                    bool isBool = (Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType) == typeof(bool);
+                    b.OpenElement(206, "input");
+                    b.AddAttribute(207, "class", "e-input");
+                    b.AddAttribute(208, "type", isBool ? "checkbox" : "text");
+                    if (isBool) b.AddAttribute(209, "checked", SfUtil.GetValue(_editData, field) is true);
+                    else b.AddAttribute(210, "value", Convert.ToString(SfUtil.GetValue(_editData, field), CultureInfo.InvariantCulture));
+                    b.AddAttribute(211, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SetField(_editData, field, e.Value)));
+                    b.CloseElement();
+                }
+                b.CloseElement();
+            }
+            b.CloseElement();
+        }
 
         public Task ExportToCsvAsync(ExcelExportProperties? properties = null)
         {
@@ -600,6 +713,29 @@ namespace Syncfusion.Blazor.Grids
             b.AddComponentParameter(7, "ChildContent", ChildContent);
             b.CloseComponent();
 
+            if (Toolbar is IEnumerable items and not string)
+            {
+                b.OpenElement(180, "div");
+                b.AddAttribute(181, "class", "e-toolbar");
+                foreach (var item in items.Cast<object>().Select(x => x?.ToString() ?? ""))
+                {
+                    if (item.Equals("Search", StringComparison.OrdinalIgnoreCase))
+                    {
+                        b.OpenElement(182, "input");
+                        b.AddAttribute(183, "class", "e-input e-search");
+                        b.AddAttribute(184, "placeholder", item);
+                        b.AddAttribute(185, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SearchAsync(e.Value?.ToString() ?? "")));
+                        b.CloseElement();
+                        continue;
+                    }
+                    b.OpenElement(186, "button");
+                    b.AddAttribute(187, "class", "e-btn");
+                    b.AddAttribute(188, "onclick", EventCallback.Factory.Create(this, () => ToolbarClick(item)));
+                    b.AddContent(189, item);
+                    b.CloseElement();
+                }
+                b.CloseElement();
+            }
             if (Templates?.ToolbarTemplate is { } tt) { b.OpenElement(8, "div"); b.AddAttribute(9, "class", "e-toolbar"); b.AddContent(10, tt, this); b.CloseElement(); }
             else if (Templates?.Toolbar is { } tb) { b.OpenElement(11, "div"); b.AddAttribute(12, "class", "e-toolbar"); b.AddContent(13, tb, this); b.CloseElement(); }
 
@@ -678,6 +814,7 @@ namespace Syncfusion.Blazor.Grids
             b.CloseElement();
 
             b.OpenElement(50, "tbody");
+            if (_editing && _adding) BuildEditRow(b, cols, hasDetail);
             object? groupKey = null;
             var groupField = GroupFields().Select(g => g.Item1).FirstOrDefault();
             for (int i = 0; i < rows.Count; i++)
@@ -701,11 +838,13 @@ namespace Syncfusion.Blazor.Grids
                         b.CloseElement();
                     }
                 }
+                if (_editing && !_adding && Equals(row, _editRow)) { BuildEditRow(b, cols, hasDetail); continue; }
                 var bound = new RowDataBoundEventArgs<TValue> { Data = row };
                 Events?.RowDataBound?.Invoke(bound);
                 b.OpenElement(57, "tr");
                 b.AddAttribute(58, "class", string.Join(" ", new[] { "e-row", IsSelected(row) ? "e-active" : null, EnableAltRow && i % 2 == 1 ? "e-altrow" : null }.Concat(bound.Row.Classes).Where(x => x != null)));
                 b.AddAttribute(59, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e => OnRowClick(row, index, e, false)));
+                if (EditSettings?.AllowEditing == true) b.AddAttribute(190, "ondblclick", EventCallback.Factory.Create(this, async () => { if (!IsSelected(row)) await OnRowClick(row, index, new MouseEventArgs(), false); await StartEditAsync(); }));
                 if (hasDetail)
                 {
                     b.OpenElement(60, "td");
@@ -871,6 +1010,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public bool AllowEditing { get; set; } = true;
         [Parameter] public bool ShowInColumnChooser { get; set; } = true;
         [Parameter] public string? LinkedPropertyName { get; set; }
+        [Parameter] public object? DefaultValue { get; set; }
         [Parameter] public FilterSettings? FilterSettings { get; set; }
         [Parameter] public FilterSettings? Filter { get; set; }
         [Parameter] public RenderFragment<object>? Template { get; set; }
@@ -948,6 +1088,18 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public RenderFragment? EmptyRecordTemplate { get; set; }
 
         protected override void OnInitialized() => Grid?.Register(g => g.Templates = this);
+    }
+
+    public class GridEditSettings : GridChildBase
+    {
+        [Parameter] public bool AllowAdding { get; set; }
+        [Parameter] public bool AllowEditing { get; set; }
+        [Parameter] public bool AllowDeleting { get; set; }
+        [Parameter] public EditMode Mode { get; set; }
+        [Parameter] public bool ShowDeleteConfirmDialog { get; set; }
+        [Parameter] public bool ShowConfirmDialog { get; set; }
+
+        protected override void OnInitialized() => Grid?.Register(g => g.EditSettings = this);
     }
 
     public class GridGroupSettings : GridChildBase
