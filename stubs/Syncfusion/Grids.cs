@@ -798,7 +798,7 @@ namespace Syncfusion.Blazor.Grids
                 {
                     b.OpenElement(44, "th");
                     b.SetKey(c);
-                    if (c.FilterTemplate != null) b.AddContent(45, c.FilterTemplate, c);
+                    if (c.FilterUi != null) b.AddContent(45, c.FilterUi, c);
                     else if (!string.IsNullOrEmpty(c.Field) && c.AllowFiltering && c.Type != ColumnType.CheckBox)
                     {
                         b.OpenElement(46, "input");
@@ -873,7 +873,7 @@ namespace Syncfusion.Blazor.Grids
                         b.AddEventStopPropagationAttribute(73, "onclick", true);
                         b.CloseElement();
                     }
-                    else if ((c.Template ?? c.DisplayTemplate) is { } t) b.AddContent(74, t, row);
+                    else if (c.CellTemplate is { } t) b.AddContent(74, t, row);
                     else b.AddContent(75, SfUtil.Format(SfUtil.GetValue(row, c.Field), c.Format));
                     b.CloseElement();
                 }
@@ -1018,6 +1018,10 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public RenderFragment<object>? FilterTemplate { get; set; }
         [Parameter] public RenderFragment<object>? DisplayTemplate { get; set; }
         [Parameter] public RenderFragment<object>? EditTemplate { get; set; }
+
+        // A column given a DisplayTemplate (the product's dropdown columns) shows it in its cells and its Template in the filter bar.
+        internal RenderFragment<object>? CellTemplate => DisplayTemplate ?? Template;
+        internal RenderFragment<object>? FilterUi => FilterTemplate ?? (DisplayTemplate != null ? Template : null);
 
         private bool? _lastVisible;
 
