@@ -10,6 +10,11 @@ namespace Ixlalix.Shared.Model.User
     {
         public string Name { get; set; }
 
+        /// <summary>
+        /// The user as the identity names it, DIRECTORY\name for directory users (Name holds both).
+        /// </summary>
+        public string NameAndDirectory => Name;
+
         public string UserCookie { get; init; } = "";
         public string ActiveConnectionId { get; set; } = "";
         public IxlalixUserBase RepoUser { get; set; }
