@@ -95,13 +95,17 @@ namespace Ixlalix.Service
                 client.Timeout = TimeSpan.FromSeconds(ixlalixConfiguration.HttpClientTimeout);
             });
 
-            services.AddControllers()
+            // The code is built with nullable annotations on; binding keeps the oblivious behaviour
+            // (a non-nullable reference property is not thereby required).
+            services.AddControllers(o => o.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true)
                 .AddJsonOptions(options =>
                 {
                     options.JsonSerializerOptions.DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull;
                     // Lets NaN and Infinity pass through JSON as named literals, which plain
                     // System.Text.Json rejects.
                     options.JsonSerializerOptions.NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals;
+                    // Parsed expression trees link each node to its parent; the parent is not written again.
+                    options.JsonSerializerOptions.ReferenceHandler = ReferenceHandler.IgnoreCycles;
                 });
 
             services.AddProblemDetails();

@@ -109,8 +109,9 @@ public partial class QixSession
 
     JObject Create(string type, JObject prop, bool session)
     {
+        // An id already in use is replaced by a new one, as the engine does.
         if ((string)prop.SelectToken("qInfo.qId") is { Length: > 0 } wanted && _app.Items.ContainsKey(wanted))
-            throw new QixException(3, "Already exists", wanted);
+            (prop = (JObject)prop.DeepClone())["qInfo"]!["qId"] = QApp.NewId();
         var it = type == "GenericObject" ? _app.AddTree(new JObject { ["qProperty"] = prop.DeepClone() }, null, session) : _app.Add(type, (JObject)prop.DeepClone(), null, session);
         it.Tag = session ? this : null;
         var r = Return(type, it);

@@ -173,10 +173,12 @@ namespace Qlik.Engine
         public GenericObject GetGenericObject(string id) => Sync(GetGenericObjectAsync(id));
 
         public async Task<GenericMeasure> GetGenericMeasureAsync(string id) =>
-            ObjectFromReturnSync<GenericMeasure>(await Call("GetMeasure", ("qId", id)).ConfigureAwait(false));
+            ObjectFromReturnSync<GenericMeasure>(await Call("GetMeasure", ("qId", id)).ConfigureAwait(false))
+            ?? throw new NullReferenceException("No measure " + id); // a missing one throws, as the callers expect
 
         public async Task<GenericDimension> GetGenericDimensionAsync(string id) =>
-            ObjectFromReturnSync<GenericDimension>(await Call("GetDimension", ("qId", id)).ConfigureAwait(false));
+            ObjectFromReturnSync<GenericDimension>(await Call("GetDimension", ("qId", id)).ConfigureAwait(false))
+            ?? throw new NullReferenceException("No dimension " + id); // a missing one throws, as the callers expect
 
         public async Task<GenericMeasure> CreateGenericMeasureAsync(GenericMeasureProperties properties) =>
             ObjectFromReturnSync<GenericMeasure>(await Call("CreateMeasure", ("qProp", properties)).ConfigureAwait(false));
