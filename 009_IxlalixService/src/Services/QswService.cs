@@ -211,8 +211,8 @@ namespace Ixlalix.Service.Services
 
     /// <summary>
     /// Routing order: a stream name wins, then the engine-rule full list (only when no appid is
-    /// given), then the plain query. A non-numeric nextPage makes int.Parse throw. A null nextPage
-    /// becomes -1, which means no limit.
+    /// given), then the plain query. A non-numeric nextPage makes int.Parse throw. A null or empty
+    /// nextPage becomes -1, which means no limit.
     /// </summary>
     public async Task<AppIdentifiersPage> GetApplist(LocationFacade locationFacade,
                                                      string appid = null,
@@ -220,7 +220,7 @@ namespace Ixlalix.Service.Services
                                                      string nextPage = null)
     {
       ValidateArgs(locationFacade);
-      var nextPageInt = nextPage == null ? -1 : int.Parse(nextPage);
+      var nextPageInt = string.IsNullOrEmpty(nextPage) ? -1 : int.Parse(nextPage);
 
       if (!string.IsNullOrEmpty(stream))
       {
