@@ -107,3 +107,8 @@ internal static class Constants
 {
     public const string LOCALSTORAGE_USER_PREFERENCES = "UserPreferences";
 }
+
+internal static class AuditActionConstants
+{
+    public const string IxlalixUserLogout = "IxlalixUserLogout";
+}

@@ -23,6 +23,9 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
     /// Runs when the base builds the view's dropdowns. It must finish before the flag column can
     /// show any items, since the list is null until then.
     /// </summary>
+    private const string ElementId = "actions-grid";
+    private IEnumerable<ActionViewModel> DataManager => Meta;
+
     protected override async Task InitDropdownsAsync()
     {
         // The flag dropdown is built from the full action source, not the current page. The

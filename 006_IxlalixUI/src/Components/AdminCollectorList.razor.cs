@@ -18,6 +18,7 @@ namespace Ixlalix.UI.Components
 {
 	public partial class AdminCollectorList : SfGridCommon<CollectorViewModel> {
 		private string Message = "";
+		private readonly List<string> Toolbar = new() { "Search" };
 		[Inject]
 		private IAdminService adminService { get; set; } = default!;
 		private bool LoadDataGrid = false;

@@ -15,7 +15,7 @@ public partial class AppAdditionalMetaCard
 
     private string _activeConnectionId()
     {
-        return ApplicationState?.User?.ActiveConnectionId ?? string.Empty;
+        return ApplicationState?.ApplicationState?.User?.ActiveConnectionId ?? string.Empty;
     }
 
     private bool _initialized = false;

@@ -176,7 +176,7 @@ public partial class ScriptLogAnalyzer : ComponentBase
             builder.AddMarkupContent(108, "\n                ");
             builder.OpenElement(109, "button");
             builder.AddAttribute(110, "class", "btn btn-outline-secondary");
-            builder.AddAttribute(111, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ProcessQueuedAsync));
+            builder.AddAttribute(111, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, GoToLineAsync));
             builder.AddAttribute(112, "title", Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Title_GoToLine);
             builder.AddContent(113, Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Button_Go);
             builder.CloseElement();
@@ -239,7 +239,7 @@ public partial class ScriptLogAnalyzer : ComponentBase
         builder.OpenElement(148, "div");
         builder.OpenElement(149, "button");
         builder.AddAttribute(150, "class", "btn btn-outline-secondary");
-        builder.AddAttribute(151, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ReloadAsync));
+        builder.AddAttribute(151, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SendScriptTextAsync));
         builder.AddAttribute(152, "title", Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Title_CopyToClipboard);
         builder.AddContent(153, Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Button_Copy);
         builder.CloseElement();

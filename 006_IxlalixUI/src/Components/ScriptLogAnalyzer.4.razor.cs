@@ -19,7 +19,7 @@ __builder.CloseElement();
             {
 __builder.OpenElement(174, "span");
 __builder.AddAttribute(175, "class", "btn-failed");
-__builder.AddAttribute(176, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ScrollToFailedStatementAsync));
+__builder.AddAttribute(176, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, CycleThroughErrorsAsync));
 __builder.AddAttribute(177, "title", Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Title_ScrollToFailed);
 __builder.AddMarkupContent(178, "<svg width=\"14\" height=\"14\" viewBox=\"0 0 16 16\" fill=\"currentColor\"><path d=\"M12.146.854a.5.5 0 0 1 .708 0l3 3a.5.5 0 0 1 0 .708l-3 3a.5.5 0 0 1-.708-.708L14.293 4.5H1.5a.5.5 0 0 1 0-1h12.793l-2.147-2.146a.5.5 0 0 1 0-.708z\"/><path d=\"M12.146.854a.5.5 0 0 1 0 .708L10.707 3H1.5a.5.5 0 0 1 0-1h9.207l1.439-1.439a.5.5 0 0 1 .708 0z\" transform=\"rotate(180 8 8)\"/></svg>");
 __builder.AddContent(179, Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Text_ExecutionFailed);

@@ -104,18 +104,17 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
 		// binder, so the shown option follows fieldSortMode.
 		__builder.SetUpdatesAttributeName("value");
 		__builder.OpenElement(562, "option");
-		// The option values are the member names from nameof, so SetSortOrder receives exactly
-		// these strings. Renaming those members changes the stored sort value, while "table" is a
-		// plain literal that does not move with any rename.
+		// The option values are the sort modes GetFieldLineages switches on, so SetSortOrder
+		// receives exactly these strings.
 		__builder.AddAttribute(563, "value", 
-                                nameof(FieldLineageResultMember.Source)
+                                "All"
                             );
 		__builder.AddContent(564, Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Label_Name);
 		__builder.CloseElement();
 		__builder.AddMarkupContent(565, "\n                             ");
 		__builder.OpenElement(566, "option");
 		__builder.AddAttribute(567, "value", 
-                                nameof(FieldLineageResultMember.LoadWithinSources)
+                                "ByLoadCount"
                             );
 		__builder.AddContent(568, Ixlalix.UI.Resources.Components.ScriptLogAnalyzerResources.Label_Sources);
 		__builder.CloseElement();

@@ -55,7 +55,7 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
     private async Task HandleKeyDownAsync(KeyboardEventArgs e)
     {
         if (e.Key == "Enter")
-            await ProcessQueuedAsync();
+            await GoToLineAsync();
     }
 
     private async Task SendScriptTextAsync()
@@ -107,7 +107,7 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
             if (parseResult.Success)
             {
                 MarkErrorLines();
-                extractedScriptMarkup = await GetScriptTextAsync();
+                extractedScriptMarkup = await BuildColorizedContentAsync();
                 pendingRenders = HasNoLogLines() ? 3 : 2;
             }
             else

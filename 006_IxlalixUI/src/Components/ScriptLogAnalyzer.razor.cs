@@ -390,7 +390,7 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
         if (errorLines.Contains(stmt.LogLineNumber))
             return true;
 
-        if (stmt.IsCallBlock && stmt.InnerStatements.Any(HasLogLineNumber))
+        if (stmt.IsCallBlock && stmt.InnerStatements.Any(IsErrorStatement))
             return true;
 
         return false;
@@ -398,7 +398,7 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
 
     private bool GroupHasError(DisplayItem item)
     {
-        return item.Statements.Any(IsStatementIncluded);
+        return item.Statements.Any(IsErrorStatement);
     }
 
     private List<(int LineNumber, string Content)> GetScriptLines()
@@ -536,6 +536,8 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
 
         return fields;
     }
+
+    private bool MatchesFieldFilter(FieldLineage field) => field.FieldName.Contains(fieldFilter, StringComparison.OrdinalIgnoreCase);
 
     private void SelectField(FieldLineage field)
     {

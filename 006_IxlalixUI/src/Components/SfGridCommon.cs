@@ -493,16 +493,16 @@ public abstract class SfGridCommon<T> : ComponentBase
     public string TypeCommonName => typeof(T).Name switch
     {
         nameof(FieldViewModel) => nameof(FieldViewModel),
-        nameof(SystemFieldViewModel) => nameof(SystemFieldViewModel),
+        "SystemFieldViewModel" => "SystemFieldViewModel",
         nameof(VariableViewModel) => nameof(VariableViewModel),
         nameof(ExpressionViewModel) => nameof(ExpressionViewModel),
         nameof(DimensionViewModel) => nameof(DimensionViewModel),
-        nameof(MeasureViewModel) => nameof(MeasureViewModel),
+        "MeasureViewModel" => "MeasureViewModel",
         nameof(TableViewModel) => nameof(TableViewModel),
         nameof(FunctionViewModel) => nameof(FunctionViewModel),
         nameof(BookmarkViewModel) => nameof(BookmarkViewModel),
-        nameof(VisualizationViewModel) => nameof(VisualizationViewModel),
-        nameof(AlertViewModel) => nameof(AlertViewModel),
+        "VisualizationViewModel" => "VisualizationViewModel",
+        "AlertViewModel" => "AlertViewModel",
         nameof(CollectorViewModel) => nameof(CollectorViewModel),
         _ => string.Empty,
     };

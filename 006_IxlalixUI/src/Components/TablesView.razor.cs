@@ -18,6 +18,8 @@ public partial class TablesView : SfGridCommon<TableViewModel>
     private SfDialog _sampleTableStatementSfDialog;
     private List<DropdownItem> _flagDropdownItems;
 
+    private const string SampleTableStatementContextMenuId = "SampleTableStatement";
+
     protected override async Task InitDropdownsAsync()
     {
         var source = await GetDropdownSource();

@@ -26,6 +26,8 @@ namespace Ixlalix.UI.Components
         [Parameter] public EventCallback OnClose { get; set; }
         [Parameter] public string Title { get; set; }
         [Parameter] public int Offset { get; set; } = 1;
+        private const string DefaultHeight = "600px";
+        private const string DefaultWidth = "900px";
         [Parameter] public string Height { get; set; } = DefaultHeight;
         [Parameter] public string Width { get; set; } = DefaultWidth;
 

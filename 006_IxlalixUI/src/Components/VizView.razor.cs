@@ -50,6 +50,7 @@ public partial class VizView : SfGridCommon<VizObjectViewModel>
     }
 
     private bool IsVizExpanded(string arg) => expandedVisualizations.Contains(arg);
+    private void OnRowExpandCollapseToggled(int arg) => OnRowExpandCollapseToggled(arg.ToString());
     protected override async Task OnParametersSetAsync()
     {
         // Skips the first parameter pass, before the grid and dropdowns exist.

@@ -15,6 +15,8 @@ using Ixlalix.Shared.Service;
 using RestSharp;
 using RestSharp.Authenticators;
 
+using LazyCache;
+
 namespace Ixlalix.UI.Service;
 
 internal sealed partial class AdminService : IAdminService

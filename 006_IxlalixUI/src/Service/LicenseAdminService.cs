@@ -34,7 +34,7 @@ internal sealed partial class LicenseAdminService : ILicenseAdminService
 
         restClient = new()
         {
-            BaseUrl = new Uri(StringTable.Product_LicenseServerBaseUrl),
+            BaseUrl = new Uri(StringTable.Product_LicenseServerBaseUrl, UriKind.RelativeOrAbsolute),
         };
 
         this.proxyCredentialProvider = proxyCredentialProvider;

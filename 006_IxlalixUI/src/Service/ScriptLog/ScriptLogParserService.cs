@@ -1064,6 +1064,25 @@ public partial class ScriptLogParserService
     /// <summary>
     /// Extracts the table name of a statement from its label, its first line or its source path.
     /// </summary>
+    /// <summary>
+    /// The statement's keyword in upper case (LOAD, SQL, STORE, DROP, LET, SET, CALL, ...), after a
+    /// leading "Label:" line; $(Include=...) gives INCLUDE and text without a keyword UNSUPPORTED.
+    /// </summary>
+    private static string DetectStatementType(string scriptText)
+    {
+        foreach (var rawLine in scriptText.Split('\n'))
+        {
+            var line = rawLine.Trim();
+            if (line.Length == 0 || (line.EndsWith(':') && !line.Contains(' ')))
+                continue;
+            if (line.StartsWith("$(Include", StringComparison.OrdinalIgnoreCase) || line.StartsWith("$(Must_Include", StringComparison.OrdinalIgnoreCase))
+                return "INCLUDE";
+            var keyword = new string(line.TakeWhile(c => char.IsLetter(c) || c == '_').ToArray()).ToUpperInvariant();
+            return keyword.Length == 0 ? "UNSUPPORTED" : keyword;
+        }
+        return "UNSUPPORTED";
+    }
+
     private static string? ExtractTableName(string scriptText)
     {
         var lines = scriptText.Split('\n');
