@@ -21,7 +21,7 @@ public class ServiceApiTests
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("ixlalix-service-tests").FullName);
     }
 
-    private static async Task<(IHost Host, HttpClient Client)> StartService()
+    internal static async Task<(IHost Host, HttpClient Client)> StartService()
     {
         NLog.LogManager.Configuration ??= new NLog.Config.LoggingConfiguration();
 
