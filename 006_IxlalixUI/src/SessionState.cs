@@ -111,7 +111,7 @@ public class SessionState
         string type = category switch
         {
             MetaCategory.AnalysisFlagNames => nameof(Ixlalix.Shared.Model.Extended.AnalysisFlag),
-            _ => nameof(TableMeta)
+            _ => nameof(Ixlalix.Shared.Model.Extended.TableMeta)
         };
         return GetUserUidFilter().Where(x => x.Type == type);
     }

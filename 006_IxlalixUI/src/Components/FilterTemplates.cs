@@ -75,7 +75,7 @@ namespace Ixlalix.UI.Components
         private sealed partial class MasterMeasureCellState
         {
             public void BuildFilter(RenderTreeBuilder builder) =>
-                FilterDropdown.Render(builder, Owner.GetDropdownList("IsMaster"), Owner.MasterMeasureFilterDropdownSettings);
+                FilterDropdown.Render(builder, Owner.GetDropdownList("InMasterLibrary"), Owner.MasterMeasureFilterDropdownSettings);
         }
 
         private sealed partial class ItemVisibilityCellState
@@ -83,5 +83,20 @@ namespace Ixlalix.UI.Components
             public void BuildFilter(RenderTreeBuilder builder) =>
                 FilterDropdown.Render(builder, Owner.GetDropdownList("ItemVisibility"), Owner.ItemVisibilityFilterDropdownSettings);
         }
+    }
+
+    public partial class DimensionsView
+    {
+        private void RenderTypeFilter(RenderTreeBuilder builder, object context) =>
+            FilterDropdown.Render(builder, GetDropdownList("DimensionType"), TypeFilterOptions);
+
+        private void RenderMasterFilter(RenderTreeBuilder builder, object context) =>
+            FilterDropdown.Render(builder, GetDropdownList("IsMasterDimension"), EqualsFilterOptions);
+
+        private void RenderVisibilityFilter(RenderTreeBuilder builder, object context) =>
+            FilterDropdown.Render(builder, GetDropdownList("ItemVisibility"), EqualsFilterOptions);
+
+        private void RenderGroupingFilter(RenderTreeBuilder builder, object context) =>
+            FilterDropdown.Render(builder, GetDropdownList("Grouping"), EqualsFilterOptions);
     }
 }
