@@ -149,15 +149,15 @@ public class Startup
         // Configure License-Based Autho rization
         services.AddAuthorization(options =>
         {
-            options.AddPolicy("AdminPolicy", policy =>
+            options.AddPolicy("admin-policy", policy =>
             {
                 policy.Requirements.Add(new AdminAuthorizationRequirement());
             });
-            options.AddPolicy("ProjectManagerPolicy", policy =>
+            options.AddPolicy("projectmanager-policy", policy =>
             {
                 policy.Requirements.Add(new ProjectManagerAuthorizationRequirement());
             });
-            options.AddPolicy("UserPolicy", policy =>
+            options.AddPolicy("user-policy", policy =>
             {
                 policy.Requirements.Add(new UserAuthorizationRequirement());
             });

@@ -14,7 +14,7 @@ namespace Ixlalix.UI.Pages
         /// </summary>
         protected override void OnAfterRender(bool firstRender)
         {
-            NavigationManager.NavigateTo("analyze?tab=0", forceLoad: false);
+            NavigationManager.NavigateTo("applist", forceLoad: false);
 
         }
     }
