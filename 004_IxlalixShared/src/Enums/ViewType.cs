@@ -57,10 +57,11 @@ public enum ViewType
     VIZOBJECTS,
     VIZOBJECTSDEEP,
     VIZOBJECTS_EXPORT,
-    SynKeyDetails,
-    SyntheticFieldDetails,
-    OverviewUsage,
-    RibbonSummary,
+    // The service's views for the routes keys, kpi, synkeys and metacounts.
+    SynKeyDetails = SYNKEYS,
+    SyntheticFieldDetails = KEYS,
+    OverviewUsage = KPI,
+    RibbonSummary = METACOUNTS,
     // Names the service uses for the members above.
     Actions = ACTIONS, AppInfo = APPINFO, AppInfo_Export = APPINFO_EXPORT, Bookmarks = BOOKMARKS, Bookmarks_Export = BOOKMARKS_EXPORT,
     CalcTimes = CALCTIMES, CalcTimes_Export = CALCTIMES_EXPORT, Dimensions = DIMENSIONS, Dimensions_Export = DIMENSIONS_EXPORT,

@@ -157,7 +157,7 @@ namespace Ixlalix.Service.Connection
             }
 
             RpcConnection.Timeout = _configurationService?.GetProjectConfiguration()?
-                                        .CollectorOptionsProperties?.QlikEngineTimeout ?? 90000;
+                                        .CollectorOptionsProperties?.QlikEngineTimeout * 1000 ?? 90000; // the setting is in seconds
 
             IGenericLocation location = config.ConnectionType switch
             {

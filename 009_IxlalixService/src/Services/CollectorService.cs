@@ -286,11 +286,12 @@ public class CollectorService : ICollectorService
 
         // Entry names are matched case-insensitively against this pattern. One entry that fails to
         // match rejects the whole import before anything is registered.
-        var regEx = new Regex(@"^(.*)_(model\.json)|(zip)$", RegexOptions.IgnoreCase, TimeSpan.FromSeconds(10));
+        // The names are those ExportCollection gives: "<id>-collector.json" and "<id>.gz".
+        var regEx = new Regex(@"^(?<id>.*)(?<1>-collector\.json|\.gz)$", RegexOptions.IgnoreCase, TimeSpan.FromSeconds(10));
         var entries = archive.Entries;
         
-        // The archive must hold exactly two entries: the collector's model JSON and the nested zip
-        // with the stored collection.
+        // The archive must hold exactly two entries: the collector JSON and the gzip model of the
+        // stored collection.
         if (entries.Count != 2)
         {
             return new CommandResponse($"The archive must contain exactly 2 entries, however {entries.Count} were found", string.Empty);
@@ -307,8 +308,8 @@ public class CollectorService : ICollectorService
             }
             switch (match.Groups["1"].Value.ToLower())
             {
-                case "model.json":
-                    collectorId = match.Groups["0"].Value;
+                case "-collector.json":
+                    collectorId = match.Groups["id"].Value;
                     // Get a stream so we can disect the model structure to create a collector
                     modelStream = new MemoryStream();
                     // The model is copied into memory so it can be read twice. It is read once
@@ -316,7 +317,7 @@ public class CollectorService : ICollectorService
                     file.Open().CopyTo(modelStream);
                     modelStream.Position = 0;
                     break;
-                case "zip":
+                case ".gz":
                     // stream to QIX fs
                     archiveStream = file.Open();
                     break;

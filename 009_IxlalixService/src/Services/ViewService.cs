@@ -375,7 +375,7 @@ namespace Ixlalix.Service.Services
                 IMetaBaseViewModel? refView = MapMetaBaseToViewModel(reference.MetaEntity);
                 // MapMetaBaseToViewModel returns null for meta types not listed in its switch, and
                 // the result is passed on as it is.
-                details.Add(DetailComposer.AsProperties(refView, Sources[0]));
+                details.Add(DetailComposer.AsProperties(refView, "FlagDetail")); // the group the view models give their flag-detail properties
             }
             return details;
 

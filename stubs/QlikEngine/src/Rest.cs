@@ -78,7 +78,9 @@ public static class Rest
             return (string)store.Find(m.Groups[1].Value)?.Doc["reloadLog"];
         if (p is "qrs/extension" or "qrs/extension/full") return Filter(new JArray(Ext(s).Select(e => e.DeepClone())), filter);
         if (p == "qrs/extension/schema") return new JObject(Ext(s).Select(e => new JProperty((string)e["name"], new JObject { ["type"] = e["type"] ?? "visualization", ["name"] = e["name"], ["version"] = e["version"] ?? "1.0.0" })));
-        if (p is "qrs/dataconnection" or "qrs/dataconnection/full") return Filter((JArray)(s["dataconnections"] ?? new JArray()).DeepClone(), filter);
+        if (p is "qrs/dataconnection") return Filter((JArray)(s["dataconnections"] ?? new JArray()).DeepClone(), filter);
+        // The full list comes as {"value": [...]}, the shape the product reads (value[*].id).
+        if (p is "qrs/dataconnection/full") return new JObject { ["value"] = Filter((JArray)(s["dataconnections"] ?? new JArray()).DeepClone(), filter) };
         if (p is "qrs/stream" or "qrs/stream/full") return Filter((JArray)(s["streams"] ?? new JArray()).DeepClone(), filter);
         if (p is "qrs/user" or "qrs/user/full")
         {

@@ -268,7 +268,7 @@ public static class SheetsCollector
             meta.OwnerName = ownerResolver.ResolveOwner(item.Meta);
             // Published and Approved come from Convert.ToBoolean on raw meta values, so the
             // conversion rules decide the result.
-            meta.Published = Convert.ToBoolean(item.Meta.Get<string>("publishTime"));
+            meta.Published = Convert.ToBoolean(item.Meta.Get<string>("published"));
             meta.Approved = Convert.ToBoolean(item.Meta.Get<object>("approved"));
 
             #region Undo State Changes

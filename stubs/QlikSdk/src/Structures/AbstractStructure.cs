@@ -24,6 +24,7 @@ namespace Qlik.Engine
         });
 
         private JObject _json = new JObject();
+        private JToken _value; // a plain value read as a structure (e.g. "visualization": "barchart")
 
         public ISession Session { get; set; }
 
@@ -78,7 +79,7 @@ namespace Qlik.Engine
         {
             if (typeof(AbstractStructure).IsAssignableFrom(type))
             {
-                return token is JObject o ? WrapAs(type, o, session) : null;
+                return token is JObject o ? WrapAs(type, o, session) : type == typeof(AbstractStructure) ? new AbstractStructure { _value = token, Session = session } : null;
             }
 
             if (type == typeof(JToken) || type == typeof(object) && token is JContainer)
@@ -145,7 +146,7 @@ namespace Qlik.Engine
 
         public string PrintStructure() => PrintStructure(Formatting.Indented);
 
-        public string PrintStructure(Formatting formatting) => _json.ToString(formatting);
+        public string PrintStructure(Formatting formatting) => (_value ?? _json).ToString(formatting);
 
         public T As<T>() where T : AbstractStructure, new() => Wrap<T>(_json, Session);
 
