@@ -246,7 +246,8 @@ namespace Ixlalix.Shared.Persistence
                 } else {
                     json = File.ReadAllText(filepath);
                 }
-                return JsonSerializer.Deserialize<T>(json);
+                // Existing members (a meta entry's MetaId, which links back to it) are filled, not replaced, as the database repository's reader does.
+                return JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate });
             }
             catch (FileNotFoundException e)
             {

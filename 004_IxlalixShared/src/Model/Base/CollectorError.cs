@@ -14,7 +14,7 @@ namespace Ixlalix.Shared.Model.Base
         /// <summary>
         /// Not serialized; StackTrace exposes the trace so it still appears in JSON.
         /// </summary>
-        [JsonIgnore] public Exception? ErrorException { get; set; } 
+        [JsonIgnore, System.Text.Json.Serialization.JsonIgnore] public Exception? ErrorException { get; set; } 
         public string? StackTrace => ErrorException?.StackTrace;
         /// <summary>
         /// Null parts produce empty text, so a missing exception leaves trailing separators.
