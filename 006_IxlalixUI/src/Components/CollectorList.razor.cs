@@ -583,7 +583,7 @@ public class CollectorList : ComponentBase
     /// The offline flag is passed in the query string as the bool's text, "True" or "False".
     /// </summary>
     private void ViewModel(string collectorId) => 
-        NavigationManager.NavigateTo($"/analyze/{collectorId}?offline={Offline}");
+        NavigationManager.NavigateTo($"/analysis/{collectorId}?offline={Offline}");
 
     /// <summary>
     /// Builds HTML for the flag tooltip. It returns empty when there are no flag counts, so rows

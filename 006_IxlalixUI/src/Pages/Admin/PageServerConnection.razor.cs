@@ -160,7 +160,7 @@ public class PageServerConnection : ComponentBase, IDisposable
         // Navigation is requested, but the rest of this method still runs and loads the list.
         if (ProductInfo.IsProductExpired)
         {
-            NavigationManager.NavigateTo("/ExpiryInformation", false, false);
+            NavigationManager.NavigateTo("/productexpired", false, false);
         }
 
         // The null argument is passed through as given; its meaning is decided by AdminService.

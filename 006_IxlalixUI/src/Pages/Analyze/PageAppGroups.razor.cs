@@ -231,7 +231,7 @@ namespace Ixlalix.UI.Pages.Analyze
 
         private void OpenResults(AppGroupViewModel group)
         {
-            NavigationManager.NavigateTo($"/appgroupresultlist/{group.Id}");
+            NavigationManager.NavigateTo($"/aggregate/{group.Id}");
         }
 
         private static bool IsCompleted(CollectorViewModel c) =>

@@ -80,7 +80,7 @@ namespace Ixlalix.UI.Pages.Analyze
 
             // No server connections defined, go to the connection configuration.
             if (count == 0)
-                NavigationManager.NavigateTo(@"/admin/connectionconfig", true, true);
+                NavigationManager.NavigateTo(@"/serverconnection", true, true);
 
             var baseUri = NavigationManager.BaseUri;
             var relativePath = NavigationManager.ToBaseRelativePath(NavigationManager.Uri);

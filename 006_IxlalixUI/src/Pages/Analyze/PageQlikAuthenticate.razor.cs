@@ -188,7 +188,7 @@ public class PageQlikAuthenticate : ComponentBase, IDisposable
         {
             _appState.ApplicationState.User.ActiveConnectionId = null;
         }
-        _navigationManager.NavigateTo("/analyze", true);
+        _navigationManager.NavigateTo("/applist", true);
     }
 
     /// <summary>
