@@ -1,0 +1,107 @@
+using System.IO.Compression;
+using System.Net;
+using System.Net.Http.Json;
+using System.Net.Sockets;
+using System.Text.Json;
+using Ixlalix.Shared.Persistence;
+using Ixlalix.Tests.Cli;
+
+namespace Ixlalix.Tests.Service;
+
+/// <summary>
+/// A collection of the sample app Sales Analysis through the started service and the stand-in
+/// Qlik server (the CLI tests' fixture), its views, export and import, CSV views and HTML report.
+/// </summary>
+[Collection("XdgDataHome")]
+public class ServiceCollectionTests(CliFixture fixture) : IClassFixture<CliFixture>
+{
+    private HttpClient Client()
+    {
+        var client = new HttpClient { BaseAddress = new Uri(fixture.Options[1]) };
+        client.DefaultRequestHeaders.Authorization = new("Bearer", fixture.Options[3]);
+        return client;
+    }
+
+    private static async Task<string> Collect(HttpClient client, string replyEndpoint = "")
+    {
+        var created = await client.PostAsJsonAsync("/api/v1/collectors", new { AppId = "a1b2c3d4-0001-4a5b-8c9d-0123456789ab", ReplyEndpoint = replyEndpoint, CollectorOptions = new { } });
+        var id = (await created.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
+        for (var i = 0; i < 120 && !(await client.GetFromJsonAsync<JsonElement>("/api/v1/collectors/" + id)).GetProperty("isReady").GetBoolean(); i++)
+            await Task.Delay(250);
+        return id;
+    }
+
+    private static async Task<JsonElement> View(HttpClient client, string id, string view) =>
+        (await client.GetFromJsonAsync<JsonElement>($"/api/v1/collectors/{id}/views/{view}")).GetProperty("data");
+
+    [Fact]
+    public async Task Collection_gives_the_app_views_and_flags_and_calls_the_webhook()
+    {
+        using var client = Client();
+        using var hook = new HttpListener();
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var hookUrl = $"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}/done/";
+        free.Stop();
+        hook.Prefixes.Add(hookUrl);
+        hook.Start();
+        var call = hook.GetContextAsync();
+        var id = await Collect(client, hookUrl);
+
+        // Unlicensed: the unpublished sheet of the published app is left out.
+        Assert.Equal(1, (await View(client, id, "sheets")).GetArrayLength());
+        Assert.Equal(9, (await View(client, id, "vizobjects")).GetArrayLength());
+        Assert.Equal(17, (await View(client, id, "fields")).GetArrayLength());
+        Assert.Equal(6, (await View(client, id, "tables")).GetArrayLength());
+        Assert.Equal(11, (await View(client, id, "variables")).GetArrayLength());
+        Assert.Equal("OrderID,ProductID", (await View(client, id, "synkeys"))[0].GetProperty("fieldnames").GetString());
+        var flag = (await View(client, id, "flags")).EnumerateArray().First(f => f.GetProperty("type").GetString() == "SyntheticTable");
+        var details = await client.GetFromJsonAsync<JsonElement>($"/api/v1/collectors/{id}/views/flagdetails/{flag.GetProperty("id").GetInt32()}");
+        Assert.NotEmpty(details[0].EnumerateArray());
+
+        var context = await call.WaitAsync(TimeSpan.FromSeconds(10));
+        var reply = await JsonSerializer.DeserializeAsync<JsonElement>(context.Request.InputStream);
+        context.Response.Close();
+        Assert.Equal(id, reply.GetProperty("CollectorId").GetString());
+        Assert.Equal("Ready", reply.GetProperty("Status").GetString());
+    }
+
+    [Fact]
+    public async Task Export_delete_import_and_load_give_the_collection_back()
+    {
+        using var client = Client();
+        var id = await Collect(client);
+        var zip = await client.GetByteArrayAsync($"/api/v1/collectors/{id}/export");
+        (await client.DeleteAsync("/api/v1/collectors/" + id)).EnsureSuccessStatusCode();
+
+        var imported = await client.PostAsJsonAsync("/api/v1/collectors/import", Convert.ToBase64String(zip));
+        Assert.Equal(HttpStatusCode.OK, imported.StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await client.PostAsJsonAsync($"/api/v1/collectors/{id}/load", new { })).StatusCode);
+        for (var i = 0; i < 40 && !(await client.GetFromJsonAsync<JsonElement>("/api/v1/collectors/" + id)).GetProperty("isReady").GetBoolean(); i++)
+            await Task.Delay(250);
+        Assert.Equal(17, (await View(client, id, "fields")).GetArrayLength());
+    }
+
+    [Fact]
+    public async Task Exportviews_and_html_report()
+    {
+        using var client = Client();
+        var id = await Collect(client);
+        using var views = new ZipArchive(await client.GetStreamAsync($"/api/v1/collectors/{id}/exportviews"));
+        Assert.Contains(views.Entries, e => e.Name.EndsWith("_Tables.csv"));
+
+        var templates = Directory.CreateDirectory(ConfigurationRepository.GetDefaultProjectConfiguration().ProjectProperties.ReportTemplatePath).FullName;
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../009_IxlalixService/Templates/default.search.hbs"), Path.Combine(templates, "default.search.hbs"), true);
+        Assert.Contains("<h1>Sales Analysis</h1>", await client.GetStringAsync($"/api/v1/collectors/{id}/html"));
+    }
+
+    [Fact]
+    public async Task Connection_test_to_a_closed_port_gives_the_connection_error()
+    {
+        using var client = Client();
+        var closed = new { ConnectionType = "HEADER", Host = "localhost", Port = 9, IsSecure = false, QlikHeaderName = "X-Qlik-User", UserId = "u" };
+        var answer = await (await client.PostAsJsonAsync("/api/v1/connections/test", closed)).Content.ReadFromJsonAsync<JsonElement>();
+        Assert.False(answer.GetProperty("isSuccessful").GetBoolean());
+        Assert.StartsWith("Error establishing QRS connection", answer.GetProperty("message").GetString());
+    }
+}
