@@ -26,7 +26,7 @@ internal sealed class AppGroupService : IAggregateService
     {
         try
         {
-            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<List<AppGroupViewModel>>>("api/AppGroups");
+            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<List<AppGroupViewModel>>>("appgroups");
             // A null response or null Data both yield a fresh empty list, so callers can enumerate
             // without null checks.
             return result?.Data ?? new List<AppGroupViewModel>();
@@ -43,7 +43,7 @@ internal sealed class AppGroupService : IAggregateService
         try
         {
             // The id is put into the path as given, without escaping.
-            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<AppGroupViewModel>>($"api/AppGroups/{id}");
+            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<AppGroupViewModel>>($"appgroups/{id}");
             return result?.Data;
         }
         catch (Exception e)
@@ -57,7 +57,7 @@ internal sealed class AppGroupService : IAggregateService
     {
         try
         {
-            return await _httpService.Post<AppGroupRequestDto, AppGroupViewModel>("api/AppGroups", request);
+            return await _httpService.Post<AppGroupRequestDto, AppGroupViewModel>("appgroups", request);
         }
         catch (Exception e)
         {
@@ -72,7 +72,7 @@ internal sealed class AppGroupService : IAggregateService
         {
             // Unlike the other calls, update and run go to the raw HttpClient, so a non-success
             // status is checked here and turned into null rather than left to the wrapper.
-            var response = await _httpService.GetHttpClient().PutAsJsonAsync($"api/AppGroups/{id}", request);
+            var response = await _httpService.GetHttpClient().PutAsJsonAsync($"appgroups/{id}", request);
             if (!response.IsSuccessStatusCode)
             {
                 _logger.LogError($"Failed to update AppGroup {id}: {response.StatusCode}");
@@ -98,7 +98,7 @@ internal sealed class AppGroupService : IAggregateService
     {
         try
         {
-            await _httpService.Delete($"api/AppGroups/{id}");
+            await _httpService.Delete($"appgroups/{id}");
         }
         catch (Exception e)
         {
@@ -112,7 +112,7 @@ internal sealed class AppGroupService : IAggregateService
         {
             // The run request sends no body (null content); the group is named only by the id in
             // the path.
-            var response = await _httpService.GetHttpClient().PostAsync($"api/AppGroups/{id}/run", null);
+            var response = await _httpService.GetHttpClient().PostAsync($"appgroups/{id}/run", null);
             if (!response.IsSuccessStatusCode)
             {
                 _logger.LogError($"Failed to run AppGroup {id}: {response.StatusCode}");
@@ -133,7 +133,7 @@ internal sealed class AppGroupService : IAggregateService
     {
         try
         {
-            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<AggregateSummaryViewModel>>($"api/AppGroups/{id}/summary");
+            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<AggregateSummaryViewModel>>($"appgroups/{id}/summary");
             return result?.Data;
         }
         catch (Exception e)
@@ -147,7 +147,7 @@ internal sealed class AppGroupService : IAggregateService
     {
         try
         {
-            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<List<AggregateFieldViewModel>>>($"api/AppGroups/{id}/fields");
+            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<List<AggregateFieldViewModel>>>($"appgroups/{id}/fields");
             return result?.Data ?? new List<AggregateFieldViewModel>();
         }
         catch (Exception e)
@@ -161,7 +161,7 @@ internal sealed class AppGroupService : IAggregateService
     {
         try
         {
-            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<List<AggregateTableViewModel>>>($"api/AppGroups/{id}/tables");
+            var result = await _httpService.Get<Ixlalix.Shared.Dto.Responses.ViewResponseDto<List<AggregateTableViewModel>>>($"appgroups/{id}/tables");
             return result?.Data ?? new List<AggregateTableViewModel>();
         }
         catch (Exception e)

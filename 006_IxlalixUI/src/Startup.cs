@@ -209,7 +209,7 @@ public class Startup
 
         services.AddHttpClient<IxlalixApiHttpClient>(client =>
         {
-            client.BaseAddress = new Uri(ixlalixConfiguration.ApiBaseAddress);
+            client.BaseAddress = new Uri(ixlalixConfiguration.ApiBaseAddress + "/api/v1/");
             // HttpClient timeout
             client.Timeout = TimeSpan.FromSeconds(ixlalixConfiguration.HttpClientTimeout);
         })

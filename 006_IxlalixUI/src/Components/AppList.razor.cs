@@ -939,7 +939,7 @@ public partial class AppList : ComponentBase
         try
         {
             _hubConnection = new HubConnectionBuilder()
-                .WithUrl(GetConfiguration().ApiBaseAddress + "/collectorhub", options =>
+                .WithUrl(GetConfiguration().ApiBaseAddress + "/api/hub", options =>
                 {
                     // This uses WebSockets only with negotiation skipped, which requires the
                     // server to accept a direct WebSocket connection. Proxies are turned off for

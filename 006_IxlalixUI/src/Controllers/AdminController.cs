@@ -49,7 +49,7 @@ public class AdminController : ControllerBase
     {
         try
         {
-            using var response = await _httpService.GetHttpResponse($"api/v1/collectors/{collectorId}/raw");
+            using var response = await _httpService.GetHttpResponse($"collectors/{collectorId}/raw");
 
             var basicData = await response.Content.ReadAsByteArrayAsync();
 

@@ -214,7 +214,7 @@ internal sealed partial class AdminService : IAdminService
     {
         try
         {
-            var restClient = new RestClient(Ixlalix.Shared.Persistence.ConfigurationRepository.GetConfiguration().ApiBaseAddress ?? string.Empty);
+            var restClient = new RestClient(Ixlalix.Shared.Persistence.ConfigurationRepository.GetConfiguration().ApiBaseAddress + "/api/v1/");
             restClient.Authenticator = new JwtAuthenticator(Ixlalix.Shared.Protection.ApiProtection.GenerateInternalToken());
             var fileArray = new Byte[infile.Size];
             int bytesRead;

@@ -31,7 +31,7 @@ internal sealed class CustomFlagService : ICustomFlagService
     {
         try
         {
-            var ret = await httpService.Get<List<FlagRulePropertyInfo>>("customflag/properties");
+            var ret = await httpService.Get<List<FlagRulePropertyInfo>>("customflags/properties");
             return ret;
         }
         catch (Exception ex)
@@ -46,7 +46,7 @@ internal sealed class CustomFlagService : ICustomFlagService
     {
         try
         {
-            var ret = await httpService.Get<List<string>>("customflag/types");
+            var ret = await httpService.Get<List<string>>("customflags/metatypes");
             return ret;
         }
         catch (Exception ex)
@@ -64,7 +64,7 @@ internal sealed class CustomFlagService : ICustomFlagService
     {        
         try
         {
-            var ret = await httpService.Get<CustomFlagRuleSet>("customflag/");
+            var ret = await httpService.Get<CustomFlagRuleSet>("customflags/rules");
             return ret;
         }
         catch (Exception ex)
@@ -83,7 +83,7 @@ internal sealed class CustomFlagService : ICustomFlagService
     {
         try
         {
-            await httpService.Put("customflag/", ruleSet);
+            await httpService.Put("customflags/rules", ruleSet);
 
         }
         catch (Exception ex)
