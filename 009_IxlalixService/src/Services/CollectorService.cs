@@ -122,7 +122,7 @@ public class CollectorService : ICollectorService
                 break;
             default:
                 // Current Version QW
-                AppIdentifiersPage appIdentifiers = await _qswService.GetApplist(locationFacade, null, stream, nextPage ?? "");
+                AppIdentifiersPage appIdentifiers = await _qswService.GetApplist(locationFacade, null, stream, nextPage ?? "1"); // pages count from 1
                 result = appIdentifiers;
                 break;
         }
