@@ -20,7 +20,7 @@ namespace Ixlalix.UI.Components
         protected override async Task InitDropdownsAsync()
         {
             var source = await GetDropdownSource();
-            _flagSource = DropdownItems.DropdownListFactory.GetFlagDropdownList(nameof(Ixlalix.Shared.Entities.Flag), source);
+            _flagSource = DropdownItems.DropdownListFactory.GetFlagDropdownList("Flag", source);
             // Published values are turned into strings and deduplicated, so each distinct value
             // appears once in the filter.
             _publishedSource = DropdownItems.DropdownListFactory.GetDropdownList(nameof(BookmarkViewModel.Published), source.Select(item => item.Published.ToString()).Distinct());

@@ -38,7 +38,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 		// The flag dropdown is built from the current dropdown source, so its options reflect the
 		// loaded data rather than a fixed list.
 		var GridDataSource = await GetDropdownSource();
-		dropDownLst = DropdownListFactory.GetFlagDropdownList(nameof(DimensionViewModel.FlagInterpretation), GridDataSource);
+		dropDownLst = DropdownListFactory.GetFlagDropdownList("FlagInterpretation", GridDataSource);
 	}
 
 	#endregion
@@ -146,7 +146,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 			Header("FilterBar_StartsWith_Text.Text", string.Empty),
 			containsFilter: true, template: LabelTemplate);
 
-		AddColumn(builder, 1, nameof(DimensionViewModel.IsLocalFeature), MetaPropertyResources.Dimension_DimensionType_Label,
+		AddColumn(builder, 1, nameof(DimensionViewModel.DimensionType), MetaPropertyResources.Dimension_DimensionType_Label,
 			Header("FilterBar_Contains_Text.Text", string.Empty),
 			textAlign: TextAlign.Justify, filterTemplate: TypeFilterTemplate);
 
@@ -164,7 +164,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 			Header("FilterBar_Contains_Text.Text", string.Empty),
 			containsFilter: true);
 
-		AddColumn(builder, 5, nameof(DimensionViewModel.IsVisibleMaster), MetaPropertyResources.Dimension_IsMasterDimension_Label,
+		AddColumn(builder, 5, nameof(DimensionViewModel.IsMasterDimension), MetaPropertyResources.Dimension_IsMasterDimension_Label,
 			Header("FilterBar_Contains_Text.Text", BooleanString.String),
 			width: "100", textAlign: TextAlign.Justify, filterTemplate: MasterFilterTemplate);
 
@@ -203,7 +203,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 			isIdentity: false, textAlign: TextAlign.Right, filterTemplate: GroupingFilterTemplate);
 
 		builder.OpenComponent<GridFlagColumn>(14);
-		builder.AddComponentParameter(15, "Field", nameof(DimensionViewModel.FlagInterpretation));
+		builder.AddComponentParameter(15, "Field", "FlagInterpretation");
 		// This is the list built in InitDropdownsAsync, and it stays null until that method has
 		// run.
 		builder.AddComponentParameter(16, "DataSource", dropDownLst);

@@ -27,7 +27,7 @@ namespace Ixlalix.UI.Components
             // Filter choices come from the distinct values present in the data, so the dropdown
             // offers only states that actually occur.
             isScriptCreatedDropdownItems = DropdownListFactory.GetDropdownList(nameof(VariableViewModel.IsScriptCreated), dropdowns.Select(item => item.IsScriptCreated.ToString()).Distinct());
-            flagDropdownItems = DropdownListFactory.GetFlagDropdownList(nameof(VariableViewModel.Flag), dropdowns);
+            flagDropdownItems = DropdownListFactory.GetFlagDropdownList("Flag", dropdowns);
         }
 
         protected override async Task ClearDropdownsAsync()
