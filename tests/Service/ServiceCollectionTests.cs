@@ -96,6 +96,17 @@ public class ServiceCollectionTests(CliFixture fixture) : IClassFixture<CliFixtu
     }
 
     [Fact]
+    public async Task App_list_merges_every_page_once()
+    {
+        using var client = Client();
+        var port = (await client.GetFromJsonAsync<JsonElement>("/api/v1/connections"))[0].GetProperty("port").GetInt32();
+        var paged = new { Id = "paged", ConnectionType = "HEADER", Host = "localhost", Port = port, IsSecure = false, QlikHeaderName = "X-Qlik-User", UserId = "u", ApplistBatchSize = 1 };
+        (await client.PutAsJsonAsync("/api/v1/connections", paged)).EnsureSuccessStatusCode();
+        var apps = (await client.GetFromJsonAsync<JsonElement>("/api/v1/apps?connectionId=paged")).GetProperty("data").GetProperty("appIdentifiers");
+        Assert.Equal(["Sales Analysis", "HR Headcount"], apps.EnumerateArray().Select(a => a.GetProperty("title").GetString()));
+    }
+
+    [Fact]
     public async Task Connection_test_to_a_closed_port_gives_the_connection_error()
     {
         using var client = Client();
