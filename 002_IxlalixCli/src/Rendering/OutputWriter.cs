@@ -141,18 +141,18 @@ public static class OutputWriter
     public static void RenderJson(JsonElement element)
     {
         // Re-serialises with indentation, so output is indented regardless of the source
-        // formatting.
-        AnsiConsole.WriteLine(JsonSerializer.Serialize(element, _jsonOptions));
+        // formatting. Written past the console's line wrapping, so long strings stay valid JSON.
+        AnsiConsole.Profile.Out.Writer.WriteLine(JsonSerializer.Serialize(element, _jsonOptions));
     }
 
     public static void RenderJson(object data)
     {
-        AnsiConsole.WriteLine(JsonSerializer.Serialize(data, _jsonOptions));
+        AnsiConsole.Profile.Out.Writer.WriteLine(JsonSerializer.Serialize(data, _jsonOptions));
     }
 
     public static void RenderJson(IReadOnlyList<JsonElement> rows)
     {
-        AnsiConsole.WriteLine(JsonSerializer.Serialize(rows, _jsonOptions));
+        AnsiConsole.Profile.Out.Writer.WriteLine(JsonSerializer.Serialize(rows, _jsonOptions));
     }
 
     /// <summary>
