@@ -9,6 +9,9 @@ namespace Ixlalix.License.Shared.Model.License;
 
 public class IxlalixLicense : IxlalixLicenseBase
 {
+    /// <summary>First part of an offline activation code: "&lt;prefix&gt;/&lt;payload&gt;.&lt;signature&gt;".</summary>
+    public const string OfflineActivationCodePrefix = "OFFLINE";
+
     public DateTime LastValidation
     {
         get;

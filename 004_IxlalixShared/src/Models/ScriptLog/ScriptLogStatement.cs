@@ -105,35 +105,35 @@ public class ScriptLogMetadata
     /// <summary>
     /// QlikSense version string (e.g., "14.229.12 SR2").
     /// </summary>
-    public string? QlikVersion { get; init; }
+    public string? QlikVersion { get; set; }
 
     /// <summary>
     /// Operating system name (e.g., "Windows Server 2004").
     /// </summary>
-    public string? OperatingSystem { get; init; }
+    public string? OperatingSystem { get; set; }
 
     /// <summary>
     /// User account that executed the reload (domain and account name).
     /// </summary>
-    public string? ExecutedBy { get; init; }
+    public string? ExecutedBy { get; set; }
 
     /// <summary>
     /// Process executing the reload (service name with host and port).
     /// </summary>
-    public string? ProcessExecuting { get; init; }
+    public string? ProcessExecuting { get; set; }
 
     /// <summary>
     /// Timestamp when execution began.
     /// </summary>
-    public DateTimeOffset? ExecutionStarted { get; init; }
+    public DateTimeOffset? ExecutionStarted { get; set; }
 
     /// <summary>
     /// Timestamp when execution finished (successful or failed).
     /// </summary>
-    public DateTimeOffset? ExecutionFinished { get; init; }
+    public DateTimeOffset? ExecutionFinished { get; set; }
 
     /// <summary>
     /// Whether execution failed.
     /// </summary>
-    public bool ExecutionFailed { get; init; }
+    public bool ExecutionFailed { get; set; }
 }
