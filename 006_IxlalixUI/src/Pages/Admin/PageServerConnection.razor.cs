@@ -589,7 +589,7 @@ public class PageServerConnection : ComponentBase, IDisposable
         __builder.OpenElement(8, "div");
         __builder.AddAttribute(9, "class", StringTable.bhg(-874756704));
         __builder.OpenComponent<HelpLink>(10);
-        __builder.AddComponentParameter(11, "HelpPage", "admin-serverconnections");
+        __builder.AddComponentParameter(11, "Key", "admin-serverconnections");
         __builder.CloseComponent();
         __builder.OpenElement(12, StringTable.bhg(-874736067));
         __builder.AddAttribute(13, "class", StringTable.bhg(-874661897));
