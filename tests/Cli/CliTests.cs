@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using Ixlalix.Cli.Commands;
 using Ixlalix.Service;
@@ -89,9 +90,9 @@ public class CliTests(CliFixture fixture) : IClassFixture<CliFixture>
         Assert.True(code == 0, output);
         var id = Regex.Match(output, "Collection complete. ID: (\\S+)").Groups[1].Value;
 
-        (code, output) = await Cli("collectors", "view", id, "bookmarks", "--json");
+        (code, output) = await Cli("collectors", "view", id, "variables", "--json");
         Assert.Equal(0, code);
-        Assert.Contains("\"Nordics 2020\"", output);
+        Assert.Contains(JsonDocument.Parse(output).RootElement.EnumerateArray(), v => v.GetProperty("name").GetString() == "vReloadYear");
     }
 
     [Fact]
