@@ -9,7 +9,7 @@ using Syncfusion.Blazor.Popups;
 
 namespace Ixlalix.UI.Components.Dialogs
 {
-    public class AppSizerDialog : ComponentBase
+    public partial class AppSizerDialog : ComponentBase
     {
         [Inject]
         private IAnalysisService AnalysisService { get; set; }

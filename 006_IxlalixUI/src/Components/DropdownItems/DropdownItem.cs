@@ -391,7 +391,7 @@ namespace Ixlalix.UI.Components.DropdownItems
                 foreach (AnalysisFlagMiniViewModel flag in (context as IMetaBaseViewModel).Flags)
                 {
                     __builder2.OpenComponent<Flag>(21);
-                    __builder2.AddComponentParameter(22, "Type", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(flag.MetaIdId));
+                    __builder2.AddComponentParameter(22, "FlagId", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(flag.MetaIdId));
                     // Badges are keyed by MetaIdId, so each flag on one row needs a distinct
                     // MetaIdId. Duplicate keys within the same div make Blazor throw during
                     // rendering.

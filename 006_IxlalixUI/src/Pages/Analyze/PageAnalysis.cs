@@ -111,11 +111,11 @@ public partial class PageAnalysis : ComponentBase
                 // kept for rendering.
                 var collector = await Api.GetCollector(CollectorId);
 
-                // If the collection is not ready, redirect to the status page with the data connection params.
+                // If the collection is not ready, redirect to the app list with the data connection params.
                 if (collector == null || !collector.IsReady)
                 {
-                    // Initialise the URL to the status page.
-                    string redirectUrl = "/analysis-status/";
+                    // Initialise the URL to the app list.
+                    string redirectUrl = "/applist";
 
                     if (collector != null)
                     {
@@ -129,7 +129,7 @@ public partial class PageAnalysis : ComponentBase
                         {
                             // Values are escaped so ids that contain '&', '=' or path separators
                             // cannot break the query string.
-                            queryParams.Add("headerServer=" + Uri.EscapeDataString(headerServer.Id));
+                            queryParams.Add("connectionId=" + Uri.EscapeDataString(headerServer.Id));
                         }
 
                         // Encode the AppId, if any.
