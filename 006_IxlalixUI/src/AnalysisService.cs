@@ -466,7 +466,7 @@ internal sealed partial class AnalysisService : IAnalysisService
 
         // This uses the same cache key as GetCachedAppList, so either method can serve a list the
         // other stored.
-        var url = $"Applist?connectionId={GetConnectionId()}" +
+        var url = $"apps/streaminglist?connectionId={GetConnectionId()}" +
                  (!string.IsNullOrEmpty(stream) ? Urls.Home_StreamMarker + stream : string.Empty);
 
         var cachedApps = await _appCache.GetAsync<List<AppIdentifierViewModel>>(GetCacheKey(stream));
