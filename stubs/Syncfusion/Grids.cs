@@ -219,7 +219,7 @@ namespace Syncfusion.Blazor.Grids
         protected override void OnParametersSet()
         {
             var data = DataSource?.ToList() ?? new List<TValue>();
-            if (data.Count != _lastData.Count || !data.SequenceEqual(_lastData)) { _lastData = data; _dataChanged = true; }
+            if (data.Count != _lastData.Count || !data.SequenceEqual(_lastData)) { _lastData = data; _dataChanged = true; _expanded.Clear(); }
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
@@ -293,6 +293,7 @@ namespace Syncfusion.Blazor.Grids
         public Task Refresh(bool stateChanged)
         {
             _dataChanged = true;
+            _expanded.Clear();
             return InvokeAsync(StateHasChanged);
         }
 
@@ -360,7 +361,7 @@ namespace Syncfusion.Blazor.Grids
             var ev = Events;
             if (_expanded.Remove(data!)) { if (ev != null) await ev.DetailsCollapsed.InvokeAsync(new DetailsCollapsedEventArgs<TValue> { Data = data }); }
             else { _expanded.Add(data!); if (ev != null) await ev.DetailsExpanded.InvokeAsync(new DetailsExpandedEventArgs<TValue> { Data = data }); }
-            await Rerender();
+            await InvokeAsync(StateHasChanged);
         }
 
         public async Task ShowColumnsAsync(string[] columnNames, string showBy = "Field") => await SetVisible(columnNames, true);

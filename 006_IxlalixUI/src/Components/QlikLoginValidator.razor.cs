@@ -113,6 +113,6 @@ namespace Ixlalix.UI.Components
             NavigationManager.NavigateTo(LoginUrl, true);
         }
 
-        public string LoginUrl => $"{NavigationManager.Uri}admin/authenticate?connectionId={connectionConfiguration!.Id}";
+        public string LoginUrl => $"{NavigationManager.BaseUri}qlikauthenticate?connectionId={connectionConfiguration!.Id}";
     }
 }
