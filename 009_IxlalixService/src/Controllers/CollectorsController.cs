@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Swashbuckle.AspNetCore.Annotations;
 using Ixlalix.Service.Services;
+using Ixlalix.Service.Mapping;
 using Ixlalix.Service.Services.Communication;
 using Ixlalix.Shared.Attributes;
 using Ixlalix.Shared.Audit;
@@ -99,7 +100,7 @@ public class CollectorsController : BaseController
     {
         var createdCollector = await Task.Run(() => { return _collectorService.CreateCollector(collectorRequest.AppId, collectorRequest.CollectorOptions, collectorRequest.ConnectionId, collectorRequest.ReplyEndpoint, collectorRequest.RequestSource); });
         var newUri = new Uri(Url.RouteUrl(RouteData.Values) + "/" + createdCollector.Id, UriKind.Relative);
-        return new CreatedResult(newUri, createdCollector);
+        return new CreatedResult(newUri, createdCollector.ToView());
     }
 
     /// <summary>
