@@ -64,7 +64,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
             // ClearClick is passed as a plain delegate, while RefreshClick goes through
             // EventCallback with this as receiver. Only the EventCallback path re-renders this
             // component automatically after the task completes.
-            __builder.AddComponentParameter(2, "ClearClick", (object)(new Func<Task>(this.ClearFilters)));
+            __builder.AddComponentParameter(2, "ClearAction", (object)(new Func<Task>(this.ClearFilters)));
             __builder.AddComponentParameter(3, "RefreshClick", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, new Func<Task>(this.RefreshData)))));
             __builder.CloseComponent();
         }

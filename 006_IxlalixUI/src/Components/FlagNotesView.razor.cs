@@ -83,7 +83,7 @@ public class FlagNotesView : SfGridCommon<FlagNotesView.FlagNoteRow>
         }
 
         __builder.OpenComponent<FilterBar>(1);
-        __builder.AddComponentParameter(2, "OnClear", (Func<Task>)ClearFilters);
+        __builder.AddComponentParameter(2, "ClearAction", (Func<Task>)ClearFilters);
         // The Apply callback is created against this component so the event triggers its re-render
         // after RefreshData.
         __builder.AddComponentParameter(3, "OnApply", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create((object)this, RefreshData));

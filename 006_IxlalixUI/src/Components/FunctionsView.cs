@@ -26,7 +26,7 @@ public class FunctionsView : SfGridCommon<FunctionViewModel>
             // OnClear gets a bare delegate while OnRefresh gets an EventCallback bound to this
             // component, so only the refresh callback goes through this component's event
             // handling.
-            __builder.AddAttribute(2, "OnClear", new Func<Task>(ClearFilters));
+            __builder.AddAttribute(2, "ClearAction", new Func<Task>(ClearFilters));
             __builder.AddAttribute(3, "OnRefresh", Microsoft.AspNetCore.Components.EventCallback.Factory.Create((object)this, new Func<Task>(RefreshData)));
             __builder.CloseComponent();
             __builder.AddMarkupContent(4, "\r\n");
