@@ -49,7 +49,7 @@ public class AdminController : ControllerBase
     {
         try
         {
-            using var response = await _httpService.GetHttpResponse($"collectors/{collectorId}/raw");
+            using var response = await _httpService.GetHttpResponse($"collectors/{collectorId}/export");
 
             var basicData = await response.Content.ReadAsByteArrayAsync();
 
