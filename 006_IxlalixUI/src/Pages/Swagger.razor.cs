@@ -13,6 +13,6 @@ public partial class PageApiRedirect
 
     protected override void OnInitialized()
     {
-        url = NavigationManager.BaseUri + "api/swagger/index.html";
+        url = Ixlalix.Shared.Persistence.ConfigurationRepository.GetConfiguration().ApiBaseAddress + "/swagger/index.html";
     }
 }
