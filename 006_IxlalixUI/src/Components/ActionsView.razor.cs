@@ -300,10 +300,10 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
         if (DetailMetaIds != null) {
             {
                 __builder.OpenComponent<Ixlalix.UI.Components.ViewItemDetail>(142);
-                __builder.AddComponentParameter(143, "MetaIdItems", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<Ixlalix.Shared.ViewModels.MetaIdViewModel>>(DetailMetaIds)));
+                __builder.AddComponentParameter(143, "MetaIds", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<Ixlalix.Shared.ViewModels.MetaIdViewModel>>(DetailMetaIds)));
                 // Hiding the panel goes through OnCloseItemDetail, which is expected to reset
                 // DetailMetaIds so the panel leaves the tree.
-                __builder.AddComponentParameter(144, "OnHideClick", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, new System.Action(this.OnCloseItemDetail)))));
+                __builder.AddComponentParameter(144, "OnClose", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, new System.Action(this.OnCloseItemDetail)))));
                 __builder.AddComponentReferenceCapture(145, (__value) => {
                     ItemDetailsDialog = (Ixlalix.UI.Components.ViewItemDetail)__value;
                 }

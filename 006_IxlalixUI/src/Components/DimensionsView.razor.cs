@@ -91,8 +91,8 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 		if (DetailMetaIds != null)
 		{
 			builder.OpenComponent<ViewItemDetail>(22);
-			builder.AddComponentParameter(23, "DetailMetaIds", DetailMetaIds);
-			builder.AddComponentParameter(24, "OnClosingDetail", EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
+			builder.AddComponentParameter(23, "MetaIds", DetailMetaIds);
+			builder.AddComponentParameter(24, "OnClose", EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
 			builder.AddComponentReferenceCapture(25, component => ItemDetailsDialog = (ViewItemDetail)component);
 			builder.CloseComponent();
 		}

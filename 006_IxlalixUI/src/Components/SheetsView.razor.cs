@@ -229,8 +229,8 @@ public partial class SheetsView : SfGridCommon<SheetViewModel>
         if (DetailMetaIds is not null)
         {
             __builder.OpenComponent<ViewItemDetail>(296);
-            __builder.AddComponentParameter(297, "CurrentMetaIds", DetailMetaIds);
-            __builder.AddComponentParameter(298, "OnCloseDialog", EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
+            __builder.AddComponentParameter(297, "MetaIds", DetailMetaIds);
+            __builder.AddComponentParameter(298, "OnClose", EventCallback.Factory.Create(this, new System.Action(OnCloseItemDetail)));
             __builder.AddComponentReferenceCapture(299, (object __value) => { ItemDetailsDialog = (ViewItemDetail)__value; });
             __builder.CloseComponent();
         }
