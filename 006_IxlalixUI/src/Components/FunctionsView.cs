@@ -27,7 +27,7 @@ public class FunctionsView : SfGridCommon<FunctionViewModel>
             // component, so only the refresh callback goes through this component's event
             // handling.
             __builder.AddAttribute(2, "ClearAction", new Func<Task>(ClearFilters));
-            __builder.AddAttribute(3, "OnRefresh", Microsoft.AspNetCore.Components.EventCallback.Factory.Create((object)this, new Func<Task>(RefreshData)));
+            __builder.AddAttribute(3, "OnLayerRemoved", Microsoft.AspNetCore.Components.EventCallback.Factory.Create((object)this, new Func<Task>(RefreshData)));
             __builder.CloseComponent();
             __builder.AddMarkupContent(4, "\r\n");
             __builder.OpenElement(5, "div");

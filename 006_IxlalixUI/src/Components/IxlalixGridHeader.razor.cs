@@ -22,9 +22,10 @@ namespace Ixlalix.UI.Components
         [Parameter]
         public string? Label { get; set; }
 
-        // Callers pass the text as Text and the key as IxlalixResourceKey.
+        // Callers pass the text as Text and the key as IxlalixResourceKey or Resource.
         [Parameter] public string? Text { get => Label; set => Label = value; }
         [Parameter] public string? IxlalixResourceKey { get => BaseKey; set => BaseKey = value; }
+        [Parameter] public string? Resource { get => BaseKey; set => BaseKey = value; }
 
         private string GetTextAlignClass()
         {
