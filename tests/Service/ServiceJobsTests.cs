@@ -45,6 +45,9 @@ public class ServiceJobsTests
     [Fact]
     public async Task Support_package_holds_logs_config_status_and_licence()
     {
+        // The service's log file, as Program.Main's loggers leave it in LogFolder.
+        var logFolder = Directory.CreateDirectory(Ixlalix.Shared.Persistence.ConfigurationRepository.GetConfiguration().LogFolder).FullName;
+        File.WriteAllText(Path.Combine(logFolder, "IxlalixService.log"), "started");
         var (host, client) = await StartWithKey();
         using (host)
         {
