@@ -11,13 +11,14 @@ public class IxlalixLicenseTests
             expiration.ToString("yyyy-MM-dd"), "Tester", "false", "" }.Select(f => $"\"{f}\""));
 
     [Fact]
-    public void FromString_ThisMachinesEnterpriseLicence_IsLicensed()
+    public void FromString_OtherMachinesEnterpriseLicence_IsReadButInvalid()
     {
-        var license = IxlalixLicense.FromString(Text(new MachineIdentity().EnterpriseFingerPrint, "ENTERPRISE", DateTime.UtcNow.AddYears(1)));
+        var license = IxlalixLicense.FromString(Text("other-host.example", "ENTERPRISE", DateTime.UtcNow.AddYears(1)));
 
         Assert.Equal(LicenseTier.ENTERPRISE, license.LicenseTier);
         Assert.Equal("a@b.test", license.Email);
-        Assert.True(license.IsLicensed);
+        Assert.Equal(LicenseStatus.INVALID, license.Status);
+        Assert.False(license.IsLicensed);
         Assert.False(license.IsExpired);
     }
 

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Sockets;
@@ -25,11 +26,7 @@ public class ServiceApiTests
     {
         NLog.LogManager.Configuration ??= new NLog.Config.LoggingConfiguration();
 
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-
+        var port = FreePort();
         var config = ConfigurationRepository.GetConfiguration();
         config.ApiPort = port;
         config.ApiAuth = true;
@@ -38,6 +35,15 @@ public class ServiceApiTests
         var host = Program.CreateHostBuilder(["--console"]).Build();
         await host.StartAsync();
         return (host, new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") });
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     [Fact]
@@ -70,5 +76,31 @@ public class ServiceApiTests
             Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("/api/v1/apikeys")).StatusCode);
             await host.StopAsync();
         }
+    }
+
+    [Fact]
+    public async Task Service_process_ends_after_shutdown_stop_of_its_pid()
+    {
+        // The process gets a settings folder of its own: values this process protects need its key ring.
+        var port = FreePort();
+        var folder = Directory.CreateTempSubdirectory("ixlalix-service-process").FullName;
+        File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "BelnoVia/IXLALIX")).FullName, "ixlalix-config.json"), $"{{\"ApiPort\":{port},\"ApiAuth\":false}}");
+        var bin = Path.Combine(AppContext.BaseDirectory, "../../../../009_IxlalixService/bin", Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')))!, "net10.0");
+        var start = new ProcessStartInfo("dotnet", [Path.Combine(bin, "Ixlalix.Service.dll"), "--console"]) { WorkingDirectory = bin, RedirectStandardOutput = true };
+        start.Environment["XDG_DATA_HOME"] = folder;
+        using var service = Process.Start(start)!;
+        service.BeginOutputReadLine();
+        using var client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") };
+        try
+        {
+            // The collections list starts the service's own hub connection (the webhook sender).
+            for (var i = 0; i < 120; i++)
+                try { (await client.GetAsync("/api/v1/collectors")).EnsureSuccessStatusCode(); break; }
+                catch (HttpRequestException) { await Task.Delay(250); }
+            var stop = await client.PostAsync($"/shutdown/stop/{service.Id}", null);
+            Assert.Equal("\"Stopping the service\"", await stop.Content.ReadAsStringAsync());
+            await service.WaitForExitAsync(new CancellationTokenSource(TimeSpan.FromSeconds(20)).Token);
+        }
+        finally { if (!service.HasExited) service.Kill(); }
     }
 }

@@ -92,7 +92,13 @@ public class ServiceCollectionTests(CliFixture fixture) : IClassFixture<CliFixtu
 
         var templates = Directory.CreateDirectory(ConfigurationRepository.GetDefaultProjectConfiguration().ProjectProperties.ReportTemplatePath).FullName;
         File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../009_IxlalixService/Templates/default.search.hbs"), Path.Combine(templates, "default.search.hbs"), true);
-        Assert.Contains("<h1>Sales Analysis</h1>", await client.GetStringAsync($"/api/v1/collectors/{id}/html"));
+        var html = await client.GetStringAsync($"/api/v1/collectors/{id}/html");
+        Assert.Contains("<h1>Sales Analysis</h1>", html);
+
+        // One flag row per flag type (each type has its own label).
+        var types = (await View(client, id, "flags")).EnumerateArray().Select(f => f.GetProperty("type").GetString()).Distinct().Count();
+        var flagTable = html[html.IndexOf("<h2>Flags</h2>")..html.IndexOf("<h2>Sheets</h2>")];
+        Assert.Equal(types + 1, flagTable.Split("<tr>").Length - 1);
     }
 
     [Fact]

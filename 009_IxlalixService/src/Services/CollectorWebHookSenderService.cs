@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Ixlalix.Shared.Dto;
 using Ixlalix.Shared.Dto.Responses;
@@ -25,7 +26,8 @@ namespace Ixlalix.Service.Services
     private HubConnection? connection;
 
     public CollectorWebHookSenderService(ILogger<ICollectorWebHookSenderService> logger,
-      IIxlalixConfigurationService ixlalixConfigurationService, IHttpClientFactory httpClientFactory)
+      IIxlalixConfigurationService ixlalixConfigurationService, IHttpClientFactory httpClientFactory,
+      IHostApplicationLifetime applicationLifetime)
     {
       this.logger = logger ?? throw new ArgumentException(nameof(logger));
       this.ixlalixConfigurationService =
@@ -33,6 +35,8 @@ namespace Ixlalix.Service.Services
       this.httpClientFactory = httpClientFactory ?? throw new ArgumentException(nameof(httpClientFactory));
       signalrHubApiUrl = this.ixlalixConfigurationService.GetConfiguration().ApiBaseAddress + @"/api/hub";
       StartConnection();
+      // The hub connection reconnects by itself; it is closed first, so the server's stop doesn't wait on it.
+      applicationLifetime.ApplicationStopping.Register(() => connection?.StopAsync().GetAwaiter().GetResult());
     }
 
     public void AddCollector(string CollectorId, string replyUri)
