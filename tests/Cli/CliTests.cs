@@ -23,7 +23,7 @@ public sealed class CliFixture : IAsyncLifetime
     public Process StandIn = null!;
     public string[] Options = [];
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

@@ -1,11 +1,11 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Http.Headers;
-using System.Net.Sockets;
 using System.Text;
 using Ixlalix.Service;
 using Ixlalix.Shared.Persistence;
 using Ixlalix.Shared.Protection;
+using Ixlalix.Tests.Cli;
 using Microsoft.Extensions.Hosting;
 
 namespace Ixlalix.Tests.Service;
@@ -26,7 +26,7 @@ public class ServiceApiTests
     {
         NLog.LogManager.Configuration ??= new NLog.Config.LoggingConfiguration();
 
-        var port = FreePort();
+        var port = CliFixture.FreePort();
         var config = ConfigurationRepository.GetConfiguration();
         config.ApiPort = port;
         config.ApiAuth = true;
@@ -35,15 +35,6 @@ public class ServiceApiTests
         var host = Program.CreateHostBuilder(["--console"]).Build();
         await host.StartAsync();
         return (host, new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") });
-    }
-
-    private static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
     }
 
     [Fact]
@@ -82,7 +73,7 @@ public class ServiceApiTests
     public async Task Service_process_ends_after_shutdown_stop_of_its_pid()
     {
         // The process gets a settings folder of its own: values this process protects need its key ring.
-        var port = FreePort();
+        var port = CliFixture.FreePort();
         var folder = Directory.CreateTempSubdirectory("ixlalix-service-process").FullName;
         File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "BelnoVia/IXLALIX")).FullName, "ixlalix-config.json"), $"{{\"ApiPort\":{port},\"ApiAuth\":false}}");
         var bin = Path.Combine(AppContext.BaseDirectory, "../../../../009_IxlalixService/bin", Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')))!, "net10.0");

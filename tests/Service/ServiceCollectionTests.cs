@@ -1,7 +1,6 @@
 using System.IO.Compression;
 using System.Net;
 using System.Net.Http.Json;
-using System.Net.Sockets;
 using System.Text.Json;
 using Ixlalix.Shared.Persistence;
 using Ixlalix.Tests.Cli;
@@ -39,10 +38,7 @@ public class ServiceCollectionTests(CliFixture fixture) : IClassFixture<CliFixtu
     {
         using var client = Client();
         using var hook = new HttpListener();
-        var free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        var hookUrl = $"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}/done/";
-        free.Stop();
+        var hookUrl = $"http://127.0.0.1:{CliFixture.FreePort()}/done/";
         hook.Prefixes.Add(hookUrl);
         hook.Start();
         var call = hook.GetContextAsync();
