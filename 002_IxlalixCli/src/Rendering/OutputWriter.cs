@@ -49,7 +49,7 @@ public static class OutputWriter
         foreach (var item in list)
         {
             var values = properties
-                .Select(p => p.GetValue(item)?.ToString() ?? "")
+                .Select(p => Markup.Escape(p.GetValue(item)?.ToString() ?? ""))
                 .ToArray();
             table.AddRow(values);
         }
