@@ -15,6 +15,7 @@ public static class PatchHelper
         path = path.Replace("].", "/");
         path = path.Replace('[', '/');
         path = path.Replace('.', '/');
+        path = path.Replace("]", "");
         return path;
     }
 
