@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
+using Microsoft.AspNetCore.DataProtection;
 using Newtonsoft.Json;
 
 namespace Ixlalix.Shared.Configuration;
@@ -45,6 +46,28 @@ public class ConfigurationBase
         _isDeserializing = false;
     }
 
+
+    /// <summary>
+    /// A stored value that is null or cannot be decrypted (for example after the key ring changed)
+    /// gives null.
+    /// </summary>
+    protected static string? UnprotectOrNull(IDataProtector? dataProtector, string? value)
+    {
+        if (value == null)
+            return null;
+        try
+        {
+            return dataProtector?.Unprotect(value);
+        }
+        catch (System.Security.Cryptography.CryptographicException)
+        {
+            return null;
+        }
+        catch (FormatException)
+        {
+            return null;
+        }
+    }
 
     protected void OnPropertyChanged([CallerMemberName] string? name = null)
     {

@@ -537,7 +537,7 @@ public class IxlalixConfiguration : ConfigurationBase
         }
         set
         {
-            value = _isDeserializing ? _dataProtector?.Unprotect(value) : value;
+            value = _isDeserializing ? UnprotectOrNull(_dataProtector, value) : value;
             if (_proxyCredentialPassword != value)
             {
                 _proxyCredentialPassword = value;
@@ -659,7 +659,7 @@ public class IxlalixConfiguration : ConfigurationBase
         }
         set
         {
-            value = _isDeserializing ? _dataProtector?.Unprotect(value) : value;
+            value = _isDeserializing ? UnprotectOrNull(_dataProtector, value) : value;
             if (_openAIApiKey != value)
             {
                 _openAIApiKey = value;

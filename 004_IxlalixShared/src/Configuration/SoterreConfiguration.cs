@@ -24,7 +24,7 @@ public class SoterreConfiguration : ConfigurationBase
         set
         {
             // Null, or a failed unprotect that returns null, becomes "".
-            value = (_isDeserializing ? _dataProtector?.Unprotect(value) : value) ?? "";
+            value = (_isDeserializing ? UnprotectOrNull(_dataProtector, value) : value) ?? "";
             if (_apiKey != value)
             {
                 _apiKey = value;                
