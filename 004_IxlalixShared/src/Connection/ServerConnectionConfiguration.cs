@@ -219,6 +219,7 @@ public sealed class ServerConnectionConfiguration : IEquatable<ServerConnectionC
             QrsPort == other.QrsPort &&
             UserId == other.UserId &&
             UserDirectory == other.UserDirectory &&
+            Password == other.Password &&
             CertificatePath == other.CertificatePath &&
             CertificatePassword == other.CertificatePassword &&
             QcsAuthMethod == other.QcsAuthMethod &&
@@ -229,6 +230,11 @@ public sealed class ServerConnectionConfiguration : IEquatable<ServerConnectionC
             SecurityRuleContext == other.SecurityRuleContext &&
             UseForAnalysis == other.UseForAnalysis &&
             UseForLogin == other.UseForLogin &&
+            ApiKey == other.ApiKey &&
+            WebIntegrationId == other.WebIntegrationId &&
+            QcsClientId == other.QcsClientId &&
+            QcsClientSecret == other.QcsClientSecret &&
+            ApplistBatchSize == other.ApplistBatchSize &&
             FilterOptionsSetting == other.FilterOptionsSetting &&
             Features == other.Features;
     }
