@@ -23,7 +23,7 @@ public class ExpressionColorer {
         var tree = await ParseExpression(text, nameList);
         var expressions = tree.Children;
         if (expressions.Count == 0) {
-            return text;
+            return WebUtility.HtmlEncode(text);
         }
         expressions.ForEach(node => CleanNode(node)); // skip Names 
         return Colorize(text, Flatten(expressions));
