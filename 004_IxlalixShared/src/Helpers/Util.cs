@@ -253,7 +253,7 @@ namespace Ixlalix.Shared.Helpers
         public static int CountDecimalPlaces(double value)
         {
             double integerPart = Truncate(value);
-            return integerPart == value ? 0 : (value - integerPart).ToString(CultureInfo.InvariantCulture).Length - 2;
+            return integerPart == value ? 0 : CountDecimalPlaces((decimal)value);
         }
 
         public static int CountDecimalPlaces(decimal value)
