@@ -315,7 +315,7 @@ internal sealed partial class AnalysisService : IAnalysisService
     {
         // The flag's RefCohort ids are returned. An unsuccessful response yields an empty
         // sequence, not an exception.
-        var flagDtoResponse = await _httpService.Get<ViewResponseDto<AnalysisFlag>>($"Flag/{collectorId}/{id}");
+        var flagDtoResponse = await _httpService.Get<ViewResponseDto<AnalysisFlag>>($"Flag/{Uri.EscapeDataString(collectorId)}/{id}");
 
         if (flagDtoResponse.IsSuccessful)
         {
@@ -741,7 +741,7 @@ internal sealed partial class AnalysisService : IAnalysisService
     {
         try
         {
-            using var request = new HttpRequestMessage(HttpMethod.Get, $"Action/{collectorId}/HTML?template={template}");
+            using var request = new HttpRequestMessage(HttpMethod.Get, $"Action/{Uri.EscapeDataString(collectorId)}/HTML?template={template}");
 
             // The body is returned whatever the status code, so an error page comes back as the
             // HTML.

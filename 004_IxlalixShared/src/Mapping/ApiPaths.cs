@@ -19,13 +19,13 @@ namespace Ixlalix.Shared.Mapping
         /// <returns>The shaping API URL, or null if the ViewModel type is not recognized</returns>
         /// <example>
         /// GetViewUrl(typeof(AppInfoViewModel), "Personal - Sales Dashboard - 20260417 151749")
-        /// returns "/api/v1/collectors/Personal - Sales Dashboard - 20260417 151749/views/appinfo"
+        /// returns "/api/v1/collectors/Personal%20-%20Sales%20Dashboard%20-%2020260417%20151749/views/appinfo"
         /// </example>
         public static string GetViewUrl(Type type, string collectorId)
         {
-            // collectorId is inserted unescaped. Ids containing spaces, as in the example, or
-            // other reserved URL characters go into the path as they are.
-            string baseUrl = $"/api/v1/collectors/{collectorId}/views";
+            // collectorId is escaped as a single path segment. Ids containing spaces, as in the example, or
+            // other reserved URL characters are percent-encoded.
+            string baseUrl = $"/api/v1/collectors/{Uri.EscapeDataString(collectorId ?? string.Empty)}/views";
 
             // Matching uses only the short type name, without its namespace. Any other type with
             // the same name gets the same route.

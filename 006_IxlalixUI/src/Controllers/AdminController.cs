@@ -49,7 +49,7 @@ public class AdminController : ControllerBase
     {
         try
         {
-            using var response = await _httpService.GetHttpResponse($"collectors/{collectorId}/export");
+            using var response = await _httpService.GetHttpResponse($"collectors/{Uri.EscapeDataString(collectorId)}/export");
 
             var basicData = await response.Content.ReadAsByteArrayAsync();
 

@@ -39,7 +39,7 @@ internal sealed partial class AdminService : IAdminService
 
     public async Task DeleteCollector(string id)
     {
-        await _httpService.Delete("collectors/" + id);
+        await _httpService.Delete("collectors/" + Uri.EscapeDataString(id));
         // Local flags for the collector are removed only after the backend delete finishes without
         // throwing.
         _uiRepository.DeleteFlags(id);
@@ -48,12 +48,12 @@ internal sealed partial class AdminService : IAdminService
 
     public async Task EvictCollector(string id)
     {
-        await _httpService.Delete("collectors/" + id + "/models");
+        await _httpService.Delete("collectors/" + Uri.EscapeDataString(id) + "/models");
     }
 
     public async Task<bool> LoadModel(string collectorId)
     {
-        var response = await _httpService.PostResponse<string>("collectors/" + collectorId + "/models", "");
+        var response = await _httpService.PostResponse<string>("collectors/" + Uri.EscapeDataString(collectorId) + "/models", "");
         return response.IsSuccessful;
     }
 
