@@ -221,11 +221,16 @@ public abstract class MetaBase : IMetaBase
 			// build a parent list recursive
 			var directParentLevel = firstLevelParent;
 
-			// Only the first parent is followed at each level; a cycle among parents would keep
-			// this loop going forever.
+			// Only the first parent is followed at each level; the walk stops when it reaches an
+			// entry it has already visited.
+			var visited = new HashSet<MetaId>(ReferenceEqualityComparer.Instance) { MetaId, directParentLevel };
 			while (directParentLevel.ParentMetaIds.Count() > 0)
 			{
 				directParentLevel = directParentLevel.ParentMetaIds.ElementAt(0);
+				if (!visited.Add(directParentLevel))
+				{
+					break;
+				}
 				parents.Insert(0, directParentLevel.MetaEntity.MetaName);
 			}
 		}
