@@ -30,7 +30,7 @@ namespace Ixlalix.Shared.Model.Extended
         public string PublishTime { get; set; }
         public IEnumerable<string> StateNames { get; set; } // Named States of the app
         [FlagRuleProperty("State Names")]
-        public string StateNamesString => String.Join(", ", StateNames); // Named States concatenated in a single string, comma separated
+        public string StateNamesString => String.Join(", ", StateNames ?? Array.Empty<string>()); // Named States concatenated in a single string, comma separated
         [FlagRuleProperty("Has Section Access")]
         public bool HasSectionAccess { get; set; }
         [FlagRuleProperty("Published", GlobalName ="App Published")]
