@@ -29,7 +29,7 @@ namespace Ixlalix.Shared.Model.Extended
         [Display(AutoGenerateField = false)]
         public bool IsDefinitionOnly { get; set; }
         [FlagRuleProperty("Tags")]
-        public string TagsString => string.Join((Tags == null ? "" : ", "), Tags);
+        public string TagsString => string.Join(", ", Tags ?? Enumerable.Empty<string>());
         public long ByteSize { get; set; }
         [FlagRuleProperty("Comment")]
         public string Comment { get; set; }

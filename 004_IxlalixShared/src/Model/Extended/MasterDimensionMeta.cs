@@ -22,7 +22,7 @@ namespace Ixlalix.Shared.Model.Extended
 
         public IEnumerable<string> Tags { get; set; } = Enumerable.Empty<string>();
         [FlagRuleProperty("Tags")]
-        public string TagsString => string.Join((Tags == null ? "" : ", "), Tags);
+        public string TagsString => string.Join(", ", Tags ?? Enumerable.Empty<string>());
         public bool HasDuplicateDef { get; set; }
         public bool HasDuplicateLabel { get; set; }
         public bool HasDuplicate { get; set; }

@@ -28,7 +28,7 @@ namespace Ixlalix.Shared.Model.Extended
 
         public IEnumerable<string> Tags { get; set; } = Enumerable.Empty<string>();
         [FlagRuleProperty("Tags")]
-        public string TagsString => string.Join((Tags == null ? "" : ", "), Tags);
+        public string TagsString => string.Join(", ", Tags ?? Enumerable.Empty<string>());
         #region Properties collected for results of whether a measure is unused
 
         public bool HasDuplicateLabel { get; set; }
