@@ -179,7 +179,8 @@ public class ExpressionNode
     {
         return node switch
         {
-            Name _ => _identifierTypeNames[nameList?.Find(x => x.StartLine == node.SpecifiedPosition?.Start.Line)?.IdentifierType ?? ExpressionIdentifier.Type.Name],
+            Name _ => _identifierTypeNames[nameList?.Find(x => x.StartLine == node.SpecifiedPosition?.Start.Line
+                        && x.StartColumn == node.SpecifiedPosition?.Start.Column)?.IdentifierType ?? ExpressionIdentifier.Type.Name],
             QlikFunction _ => "Function",
             StringLiteral _ => "String",
             Dorretor.AST.Expression _ => "Expression",
