@@ -42,9 +42,9 @@ public class ExpressionNodeBuilder
         var parseRuleContext = node.ParseTreeNode;
         if (parseRuleContext is not null)
         {
-            // The interval comes from the start and stop token columns, not stream offsets, and
-            // the stop column is reduced by one.
-            functionCall.SourceText = parseRuleContext.Start.InputStream.GetText(Interval.Of(parseRuleContext.Start.Column,parseRuleContext.Stop.Column-1)) ;
+            // The interval comes from the start and stop token stream offsets, inclusive of the
+            // stop token.
+            functionCall.SourceText = parseRuleContext.Start.InputStream.GetText(Interval.Of(parseRuleContext.Start.StartIndex,parseRuleContext.Stop.StopIndex)) ;
         }
 
         // Sets are collected from all descendants, so sets inside nested functions also appear on
