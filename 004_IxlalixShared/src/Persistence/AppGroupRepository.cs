@@ -42,7 +42,7 @@ namespace Ixlalix.Shared.Persistence
         {
             lock (_lock)
             {
-                var set = Load();
+                var set = LoadForUpdate();
                 var existing = set.AppGroups.FirstOrDefault(x => string.Equals(x.Id, group.Id, StringComparison.OrdinalIgnoreCase));
 
                 if (existing == null)
@@ -72,7 +72,7 @@ namespace Ixlalix.Shared.Persistence
         {
             lock (_lock)
             {
-                var set = Load();
+                var set = LoadForUpdate();
                 var removed = set.AppGroups.RemoveAll(x => string.Equals(x.Id, id, StringComparison.OrdinalIgnoreCase));
                 // The file is only rewritten when something was removed.
                 if (removed > 0) Persist(set);
@@ -95,8 +95,7 @@ namespace Ixlalix.Shared.Persistence
         {
             try
             {
-                // A missing, unreadable or invalid file yields an empty set, and the next Save
-                // overwrites a corrupt file.
+                // A missing, unreadable or invalid file yields an empty set for reads.
                 if (!File.Exists(_filePath)) return new AppGroupSet();
                 var json = File.ReadAllText(_filePath);
                 return JsonConvert.DeserializeObject<AppGroupSet>(json, SerializerSettings) ?? new AppGroupSet();
@@ -108,11 +107,19 @@ namespace Ixlalix.Shared.Persistence
             }
         }
 
+        private AppGroupSet LoadForUpdate()
+        {
+            if (!File.Exists(_filePath)) return new AppGroupSet();
+            var json = File.ReadAllText(_filePath);
+            return JsonConvert.DeserializeObject<AppGroupSet>(json, SerializerSettings) ?? new AppGroupSet();
+        }
+
         private void Persist(AppGroupSet set)
         {
             // Creates the folder on first save; Path.GetDirectoryName returns an empty string for
-            // a bare file name, and CreateDirectory throws on it.
-            Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
+            // a bare file name, which needs no folder.
+            var directory = Path.GetDirectoryName(_filePath);
+            if (!string.IsNullOrEmpty(directory)) Directory.CreateDirectory(directory);
             File.WriteAllText(_filePath, JsonConvert.SerializeObject(set, SerializerSettings));
             logger.Debug($"App groups saved to {Path.GetFullPath(_filePath)}");
         }
