@@ -40,8 +40,8 @@ namespace Ixlalix.Shared.Persistence
         public static string DefaultTemplateFolder => Path.Combine(DefaultFolder, "BelnoVia/IXLALIX/Templates");
 
         /// <summary>
-        /// A missing or unreadable file is replaced with defaults and written back, which
-        /// overwrites an unreadable file.
+        /// A missing or unreadable file gives defaults; only a missing file is written back, so an
+        /// unreadable file is left as it is.
         /// </summary>
         public static IxlalixConfiguration GetConfiguration()
         {
@@ -50,7 +50,7 @@ namespace Ixlalix.Shared.Persistence
             {
                 logger.Info("Creating new config file");
                 config = new IxlalixConfiguration();
-                SaveConfiguration(config);
+                if (!File.Exists(ConfigFilePath)) SaveConfiguration(config);
 
             }
             return config;
@@ -63,8 +63,8 @@ namespace Ixlalix.Shared.Persistence
         }
 
         /// <summary>
-        /// Falls back to the legacy single-key file and then to an empty set. Either way the result
-        /// is saved under the new name, so the legacy file is read only once.
+        /// Falls back to the legacy single-key file and then to an empty set. When the new file is
+        /// missing, the result is saved under the new name, so the legacy file is read only once.
         /// </summary>
         public static IxlalixApiKeyConfiguration GetApiConfiguration()
         {
@@ -74,7 +74,7 @@ namespace Ixlalix.Shared.Persistence
                 apiConfig = LoadFromFile<IxlalixApiKeyConfiguration>(LegacyApiKeyFilePath, false) ??
                     new IxlalixApiKeyConfiguration();
                 apiConfig.ApiKeys ??= new List<IxlalixApiKey>();
-                SaveApiConfiguration(apiConfig);
+                if (!File.Exists(ApiKeyFilePath)) SaveApiConfiguration(apiConfig);
             }
             return apiConfig;
         }
@@ -105,7 +105,7 @@ namespace Ixlalix.Shared.Persistence
             if (projectConfig == null)
             {
                 projectConfig = defaultConfig;
-                SaveProjectConfiguration(projectConfig);
+                if (!File.Exists(ProjectConfigFilePath)) SaveProjectConfiguration(projectConfig);
             }
             else
             {

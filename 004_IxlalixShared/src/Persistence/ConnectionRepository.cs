@@ -46,6 +46,10 @@ public class ConnectionRepository : IConnectionRepository
         // An existing entry with the same Id is replaced in place and keeps its position; a new Id
         // goes to the end.
         var list = LoadConfigurationList();
+        // An unreadable file loads as an empty list; writing that back would erase every stored
+        // connection, so the file is left as it is.
+        if (list.Count == 0 && File.Exists(ConnectionConfigPath) && LoadFromFile(ConnectionConfigPath) == null)
+            throw new InvalidDataException($"{ConnectionConfigPath} cannot be read; it was not overwritten.");
 
         var index = list.FindIndex(x => x.Id == config.Id);
         if (index != -1)
@@ -91,11 +95,11 @@ public class ConnectionRepository : IConnectionRepository
         try
         {
             var list = LoadFromFile(ConnectionConfigPath);
-            // A missing or unreadable file creates an empty one, so later loads find a file.
+            // A missing file creates an empty one, so later loads find a file; an unreadable file is left as it is.
             if (list == null)
             {
                 list = new List<ServerConnectionConfiguration>();
-                SaveToFile(list, ConnectionConfigPath);
+                if (!File.Exists(ConnectionConfigPath)) SaveToFile(list, ConnectionConfigPath);
             }
 
             // Order is renumbered on every load in file order (100, 200, 300...), so saved Order
