@@ -532,7 +532,7 @@ internal sealed partial class AnalysisService : IAnalysisService
         }
 
         // Bookmarks are cached per app and connection for 15 minutes.
-        BaseResponse<AppBookmarks> cachedResponse = await _appCache.GetOrAddAsync<BaseResponse<AppBookmarks>>(path, response, TimeSpan.FromMinutes(15));
+        BaseResponse<AppBookmarks> cachedResponse = await _appCache.GetOrAddAsync<BaseResponse<AppBookmarks>>(path, response, DateTimeOffset.Now.AddMinutes(15));
         return cachedResponse.Data;
     }
 
@@ -762,7 +762,7 @@ internal sealed partial class AnalysisService : IAnalysisService
         var path = Urls.Menu_StreamView + GetConnectionId();
         // The stream list is cached per connection for only five seconds, which limits repeat
         // calls from the menu.
-        var streams = await _appCache.GetOrAddAsync(path, () => _httpService.Get<IEnumerable<StreamCondensed>>(path), new TimeSpan(0, 0, 0, 5));
+        var streams = await _appCache.GetOrAddAsync(path, () => _httpService.Get<IEnumerable<StreamCondensed>>(path), DateTimeOffset.Now.AddSeconds(5));
         return streams;
     }
 

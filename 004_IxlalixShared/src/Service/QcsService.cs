@@ -253,7 +253,7 @@ namespace Ixlalix.Shared.Service
             {
                 // The key includes the connection id, so tenants never share cached entries. A
                 // failed fetch throws here.
-                return await _cache.GetOrAddAsync(SpacesCacheKey(locationFacade), async () => await GetSpacesAsyncInternal(locationFacade), TimeSpan.FromSeconds(60));
+                return await _cache.GetOrAddAsync(SpacesCacheKey(locationFacade), async () => await GetSpacesAsyncInternal(locationFacade), DateTimeOffset.Now.AddSeconds(60));
             }
             else
             {
@@ -302,7 +302,7 @@ namespace Ixlalix.Shared.Service
             {
                 // Unlike spaces, a failed users fetch returns the pages read so far, and that
                 // partial list can be cached for 60 seconds.
-                return await _cache.GetOrAddAsync(UsersCacheKey(locationFacade), async () => await GetUsersAsync(locationFacade), TimeSpan.FromSeconds(60));
+                return await _cache.GetOrAddAsync(UsersCacheKey(locationFacade), async () => await GetUsersAsync(locationFacade), DateTimeOffset.Now.AddSeconds(60));
             }
             else
             {
@@ -354,7 +354,7 @@ namespace Ixlalix.Shared.Service
             {
                 // A result of -1, which means unavailable, is cached like a real quota for 60
                 // seconds.
-                return await _cache.GetOrAddAsync(MemQuotaCacheKey(locationFacade), async () => await GetAppMemQuotaAsync(locationFacade), TimeSpan.FromSeconds(60));
+                return await _cache.GetOrAddAsync(MemQuotaCacheKey(locationFacade), async () => await GetAppMemQuotaAsync(locationFacade), DateTimeOffset.Now.AddSeconds(60));
             }
             else
             {
