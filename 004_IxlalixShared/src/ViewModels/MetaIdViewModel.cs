@@ -24,10 +24,9 @@ public class MetaIdViewModel : IEquatable<MetaIdViewModel>
     }
     public bool Equals([AllowNull] MetaIdViewModel other) => Equals((object?)other);
     /// <summary>
-    /// Compares against a MetaId, which is not this type, so a non-null left side never reports
-    /// equal under the exact-type check.
+    /// Compares against a MetaId by Type and Id.
     /// </summary>
-    public static bool operator ==(MetaIdViewModel? lhs, MetaId? rhs) => lhs is null ? rhs is null : lhs.Equals(rhs);
+    public static bool operator ==(MetaIdViewModel? lhs, MetaId? rhs) => lhs is null ? rhs is null : rhs is not null && lhs.Type == rhs.Type && lhs.Id == rhs.Id;
     public static bool operator !=(MetaIdViewModel lhs, MetaId rhs) => !(lhs == rhs);
     public override int GetHashCode() => (Type, Id).GetHashCode();
     
