@@ -38,8 +38,8 @@ public class MetaModelView
     /// </summary>
     private IEnumerable<AnalysisFlagSummaryViewModel> GenerateFlagSummaryReport(IEnumerable<AnalysisFlagViewModel>? flags)
     {
-        // A null Flags throws here, since GroupBy is called on it directly.
-        return flags
+        // A null Flags is treated as an empty sequence.
+        return (flags ?? Enumerable.Empty<AnalysisFlagViewModel>())
             .GroupBy(flag => flag.Label)
             .Select(group => new AnalysisFlagSummaryViewModel
             {
