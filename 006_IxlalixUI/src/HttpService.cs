@@ -197,10 +197,9 @@ internal sealed partial class HttpService : IHttpService
             NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
         };
 
-        // If there is no content the result is default, which is null for the class-constrained
-        // callers; an empty body with content present makes JsonSerializer throw instead.
-        return responseMessage.Content != null
-            ? JsonSerializer.Deserialize<T>(await responseMessage.Content.ReadAsStreamAsync(), options)
-            : default;
+        // If there is no content or an empty body the result is default, which is null for the
+        // class-constrained callers.
+        var text = responseMessage.Content != null ? await responseMessage.Content.ReadAsStringAsync() : null;
+        return string.IsNullOrWhiteSpace(text) ? default : JsonSerializer.Deserialize<T>(text, options);
     }
 }

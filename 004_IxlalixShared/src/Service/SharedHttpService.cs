@@ -232,8 +232,8 @@ namespace Ixlalix.Shared.Service
         /// <summary>
         /// Options are built fresh on every call. Property names match regardless of case, and the
         /// strings "NaN", "Infinity" and "-Infinity" are accepted for floating-point members. An
-        /// empty body makes the serializer throw, and a literal JSON null comes back as null
-        /// despite the non-null return type.
+        /// empty body gives default, and a literal JSON null comes back as null despite the
+        /// non-null return type.
         /// </summary>
         private async Task<T> Deserialize<T>(HttpResponseMessage responseMessage)
         {
@@ -247,7 +247,9 @@ namespace Ixlalix.Shared.Service
 
             if (responseMessage.Content != null)
             {
-                responseData = JsonSerializer.Deserialize<T>(await responseMessage.Content.ReadAsStreamAsync(), jsonOptions)!;
+                var text = await responseMessage.Content.ReadAsStringAsync();
+                if (!string.IsNullOrWhiteSpace(text))
+                    responseData = JsonSerializer.Deserialize<T>(text, jsonOptions)!;
             }
 
             return responseData;

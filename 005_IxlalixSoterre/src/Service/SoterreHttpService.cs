@@ -73,7 +73,10 @@ public class SoterreHttpService : ISoterreHttpService
         if (responseMessage?.Content != null)
         {
             var stringResult = await responseMessage.Content.ReadAsStringAsync();
-            response = JsonSerializer.Deserialize<T>(stringResult, deserializeOptions);
+            if (!string.IsNullOrWhiteSpace(stringResult))
+            {
+                response = JsonSerializer.Deserialize<T>(stringResult, deserializeOptions);
+            }
         }
 
         return response;
