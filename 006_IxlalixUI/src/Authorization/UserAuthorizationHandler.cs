@@ -8,8 +8,8 @@ using Ixlalix.Shared.Service;
 namespace Ixlalix.UI.Authorization
 {
     /// <summary>
-    /// Unlike the admin and project-manager handlers, this checks the role claim and fails outright
-    /// when no authentication is configured.
+    /// Like the admin and project-manager handlers, this grants the requirement when no authentication
+    /// is configured; otherwise it checks the role claim.
     /// </summary>
     public class UserAuthorizationHandler : AuthorizationHandler<UserAuthorizationRequirement>
     {
@@ -27,8 +27,8 @@ namespace Ixlalix.UI.Authorization
             }
             else if (this._configurationService.GetConfiguration().UseAuthenticationNone)
             {
-                // An explicit failure, so no other handler can grant this requirement.
-                context.Fail();
+                // No authentication is configured, so every user is granted this requirement.
+                context.Succeed(requirement);
             }
             else if (context.User.Identity.IsAuthenticated && context.User.HasClaim(ClaimTypes.Role, AuthorizationConstants.IXLALIX_ROLE_USER))
             {
