@@ -183,13 +183,13 @@ public class UISecurityOptions : ComponentBase
     }
 
     /// <summary>
-    /// This saves args.Value exactly as the event delivers it. It does not use _myUserGroup or
-    /// apply the blur sanitation, so what is stored depends only on this event's value.
+    /// This saves the sanitised form of args.Value. It does not use _myUserGroup, so what is
+    /// stored depends only on this event's value.
     /// </summary>
     private void OnMyUserGroupChanged(ChangedEventArgs args)
     {
         var config = UserConfigurationService.GetConfiguration();
-        config.UserGroups = args.Value;
+        config.UserGroups = string.IsNullOrEmpty(args.Value) ? args.Value : DataSanitationService.XSSSanitizeData(args.Value);
         UserConfigurationService.SaveConfiguration();
     }
 
@@ -232,12 +232,12 @@ public class UISecurityOptions : ComponentBase
     }
 
     /// <summary>
-    /// This saves args.Value as delivered, separately from the sanitised _myAdminGroup field.
+    /// This saves the sanitised form of args.Value, separately from the _myAdminGroup field.
     /// </summary>
     private void OnMyAdminGroupChanged(ChangedEventArgs args)
     {
         var config = UserConfigurationService.GetConfiguration();
-        config.AdminGroups = args.Value;
+        config.AdminGroups = string.IsNullOrEmpty(args.Value) ? args.Value : DataSanitationService.XSSSanitizeData(args.Value);
         UserConfigurationService.SaveConfiguration();
     }
 
@@ -274,13 +274,13 @@ public class UISecurityOptions : ComponentBase
     }
 
     /// <summary>
-    /// This saves args.Value as delivered, separately from the sanitised _myProjectManagerGroup
+    /// This saves the sanitised form of args.Value, separately from the _myProjectManagerGroup
     /// field.
     /// </summary>
     private void OnMyProjectManagerGroupChanged(ChangedEventArgs args)
     {
         var config = UserConfigurationService.GetConfiguration();
-        config.ProjectManagerGroups = args.Value;
+        config.ProjectManagerGroups = string.IsNullOrEmpty(args.Value) ? args.Value : DataSanitationService.XSSSanitizeData(args.Value);
         UserConfigurationService.SaveConfiguration();
     }
 
