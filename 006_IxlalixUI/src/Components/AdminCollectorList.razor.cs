@@ -152,6 +152,7 @@ namespace Ixlalix.UI.Components
 			SelectedRows = list.Count;
 			list = await DataGrid.GetSelectedRecordsAsync();
 			SelectedLoadedRows = list.Count(x => x.ModelIsLoaded == true);
+			StateHasChanged();
 		}
 
 		private string GetBadgesForFlagLevelSummary(CollectorViewModel collector) {
