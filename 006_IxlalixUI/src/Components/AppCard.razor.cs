@@ -268,13 +268,13 @@ public partial class AppCard : ComponentBase
         _descriptionWarning = string.Empty;
 
         bool isPossibleCSVInjection = await _js.InvokeAsync<bool>("isPotentiallyDangerousCSV", inputValue);
-        if (!isPossibleCSVInjection)
+        if (isPossibleCSVInjection)
         {
             _descriptionWarning = Ixlalix.UI.Resources.Pages.Analyze.PageAnalysis.Warn_DescriptionPotentialCSV;
         }
 
         bool isPossibleXSSInjection = await _js.InvokeAsync<bool>("detectXSSPatterns", inputValue);
-        if (!isPossibleXSSInjection)
+        if (isPossibleXSSInjection)
         {
             _descriptionWarning = Ixlalix.UI.Resources.Pages.Analyze.PageAnalysis.Warn_DescriptionPotentiallyXSS;
         }

@@ -15,19 +15,20 @@ function redirectTo(url, target) {
     window.open(url, target || "_self");
 }
 
-// Input checks: true when the text is safe to use.
+// Input checks: detectXSSPatterns and isPotentiallyDangerousCSV are true when the text is
+// dangerous, the others when it is safe to use.
 const xssPattern = /<\s*\/?\s*(script|iframe|object|embed|svg|img|link|style|meta|base|form)\b|javascript\s*:|vbscript\s*:|data\s*:\s*text\/html|\bon[a-z]+\s*=/i;
 
 function detectXSSPatterns(text) {
-    return !xssPattern.test(text ?? "");
+    return xssPattern.test(text ?? "");
 }
 
 function IsStringXssSafe(text) {
-    return detectXSSPatterns(text);
+    return !detectXSSPatterns(text);
 }
 
 function isValidString(text) {
-    return detectXSSPatterns(text) && !/[<>]/.test(text ?? "");
+    return !detectXSSPatterns(text) && !/[<>]/.test(text ?? "");
 }
 
 function valditateStringInput(text) {
@@ -38,12 +39,12 @@ function valditateStringInput(text) {
 function IsTextInElementInnerHTML(text) {
     const el = document.createElement("div");
     el.textContent = text ?? "";
-    return el.innerHTML === (text ?? "") && detectXSSPatterns(text);
+    return el.innerHTML === (text ?? "") && !detectXSSPatterns(text);
 }
 
-// True when the text does not start like a spreadsheet formula.
+// True when the text starts like a spreadsheet formula.
 function isPotentiallyDangerousCSV(text) {
-    return !/^\s*[=+\-@\t\r]/.test(text ?? "");
+    return /^\s*[=+\-@\t\r]/.test(text ?? "");
 }
 
 // Expression decoder: marks the node's span as the selected one.
