@@ -111,8 +111,8 @@ public partial class AppList : ComponentBase
     private DateTime? _gridInteractionStart;
     private bool _expandedAppsPendingScore;
     private bool _expandedOfflineAppsPendingScore;
-    private bool _gridExpandPending;
-    private bool _gridExpandDeferred;
+    private readonly HashSet<string> _gridExpandPendingIds = new();
+    private readonly HashSet<string> _gridExpandDeferredIds = new();
     private IEnumerable<AppIdentifierViewModel>? _allOfflineAppsViewModel;
     private ServerConnectionConfiguration? _activeConfig;
     private bool _showCollectedOnly;
@@ -320,16 +320,16 @@ public partial class AppList : ComponentBase
         // When no ids are stored for the grid, nothing is expanded and no delay is spent.
         if (grid is null || expandedAppIds.Count == 0) return;
 
-        // A request arriving while rows are being expanded is replayed once the current pass completes.
-        if (_gridExpandPending)
+        // A request arriving while rows of the same grid are being expanded is replayed once the current pass completes.
+        if (_gridExpandPendingIds.Contains(gridId))
         {
             // The later request is not lost. The running loop makes one more pass, so calls made
             // in a burst collapse into at most one extra pass.
-            _gridExpandDeferred = true;
+            _gridExpandDeferredIds.Add(gridId);
             return;
         }
 
-        _gridExpandPending = true;
+        _gridExpandPendingIds.Add(gridId);
 
         try
         {
@@ -337,7 +337,7 @@ public partial class AppList : ComponentBase
             {
                 // The flag is cleared at the start of each pass. Only requests that arrive during
                 // this pass cause another iteration.
-                _gridExpandDeferred = false;
+                _gridExpandDeferredIds.Remove(gridId);
 
                 // Small delay to ensure Syncfusion has finished rendering the data rows.
                 await Task.Delay(150);
@@ -362,7 +362,7 @@ public partial class AppList : ComponentBase
                     }
                 }
             }
-            while (_gridExpandDeferred);
+            while (_gridExpandDeferredIds.Contains(gridId));
         }
         catch (Exception ex)
         {
@@ -372,8 +372,8 @@ public partial class AppList : ComponentBase
         {
             // Both flags are reset even after an exception, so a failed pass does not block later
             // expansions.
-            _gridExpandPending = false;
-            _gridExpandDeferred = false;
+            _gridExpandPendingIds.Remove(gridId);
+            _gridExpandDeferredIds.Remove(gridId);
         }
     }
 
