@@ -121,11 +121,11 @@ namespace Ixlalix.UI.Components
                     __builder2.OpenComponent<global::Syncfusion.Blazor.Charts.ChartSeriesCollection>(54);
                     __builder2.AddAttribute(55, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.OpenComponent<global::Syncfusion.Blazor.Charts.ChartSeries>(56);
-                        // Points are bound by property name, so renaming Name or YValue in
+                        // Points are bound by property name, so renaming CalcTime or YValue in
                         // ChartData silently breaks the series.
                         __builder3.AddComponentParameter(57, "DataSource", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<System.Object>>(chartData));
-                        // X is bound to Name rather than CalcTime.
-                        __builder3.AddComponentParameter(58, "XName", "Name");
+                        // X is bound to CalcTime.
+                        __builder3.AddComponentParameter(58, "XName", "CalcTime");
                         __builder3.AddComponentParameter(59, "YName", "YValue");
                         __builder3.AddComponentParameter(60, "Type", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Syncfusion.Blazor.Charts.ChartSeriesType>(global::Syncfusion.Blazor.Charts.ChartSeriesType.Scatter));
                         __builder3.CloseComponent();
