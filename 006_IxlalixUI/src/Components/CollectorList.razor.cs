@@ -375,6 +375,12 @@ public class CollectorList : ComponentBase
                         builder.AddMarkupContent(162, StringTable.bhg(-874714251));
                     }
                 }
+                else
+                {
+                    builder.OpenElement(154, StringTable.bhg(-874728467));
+                    builder.AddAttribute(155, StringTable.bhg(-874726982), _metricColumnClass);
+                    builder.CloseElement();
+                }
             }
             else
             {
@@ -558,6 +564,7 @@ public class CollectorList : ComponentBase
     private async Task DeleteModel(string collectorId)
     {
         await AdminService.DeleteCollector(collectorId);
+        await OnStateHasChanged.InvokeAsync();
     }
 
     /// <summary>
