@@ -36,9 +36,9 @@ public class UnformattedTextDialog : ComponentBase
     /// </summary>
     private string MaxWidth()
     {
-        // Splits only on carriage returns, so text with bare line feeds counts as a single line.
+        // Splits on carriage returns, line feeds and their pairs, so each line is measured separately.
         // An empty Text gives one empty line, so the width is 300.
-        var maxWidth = Math.Max((Text.Split("\r").Max(x => x.Length)*8), 300);
+        var maxWidth = Math.Max((Text.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None).Max(x => x.Length)*8), 300);
         // A bare number string with no unit.
         return maxWidth.ToString();
     }
