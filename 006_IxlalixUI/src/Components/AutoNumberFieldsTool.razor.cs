@@ -64,6 +64,8 @@ public partial class AutoNumberFieldsTool : ComponentBase
         SessionState.ClearCache();
         // The list is rebuilt with every IsChecked false, so earlier ticks are lost on reload.
         DropFieldsViewModels = await GetFieldsView();
+        dropScript = string.Empty;
+        status = string.Empty;
         await _grid.Refresh();
         StateHasChanged();
     }

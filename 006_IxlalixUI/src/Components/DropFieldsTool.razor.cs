@@ -192,6 +192,8 @@ namespace Ixlalix.UI.Components
             // afterwards so that it shows the new list object.
             Session.bsp();
             fields = await BuildViewList();
+            constantConstructionCode = string.Empty;
+            CopyMessage = string.Empty;
             await Grid.Refresh();
             StateHasChanged();
         }

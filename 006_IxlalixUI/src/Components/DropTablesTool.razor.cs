@@ -267,10 +267,12 @@ public class DropTablesTool : ComponentBase
 
     private async Task RefreshGridAsync()
     {
-        // Reloading builds new DropFieldsView objects with IsChecked false, so all ticks are lost.
-        // ScriptCode is not rebuilt here.
+        // Reloading builds new DropFieldsView objects with IsChecked false, so all ticks are lost,
+        // and the script for them is cleared.
         SessionState.bsp();
         CollectorTables = await GetCollectorTablesAsync();
+        ScriptCode = string.Empty;
+        CopyMessage = string.Empty;
         await Grid.Refresh(false);
         StateHasChanged();
     }

@@ -77,6 +77,8 @@ namespace Ixlalix.UI.Components
         {
             Loading.bsp();
             _items = await LoadAsync();
+            loadStatement = string.Empty;
+            copyMessage = string.Empty;
             await _grid.Refresh();
             StateHasChanged();
         }
