@@ -374,9 +374,9 @@ namespace Ixlalix.UI.Components.DropdownItems
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(14, "\r\n            ");
                     __builder3.OpenComponent<DropDownListFieldSettings>(15);
-                    // The value member is the fixed name "Category", while the text member follows
+                    // The value member is the fixed name "Key", while the text member follows
                     // Field.
-                    __builder3.AddComponentParameter(16, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck("Category"));
+                    __builder3.AddComponentParameter(16, "Value", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck("Key"));
                     __builder3.AddComponentParameter(17, "Text", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck((string)Field));
                     __builder3.CloseComponent();
                 });
