@@ -347,11 +347,12 @@ public sealed partial class ExpressionDecoder : ComponentBase, IDisposable
                 ? offset.StartOffset
                 : offset.StartOffset + (startOffSetCorrection.OutputStartOffset - startOffSetCorrection.InputStartOffset) + 1;
 
-            output = _markupString.ToString().Insert(indexStart, "<span style=\"color:crimson; font-weight: bold\">");
+            const string highlightOpenTag = "<span style=\"color:crimson; font-weight: bold\">";
+            output = _markupString.ToString().Insert(indexStart, highlightOpenTag);
 
             var indexEnd = endOffSetCorrection == null
                 ? output.Length - 1
-                : offset.EndOffset + (endOffSetCorrection.OutputEndOffset - endOffSetCorrection.InputEndOffset) + 32;
+                : offset.EndOffset + (endOffSetCorrection.OutputEndOffset - endOffSetCorrection.InputEndOffset) + 1 + highlightOpenTag.Length;
 
             output = output.Insert(indexEnd, "</span>");
         }
