@@ -36,7 +36,6 @@ namespace Ixlalix.UI.Components
             __builder.AddAttribute(4, "id", string.Empty);
             __builder.AddAttribute<MouseEventArgs>(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(OnExpressionClick)));
             __builder.AddEventPreventDefaultAttribute(6, "onclick", true);
-            __builder.CloseElement();
             // The limit is measured on the plain text, not on the coloured markup, which is longer
             // because of its span tags.
             if (GetTextLength() > 200)
@@ -46,6 +45,7 @@ namespace Ixlalix.UI.Components
                 // to cutting at index 200 of the markup.
                 int num = ViewUtil.IndexAfterClosingSpanForTextCount(GetColoredText(), 200);
                 __builder.AddContent(7, (MarkupString)GetColoredText().Substring(0, (num == -1) ? 200 : num));
+                __builder.CloseElement();
                 __builder.OpenElement(8, "span");
                 __builder.AddAttribute(9, "id", string.Empty);
                 __builder.AddAttribute<MouseEventArgs>(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(OnMoreClick)));
@@ -54,7 +54,10 @@ namespace Ixlalix.UI.Components
                 __builder.CloseElement();
             }
             else
+            {
                 __builder.AddContent(13, (MarkupString)GetColoredText());
+                __builder.CloseElement();
+            }
             __builder.CloseElement();
             #endregion
 
