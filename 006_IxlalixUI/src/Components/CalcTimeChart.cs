@@ -36,7 +36,7 @@ namespace Ixlalix.UI.Components
                 __builder.OpenComponent<global::Syncfusion.Blazor.Charts.SfChart>(3);
                 // Chart text comes from the PageAnalysis resources, so it follows the UI culture.
                 __builder.AddComponentParameter(4, "Title", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(PageAnalysis.Label_CalculationTimeDistribution));
-                __builder.AddComponentParameter(5, "EnableAnimation", "false");
+                __builder.AddComponentParameter(5, "EnableAnimation", false);
                 __builder.AddComponentParameter(6, "Palettes", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String[]>(ViewGlobals.ChartPallete));
                 __builder.AddComponentParameter(7, "Width", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>("99%"));
                 __builder.AddComponentParameter(8, "Height", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>("100%"));

@@ -36,7 +36,7 @@ namespace Ixlalix.UI.Components
                 __builder.OpenElement(2, "div");
                 __builder.OpenComponent<global::Syncfusion.Blazor.Spinner.SfSpinner>(3);
                 __builder.AddComponentParameter(4, "CssClass", (object)"mb-2");
-                __builder.AddComponentParameter(5, "@bind-Visible", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(_isGenerating));
+                __builder.AddComponentParameter(5, "Visible", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(_isGenerating));
                 __builder.AddComponentParameter(6, "VisibleChanged", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<bool>>(EventCallback.Factory.Create<bool>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<bool>((object)this, new Action<bool>(SetGenerating), _isGenerating))));
                 __builder.CloseComponent();
                 __builder.CloseElement();

@@ -173,8 +173,6 @@ public class ExpressionsHistogram : ComponentBase {
                             0.01);
                         __builder3.AddComponentParameter(64, "Width",
                             "100%");
-                        __builder3.AddComponentParameter(65, "@bind-Value",
-                            "@_quantile");
                         __builder3.AddComponentParameter(66, "Value",
                             _quantile);
                         __builder3.AddComponentParameter(67, "ValueChanged",
@@ -192,7 +190,7 @@ public class ExpressionsHistogram : ComponentBase {
                                 __builder4.AddComponentParameter(73,
                                     "SmallStep", 0.01);
                                 __builder4.AddComponentParameter(74,
-                                    "ShowSmallTicks", "true");
+                                    "ShowSmallTicks", true);
                                 __builder4.AddComponentParameter(75,
                                     "ShowButtons", true);
                                 __builder4.CloseComponent();
