@@ -69,7 +69,7 @@ public partial class Flag
     private async Task MarkAs(AnalysisFlagViewModel flag, bool resolved) {
         // A false result means the note dialog was cancelled, and the flag and its notes stay
         // unchanged.
-        var (result, note) = await FlagNoteDialog!.OpenAsync(resolved ? "unresolved" : "resolved");
+        var (result, note) = await FlagNoteDialog!.OpenAsync(resolved ? "resolved" : "unresolved");
         if (result) {
             flag.Resolved = resolved;
             var user = await GetCurrentUserAsync();
