@@ -56,6 +56,8 @@ public class FlagApplyRecommendationMulti : ComponentBase, IDisposable
     private EditContext? editContext;
     private bool isFormValid = false;
 
+    private int proposalVersion;
+
     private SfDialog? DialogResults;
 
     private IEnumerable<IProposedChange>? proposedChanges;
@@ -79,8 +81,9 @@ public class FlagApplyRecommendationMulti : ComponentBase, IDisposable
 
     /// <summary>
     /// When no create form was rendered, editContext stays null and applying is allowed without
-    /// form validation. Once a form exists, isFormValid must be true. It starts false and is only
-    /// set in HandleFieldChanged, so Apply stays disabled until a field has changed and the whole
+    /// form validation. Once a form exists, isFormValid must be true. It starts false, is reset in
+    /// Show, and is otherwise only set in HandleFieldChanged, so Apply stays disabled until a field
+    /// has changed and the whole
     /// form validated.
     /// </summary>
     private bool IsApplyAllowed => editContext == null || isFormValid;
@@ -117,6 +120,8 @@ public class FlagApplyRecommendationMulti : ComponentBase, IDisposable
             outputLogFooter = string.Empty;
             isExpanded = false;
             isComplete = false;
+            editContext = null;
+            isFormValid = false;
 
             IEnumerable<IProposedChange> changes;
 
@@ -266,10 +271,7 @@ public class FlagApplyRecommendationMulti : ComponentBase, IDisposable
         // Setting this to null makes the next render show the gathering message until the new
         // proposal has been validated.
         proposedChanges = null;
-        var changes = await GetProposedChangesMasterMeasure();
-        await ValidateState(changes);
-        proposedChanges = changes;
-        StateHasChanged();
+        await RebuildProposal(GetProposedChangesMasterMeasure);
     }
 
     private async void OnSelectedDimensionChanged(ChangeArgs<string> args)
@@ -277,9 +279,40 @@ public class FlagApplyRecommendationMulti : ComponentBase, IDisposable
         // Setting this to null shows the gathering message while the dimension proposal is
         // rebuilt.
         proposedChanges = null;
-        var changes = await GetProposedChangesMasterDimension();
-        await ValidateState(changes);
-        proposedChanges = changes;
+        await RebuildProposal(GetProposedChangesMasterDimension);
+    }
+
+    /// <summary>
+    /// Only the latest selection's proposal is kept, and a failure is shown instead of escaping
+    /// the event handler.
+    /// </summary>
+    private async Task RebuildProposal(Func<Task<IEnumerable<IProposedChange>>> getChanges)
+    {
+        var version = ++proposalVersion;
+        try
+        {
+            var changes = await getChanges();
+            await ValidateState(changes);
+            if (version != proposalVersion)
+            {
+                return;
+            }
+
+            proposedChanges = changes;
+        }
+        catch (Exception ex)
+        {
+            if (version != proposalVersion)
+            {
+                return;
+            }
+
+            outputLog = ex.Message;
+            outputLogFooter = ex.Message;
+            isComplete = true;
+            proposedChanges = [];
+        }
+
         StateHasChanged();
     }
 
@@ -404,8 +437,8 @@ public class FlagApplyRecommendationMulti : ComponentBase, IDisposable
     private string GetResultsText(ChangeResult r)
     {
         // The text is HTML because outputLog is rendered as a MarkupString. The result's ToString
-        // text is inserted without encoding.
-        return "<strong>" + (r.IsSuccessful ? ApplyChangesResources.Label_Success : ApplyChangesResources.Label_Fail) + "</strong>&nbsp;" + r.ToString() + "&nbsp;";
+        // text is HTML-encoded before it is inserted.
+        return "<strong>" + (r.IsSuccessful ? ApplyChangesResources.Label_Success : ApplyChangesResources.Label_Fail) + "</strong>&nbsp;" + System.Net.WebUtility.HtmlEncode(r.ToString()) + "&nbsp;";
     }
 
     public void Dispose()
