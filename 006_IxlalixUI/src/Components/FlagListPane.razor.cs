@@ -528,7 +528,8 @@ namespace Ixlalix.UI.Components
                 _selectedTypeKeys.Select(GeFlagDescription));
             // Ids of 0 are dropped before expansion, and an empty result clears the selection
             // instead of storing an empty one.
-            var metaIdsForSelectedFlags = GetFilteredFlags()
+            var metaIdsForSelectedFlags = (_allFlags ?? new List<AnalysisFlagViewModel>())
+                .Where(FlagMatchesSelected)
                 .Select(f => f.RefMetaIdId)
                 .Where(id => id != 0)
                 .Distinct();
