@@ -46,6 +46,7 @@ public class FlagNoteDialog : ComponentBase
         // Clears the previous note so each open starts with an empty field.
         _note = string.Empty;
         _result = new TaskCompletionSource<(bool, string)>();
+        await InvokeAsync(StateHasChanged);
         // The caller's await resolves only when one of the handlers completes the source, not when
         // the dialog has finished showing.
         await _dialog!.ShowAsync();
@@ -54,10 +55,10 @@ public class FlagNoteDialog : ComponentBase
 
     private async Task ConfirmAsync()
     {
-        // Hides the dialog before completing, so the caller continues only after it has started
-        // closing. The note is trimmed here, so "  ok \n" is returned as "ok".
-        await _dialog!.HideAsync();
+        // Completes before hiding, so the close event raised by hiding cannot replace the result.
+        // The note is trimmed here, so "  ok \n" is returned as "ok".
         _result?.TrySetResult((true, _note?.Trim() ?? string.Empty));
+        await _dialog!.HideAsync();
     }
 
     private async Task CancelAsync()
