@@ -35,7 +35,7 @@ public class FlagNotesView : SfGridCommon<FlagNotesView.FlagNoteRow>
     {
         // Reloads every flag for the current collector and rebuilds the whole row list, so any
         // grid filtering or sorting is applied afresh to the new data.
-        var flags = (await AnalysisService.GetViewAsync<AnalysisFlagViewModel>(CollectorId).ConfigureAwait(false)).ToList();
+        var flags = (await AnalysisService.GetViewAsync<AnalysisFlagViewModel>(CollectorId)).ToList();
         Meta = FlattenFlags(flags);
         // Re-render first so the grid receives the new Meta, then refresh it so it reprocesses the
         // data; DataGrid is null until the first render has captured the reference.
