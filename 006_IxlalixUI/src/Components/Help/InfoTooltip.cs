@@ -17,7 +17,7 @@ public class InfoTooltip : ComponentBase
     /// <summary>
     /// A fresh GUID per instance keeps the id unique when several tooltips are on one page.
     /// </summary>
-    private string _contentId = $"--gradient-variable: {Guid.NewGuid():N}";
+    private string _contentId = $"info-tooltip-content-{Guid.NewGuid():N}";
 
     [Parameter]
     public RenderFragment ChildContent
