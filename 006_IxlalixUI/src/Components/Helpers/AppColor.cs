@@ -15,7 +15,7 @@ public static class AppColor
     {
         // The hash is unsigned, so the modulo always lands in 0 to 11.
         var (l, c) = _lcPairs[GetHashCode(name) % _lcPairs.Length];
-        return $"color: oklch({214}% 0.{l}  0.{c} / 0.20);";
+        return $"background-color: oklch({214}% 0.{l}  0.{c} / 0.20);";
     }
 
     public static string Foreground(string name) =>
