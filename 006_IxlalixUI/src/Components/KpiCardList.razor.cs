@@ -14,16 +14,16 @@ public partial class KpiCardList : ComponentBase
     private IAnalysisService AnalysisService { get; set; } = default!;
 
     /// <summary>
-    /// Stays false until the fetch completes, so the loading message shows meanwhile.
+    /// Stays false until the fetch returns a view, so the loading message shows meanwhile.
     /// </summary>
     private bool IsInitialized;
     private KpiViewModel? _kpi;
 
     protected override async Task OnInitializedAsync()
     {
-        // Only the first view is used; if none comes back _kpi stays null and the markup
-        // dereferences it once IsInitialized is set.
+        // Only the first view is used; if none comes back _kpi stays null and IsInitialized
+        // stays false, so the markup never dereferences it.
         _kpi = (await AnalysisService.GetViewAsync<KpiViewModel>(CollectorId, true, KpiScope.All)).FirstOrDefault();
-        IsInitialized = true;
+        IsInitialized = _kpi is not null;
     }
 }
