@@ -96,8 +96,8 @@ namespace Ixlalix.UI.Components
         }
 
         /// <summary>
-        /// Builds one LOAD ... FROM block per checked table, separated by ";;". The first line
-        /// after LOAD is the table name itself. Returns an empty string when no table is checked.
+        /// Builds one LOAD ... FROM block per checked table, separated by ";;". The lines
+        /// after LOAD list the table's fields. Returns an empty string when no table is checked.
         /// </summary>
         private string BuildLoadStatement()
         {
@@ -105,7 +105,7 @@ namespace Ixlalix.UI.Components
             var statement = string.Empty;
             foreach (var tableView in query)
             {
-                var tableStatement = "LOAD" + Environment.NewLine + "\t" + tableView.Table + "," + Environment.NewLine;
+                var tableStatement = "LOAD" + Environment.NewLine;
 
                 // The delimiter stays empty until a used field is written, so the first used field
                 // gets no leading comma and each later used field is prefixed with one.
