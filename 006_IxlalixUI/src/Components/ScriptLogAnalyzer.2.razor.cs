@@ -151,7 +151,7 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
                     .ToList(),
                 g.Select(x => x.Source.ScriptLineNumber).Distinct().Count(),
                 g.Select(x => x.Source.ScriptLineNumber).Distinct().Sum(line => rowsByLine.GetValueOrDefault(line, 0)),
-                TimeSpan.FromMilliseconds(g.Select(x => x.Source.Duration).Distinct().Sum(d => d.TotalMilliseconds))))
+                TimeSpan.FromMilliseconds(g.GroupBy(x => x.Source.LogLineNumber).Sum(lg => lg.First().Source.Duration.TotalMilliseconds))))
             .ToList();
 
         dataSources = result;
