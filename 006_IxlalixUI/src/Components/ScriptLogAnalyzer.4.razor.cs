@@ -274,7 +274,7 @@ __builder.CloseElement();
                     {
 __builder.OpenElement(346, "tr");
 __builder.AddAttribute(347, "id", IsErrorStatement(stmt) ? $"log-row-{stmt.LogLineNumber}" : string.Empty);
-__builder.AddAttribute(348, "class", "la-row la-row-clickable la-root-row" + (
+__builder.AddAttribute(348, "class", "la-row la-row-clickable la-root-row " + (
                                             GetSlowStatementClass(stmt)
                                         ) + " " + (
                                             IsErrorStatement(stmt) ? " row-call-block" : string.Empty
@@ -400,7 +400,7 @@ __builder.CloseElement();
                     {
 __builder.OpenElement(424, "tr");
 __builder.AddAttribute(425, "id", IsErrorStatement(stmt) ? $"log-row-{stmt.LogLineNumber}" : string.Empty);
-__builder.AddAttribute(426, "class", GetSlowStatementClass(stmt) + " " + (
+__builder.AddAttribute(426, "class", "la-row la-row-clickable la-root-row " + GetSlowStatementClass(stmt) + " " + (
                                             IsErrorStatement(stmt) ? " row-call-block" : string.Empty
                                         ) + " " + (
                                             ReferenceEquals(stmt, selectedStatement) ? " la-row-selected" : string.Empty
