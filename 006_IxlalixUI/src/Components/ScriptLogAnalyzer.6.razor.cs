@@ -385,7 +385,7 @@ namespace Ixlalix.UI.Components
                 cancellationSource?.Token.ThrowIfCancellationRequested();
                 var colorized = await Colorizer.ColorizeAsync(stmtText, false);
                 var escaped = ExtractObjectName(colorized);
-                var lines = escaped.Split('\n');
+                var lines = (escaped.EndsWith('\n') ? escaped.Substring(0, escaped.Length - 1) : escaped).Split('\n');
                 var hasMultipleLines = lines.Length > 1;
 
                 // A gap row goes in only when this entry or the previous one spans more than one
