@@ -380,8 +380,9 @@ public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
             var maxLine = parseResult.Statements
                 .Where(s => s.StartLineNumber > 0)
                 .SelectMany(s => s.IsCallBlock ? s.InnerStatements.Append(s) : new[] { s })
-                .Max(s => s.LogLineNumber);
-            errorLines.Add(maxLine);
+                .Max(s => (int?)s.LogLineNumber);
+            if (maxLine.HasValue)
+                errorLines.Add(maxLine.Value);
         }
     }
 
