@@ -172,9 +172,9 @@ public abstract class SfGridCommon<T> : ComponentBase
         }
         else
         {
-            // ConfigureAwait(false) may resume off the renderer context, so the grid refresh below
-            // can run on another thread.
-            var data = await AnalysisServiceInjected.GetViewAsync<T>(CollectorId, filter).ConfigureAwait(false);
+            // ConfigureAwait(true) resumes on the renderer context, so the grid refresh below
+            // runs on the renderer's thread.
+            var data = await AnalysisServiceInjected.GetViewAsync<T>(CollectorId, filter).ConfigureAwait(true);
 
             if (data is IEnumerable<FunctionViewModel> functions)
             {
