@@ -2,9 +2,10 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Ixlalix.UI.Components;
-    public class StopwatchDisplay : ComponentBase
+    public class StopwatchDisplay : ComponentBase, IDisposable
     {
         private DateTime CurrentTime;
+        private readonly CancellationTokenSource _cts = new();
 
         [Parameter]
         public DateTime StartTime { get; set; }
@@ -23,15 +24,27 @@ namespace Ixlalix.UI.Components;
         protected override async Task OnInitializedAsync()
         {
             CurrentTime = DateTime.Now;
-            // The loop never ends, so the first render happens at the first await and ticks
-            // continue while the component lives.
-            while (true)
+            // The loop runs until the component is disposed, so the first render happens at the first
+            // await and ticks continue while the component lives.
+            while (!_cts.IsCancellationRequested)
             {
                 // Interval is in seconds, so 5 waits 5000 ms; zero or negative values throw from
-                // Task.Delay, except -1, which waits forever.
-                await Task.Delay(Interval * 1000);
+                // Task.Delay, except -1, which waits until the component is disposed.
+                try
+                {
+                    await Task.Delay(Interval * 1000, _cts.Token);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
                 CurrentTime = DateTime.Now;
                 StateHasChanged();
             }
+        }
+
+        public void Dispose()
+        {
+            _cts.Cancel();
         }
     }
