@@ -67,9 +67,9 @@ namespace Ixlalix.UI.Components
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            // Only the first KPI row is used; if the view returns none, the null dereference on
-            // the next lines fails initialisation.
+            // Only the first KPI row is used; if the view returns none, the chart stays unloaded.
             _memSummary = (await _analysisSvc.GetViewAsync<KpiViewModel>(CollectorId)).FirstOrDefault();
+            if (_memSummary == null) return;
             // A single bar: used = model size minus unused field size, e.g. 500 MB model with 120
             // MB unused gives 380 MB used and 120 MB unused.
             DataSource = new List<MemBarChartData>

@@ -345,7 +345,7 @@ namespace Ixlalix.UI.Components
             // Unused-field savings are shown as a byte-size string together with the number of
             // unused fields. Like the header text, the result is inserted as raw markup.
             builder.AddContent(74, (MarkupString)Formatter.FormatString(PageAnalysis.Text_UnusedFieldSavings,
-                new object?[] { Formatter.ToBytesString(_kpiViewModel!.UnusedFieldSize, StringTable.bhg(-874731015)), _kpiViewModel.UnusedFieldCount }));
+                new object?[] { _kpiViewModel == null ? null : Formatter.ToBytesString(_kpiViewModel.UnusedFieldSize, StringTable.bhg(-874731015)), _kpiViewModel?.UnusedFieldCount }));
             builder.CloseElement();
 
             builder.AddMarkupContent(75, StringTable.bhg(-874748173));
@@ -442,8 +442,8 @@ namespace Ixlalix.UI.Components
             // TotalCalcTime is in milliseconds and is divided by 1000d so the fraction is kept:
             // 2500 gives 2.5 seconds and 400 gives 0.4. Values under one second use a different
             // format string from longer times.
-            var totalSeconds = _kpiViewModel!.TotalCalcTime / 1000d;
-            builder.AddContent(146, _kpiViewModel.TotalCalcTime < 1000L
+            var totalSeconds = _kpiViewModel?.TotalCalcTime / 1000d;
+            builder.AddContent(146, _kpiViewModel?.TotalCalcTime < 1000L
                 ? string.Format(StringTable.bhg(-874749455), totalSeconds)
                 : string.Format(StringTable.bhg(-874732678), totalSeconds));
             builder.AddContent(147, StringTable.bhg(-874731138));

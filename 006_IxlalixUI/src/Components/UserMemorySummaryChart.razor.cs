@@ -41,9 +41,9 @@ public class UserMemorySummaryChart : ComponentBase
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
-        // FirstOrDefault yields null when the view is empty, and the property reads below then
-        // throw.
+        // FirstOrDefault yields null when the view is empty, and the chart then stays unloaded.
         kpiView = (await analysisService.GetViewAsync<KpiViewModel>(CollectorId)).FirstOrDefault();
+        if (kpiView == null) return;
         // One row drives both series: unused is the remainder of user size. Example: user size
         // 1000 with 600 used gives 400 unused.
         DataSource = new List<MemBarChartData>
