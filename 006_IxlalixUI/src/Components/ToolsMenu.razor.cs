@@ -66,7 +66,7 @@ public class ToolsMenu : ComponentBase
                 builder3.AddComponentParameter(21, "Id", "icon-editor-dropdown-icon");
                 // Items with a UrlPath navigate by themselves. Their Ids match no branch in
                 // OnMenuItemSelected, so selecting them runs no handler code.
-                builder3.AddComponentParameter(22, "UrlPath", "/Report/Index?CollectorId=" + CollectorId + ".zip");
+                builder3.AddComponentParameter(22, "UrlPath", "/Report/Index?CollectorId=" + CollectorId + "&Format=zip");
                 builder3.AddComponentParameter(23, "Disabled", CollectorId == null);
                 builder3.CloseComponent();
                 builder3.AddMarkupContent(24, "\r\n                ");
