@@ -75,6 +75,8 @@ public partial class VizDeconstruction
     }
     private async void DeconstructViz()
     {
+        try
+        {
         if (await QlikLoginValidator.CheckLoginRequired(false))
         {
             NavigationManager.NavigateTo(QlikLoginValidator.LoginUrl, forceLoad: true);
@@ -103,6 +105,11 @@ public partial class VizDeconstruction
             var res = await CalculateExpression(expr.Expression);
             expr.CalculateResult = res;
             StateHasChanged();
+        }
+        }
+        catch (Exception)
+        {
+            // A failed calculation leaves the remaining results empty.
         }
     }
     private void ResetCalculateResults()
