@@ -127,10 +127,12 @@ internal sealed partial class HttpService : IHttpService
     ///     Delete the api call
     /// </summary>
     public async Task Delete(string url) {
-        // The reply is discarded after the null check, so a failed status code does not raise
-        // here.
+        // The reply is discarded after the null and status checks.
         var responseMessage = await _httpClient.DeleteAsync(url);
         if (responseMessage == null) throw new ApplicationException("Cannot fetch data from " + url);
+        if (!responseMessage.IsSuccessStatusCode)
+            throw new ApplicationException(
+                $"The HTTP status code of the response was not expected ({(int)responseMessage.StatusCode}): {responseMessage.ReasonPhrase} . Please contact support with following error code: E0001_{url}");
     }
 
     /// <summary>
@@ -145,7 +147,7 @@ internal sealed partial class HttpService : IHttpService
     ///     Patch method
     /// </summary>
     public async Task Patch(string url, HttpContent content) {
-        // As with Delete, a non-success status is not reported to the caller.
+        // A non-success status is not reported to the caller.
         var responseMessage = await _httpClient.PatchAsync(url, content);
         if (responseMessage == null) throw new ApplicationException("Cannot fetch data from " + url);
     }

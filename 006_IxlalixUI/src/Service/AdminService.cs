@@ -48,12 +48,12 @@ internal sealed partial class AdminService : IAdminService
 
     public async Task EvictCollector(string id)
     {
-        await _httpService.Delete("collectors/" + Uri.EscapeDataString(id) + "/models");
+        await _httpService.Delete("collectors/" + Uri.EscapeDataString(id) + "/evict");
     }
 
     public async Task<bool> LoadModel(string collectorId)
     {
-        var response = await _httpService.PostResponse<string>("collectors/" + Uri.EscapeDataString(collectorId) + "/models", "");
+        var response = await _httpService.PostResponse<object>("collectors/" + Uri.EscapeDataString(collectorId) + "/load", new object());
         return response.IsSuccessful;
     }
 
