@@ -222,7 +222,11 @@ namespace Ixlalix.UI.Pages.Admin
                 // because editRule is a separate copy. If no entry has that Id, nothing is
                 // replaced, but the list is still saved and the dialog still closes.
                 int idx = ruleSet.Rules.FindIndex(r => r.Id == editRule.Id);
-                if (idx >= 0) ruleSet.Rules[idx] = editRule;
+                if (idx >= 0)
+                {
+                    ruleSet.Rules[idx] = editRule;
+                    selectedRule = editRule;
+                }
             }
 
             await SaveListAsync();
@@ -375,7 +379,7 @@ namespace Ixlalix.UI.Pages.Admin
             // Inserts a space wherever a lowercase letter or digit is followed by an uppercase
             // letter, so "DocumentTitle" becomes "Document Title" and "Page2Header" becomes "Page2
             // Header". Runs of capitals stay together, so "PDFFile" gives "PDFFile".
-            var mapped = raw.EndsWith("_Column") ? raw[..^4] : raw;
+            var mapped = raw.EndsWith("_Column") ? raw[..^7] : raw;
             return Regex.Replace(mapped, "(?<=[a-z0-9])(?=[A-Z])", " ");
         }
 
