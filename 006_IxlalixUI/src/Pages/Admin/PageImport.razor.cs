@@ -114,14 +114,21 @@ namespace Ixlalix.UI.Pages.Admin
             message = null;
         }
 
-        private async void ImportCollection()
+        private async Task ImportCollection()
         {
             // This status text is shown only together with a non-null message, so it appears once
             // the import has returned, not while it runs.
             inputInformation = string.Format(PageImportText.Text_ImportingFile, file?.Name);
             // The result is awaited before the file is cleared, so the file name is still readable
             // for the status text and the import call while it runs.
-            message = await Admin.ImportCollection(file);
+            try
+            {
+                message = await Admin.ImportCollection(file);
+            }
+            catch (Exception ex)
+            {
+                message = ex.Message;
+            }
             file = null;
             // Re-renders once the import has finished, so the returned message shows and the page
             // switches back to the choose-file view.
