@@ -84,13 +84,13 @@ namespace Ixlalix.UI.Pages.Admin
 
         /// <summary>
         /// Every edit path funnels here, so any changed field marks the page dirty and the next
-        /// navigation asks for confirmation. The weight-sum text is set to the weight error message
-        /// on every edit, not only weight edits.
+        /// navigation asks for confirmation. The weight-sum text shows the weight error only while
+        /// all weights are zero, and is cleared otherwise.
         /// </summary>
         private void StateHasChangedForNavigationLock(Microsoft.AspNetCore.Components.ChangeEventArgs a)
         {
             hasChanges = true;
-            weightSum = Resources.Pages.Admin.PageProjectConfig.Text_WeightError;
+            weightSum = weights.TotalWeight == 0 ? Resources.Pages.Admin.PageProjectConfig.Text_WeightError : string.Empty;
         }
         #endregion
 
