@@ -276,8 +276,9 @@ public class PageServerConnection : ComponentBase, IDisposable
         if (confirmed)
         {
             // Confirming discards the pending state, so the navigation or selection that follows
-            // is not blocked again. The edited values stay on M.
+            // is not blocked again. The list is reloaded so the discarded values do not stay in it.
             this.areUpdatesPending = false;
+            this.serverConnectionList = await this.AdminService.GetServerConnectionList(null);
         }
 
         return confirmed;
@@ -288,9 +289,16 @@ public class PageServerConnection : ComponentBase, IDisposable
         // Deleting runs straight from the button, with no confirmation step of its own.
         await this.AdminService.DeleteConnection(connectionId);
         this.serverConnectionList = await this.AdminService.GetServerConnectionList(null);
-        // After a delete the first remaining connection is selected. When none remain, the id
-        // passed is null.
-        await this.lstConnections!.SelectItemsAsync([this.serverConnectionList.FirstOrDefault()?.Id], true);
+        // After a delete the first remaining connection is selected. When none remain, the form is
+        // closed.
+        if (this.serverConnectionList.Count == 0)
+        {
+            this.M = null;
+        }
+        else
+        {
+            await this.lstConnections!.SelectItemsAsync([this.serverConnectionList.FirstOrDefault()?.Id], true);
+        }
     }
 
     private async Task ResetForNewConnection()
