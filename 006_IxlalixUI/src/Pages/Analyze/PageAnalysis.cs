@@ -91,6 +91,14 @@ public partial class PageAnalysis : ComponentBase
             {
                 StateHasChanged();
             }
+            else
+            {
+                collector = coll;
+                analysisFlags = (await Api.GetViewAsync<AnalysisFlagViewModel>(CollectorId, true, KpiScope.AllData)).ToList();
+                app = (await Api.GetViewAsync<AppInfoViewModel>(CollectorId, true, KpiScope.AllData)).FirstOrDefault();
+                lineageCollection = (await Api.GetViewAsync<LineageCollectionViewModel>(CollectorId, true, KpiScope.AllData)).FirstOrDefault();
+                StateHasChanged();
+            }
         }
     }
 
