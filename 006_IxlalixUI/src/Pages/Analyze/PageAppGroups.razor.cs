@@ -132,7 +132,8 @@ namespace Ixlalix.UI.Pages.Analyze
                 foreach (AppGroupMemberViewModel m in group.Members)
                 {
                     string compositeKey = BuildCompositeKey(m.AppId, m.CollectionServer);
-                    // Entries built from the current app list take precedence. A stored member is
+                    // Entries built from the current app list take precedence, but keep the stored
+                    // pinned collector. A stored member is
                     // only added when its app and server no longer appear in that list, so a saved
                     // member stays selectable and saveable even after its app drops out.
                     if (!_apiAppMembers.ContainsKey(compositeKey))
@@ -146,6 +147,10 @@ namespace Ixlalix.UI.Pages.Analyze
                             ServerConnectionType = m.ServerConnectionType ?? string.Empty,
                             PinnedCollectorId = m.PinnedCollectorId ?? string.Empty
                         };
+                    }
+                    else
+                    {
+                        _apiAppMembers[compositeKey].PinnedCollectorId = m.PinnedCollectorId ?? string.Empty;
                     }
                 }
             }
