@@ -354,14 +354,14 @@ public class PageQlikAuthenticate : ComponentBase, IDisposable
 
     /// <summary>
     /// Renders the drop-down's child content. The field settings map the drop-down's text and value
-    /// to NAME and ID. The events component routes ValueChange to the ChangeEventArgs overload of
+    /// to Name and Id. The events component routes ValueChange to the ChangeEventArgs overload of
     /// HandleConnectionChange.
     /// </summary>
     private void BuildConnectionDropDownContent(RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<DropDownListFieldSettings>(10);
-        __builder.AddComponentParameter(11, "Text", "NAME");
-        __builder.AddComponentParameter(12, "Value", "ID");
+        __builder.AddComponentParameter(11, "Text", "Name");
+        __builder.AddComponentParameter(12, "Value", "Id");
         __builder.CloseComponent();
         __builder.AddMarkupContent(13, "\n                            ");
         __builder.OpenComponent<DropDownListEvents<string, Ixlalix.Shared.Connection.ServerConnectionConfiguration>>(14);
