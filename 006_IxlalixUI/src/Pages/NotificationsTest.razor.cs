@@ -48,6 +48,7 @@ public partial class NotificationsTest : IDisposable
         catch (Exception ex)
         {
             Console.WriteLine(ex.Message);
+            Messages.Add(ex.Message);
         }
 
     }
@@ -89,7 +90,8 @@ public partial class NotificationsTest : IDisposable
 
         // This sends through the client connection, while the next line pushes to all clients via
         // the server hub context.
-        await _hubConnection.SendAsync("Show", "Message from server");
+        if (_hubConnection?.State == HubConnectionState.Connected)
+            await _hubConnection.SendAsync("Show", "Message from server");
         await Context.Clients.All.ReceiveMessage($"Messassge from server {DateTime.Now}");
     }
 
