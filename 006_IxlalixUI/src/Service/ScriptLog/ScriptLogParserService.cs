@@ -128,7 +128,7 @@ public partial class ScriptLogParserService
 
                 // The timestamp must parse with the invariant culture. Lines whose timestamp
                 // matches the regex but fails to parse are skipped silently.
-                if (DateTimeOffset.TryParseExact(timestampStr, "yyyyMMdd.HHmmss.fffzzz",
+                if (DateTimeOffset.TryParseExact(timestampStr, "yyyyMMdd.HHmmssfffzzz",
                     CultureInfo.InvariantCulture, DateTimeStyles.None, out var timestamp))
                 {
                     int? lineNumber = null;
