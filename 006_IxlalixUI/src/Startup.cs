@@ -121,13 +121,13 @@ public class Startup
         services.AddRazorPages();
         services.AddServerSideBlazor(options =>
         {
-            options.DetailedErrors = true;
+            options.DetailedErrors = string.Equals(Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), Environments.Development, StringComparison.OrdinalIgnoreCase);
             options.DisconnectedCircuitRetentionPeriod = TimeSpan.FromMinutes(5);
             options.MaxBufferedUnacknowledgedRenderBatches = 20;
         }).AddHubOptions(options =>
         {
             options.ClientTimeoutInterval = TimeSpan.FromMinutes(3);
-            options.EnableDetailedErrors = true;
+            options.EnableDetailedErrors = string.Equals(Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), Environments.Development, StringComparison.OrdinalIgnoreCase);
             options.HandshakeTimeout = TimeSpan.FromSeconds(15);
             options.KeepAliveInterval = TimeSpan.FromSeconds(10);
             options.MaximumParallelInvocationsPerClient = 1;
