@@ -69,10 +69,10 @@ public static string GetDataModelViewerUrl(CollectorViewModel collector) =>
     $"{collector?.HubUrl}/dataview/analyze/{EncodeAppId(collector?.AppId)}";
 
 /// <summary>
-/// The app id is URL-encoded first, then every '-' becomes '_'. Null stays null and renders as an
+/// The app id is URL-encoded. Null stays null and renders as an
 /// empty segment.
 /// </summary>
-static string EncodeAppId(string appId) => appId is null ? null : HttpUtility.UrlEncode(appId).Replace('-', '_');
+static string EncodeAppId(string appId) => appId is null ? null : HttpUtility.UrlEncode(appId);
 
 /// <summary>
 /// The path is appended as given, so it must begin with '/' and already be encoded.
