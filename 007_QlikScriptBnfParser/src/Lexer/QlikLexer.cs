@@ -48,8 +48,8 @@ public sealed class QlikLexer
     {
         var tokens = new List<Token>();
 
-        // An empty source produces an empty list with no EndOfFile token, since the loop body
-        // never runs.
+        // The loop stops once the input is consumed; the EndOfFile token is appended after it,
+        // so an empty source yields just that token.
         while (!IsAtEnd())
         {
             var token = NextToken();
@@ -58,6 +58,8 @@ public sealed class QlikLexer
             if (token.Type == TokenType.EndOfFile)
                 break;
         }
+
+        tokens.Add(CreateToken(TokenType.EndOfFile, string.Empty));
 
         return tokens;
     }
