@@ -384,7 +384,8 @@ public sealed class QlikScriptParser
                 IsFieldName = true
             });
             Advance();
-            return;
+            if (!TryConsume(","))
+                return;
         }
 
         do
@@ -521,6 +522,13 @@ public sealed class QlikScriptParser
             Expect("]");
             
             source.Children.Add(new LiteralNode("InlineText", sb.ToString()));
+        }
+        else if (Current()?.Type == TokenType.QuotedIdentifier && Current()!.Value.StartsWith('['))
+        {
+            // The lexer reads a whole [...] block as one token, so its text is the data exactly as written.
+            var raw = Current()!.Value;
+            source.Children.Add(new LiteralNode("InlineText", raw.EndsWith(']') ? raw[1..^1] : raw[1..]));
+            Advance();
         }
         else if (Current()?.Type == TokenType.String)
         {
@@ -751,7 +759,7 @@ public sealed class QlikScriptParser
         {
             // The IF of an "END IF" pair is excluded because the END before it is checked. Only
             // IFs that open a block raise the depth.
-            if (CurrentIs("IF") && !PreviousIs("END"))
+            if (CurrentIs("IF") && !PreviousIs("END") && !IsIfFunctionCall())
             {
                 depth++;
             }
@@ -775,9 +783,26 @@ public sealed class QlikScriptParser
     }
 
     /// <summary>
+    /// Tells whether the IF at the current position is the If() function inside an expression
+    /// </summary>
+    private bool IsIfFunctionCall()
+    {
+        if (!NextIs("(") || _position == 0)
+            return false;
+        var prev = _tokens[_position - 1];
+        // The IF of an END IF pair ends a block, so an IF after it opens a new block
+        if (prev.Value.Equals("IF", StringComparison.OrdinalIgnoreCase))
+            return !(_position >= 2 && _tokens[_position - 2].Value.Equals("END", StringComparison.OrdinalIgnoreCase));
+        return prev.Type == TokenType.Equals || prev.Type == TokenType.Comparison ||
+               prev.Type == TokenType.Ampersand || prev.Type == TokenType.LeftParen ||
+               new[] { ",", "+", "-", "*", "/", "LOAD", "AND", "OR", "XOR", "NOT", "WHERE", "WHEN", "WHILE", "UNTIL", "CASE", "TO", "STEP", "IN", "ELSEIF" }
+                   .Contains(prev.Value, StringComparer.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
     /// Parse FOR statement
     /// </summary>
-    private ForStatementNode ParseForStatement()
+    private StatementNode ParseForStatement()
     {
         var node = new ForStatementNode
         {
@@ -829,7 +854,7 @@ public sealed class QlikScriptParser
     /// <summary>
     /// Parse FOR ... EACH from FOR statement
     /// </summary>
-    private ForStatementNode ParseForEachFromFor(ForStatementNode baseNode)
+    private ForEachStatementNode ParseForEachFromFor(ForStatementNode baseNode)
     {
         var node = new ForEachStatementNode
         {
@@ -859,17 +884,7 @@ public sealed class QlikScriptParser
         TryConsume(node.VariableName);
         TryConsume(";");
 
-        // Return as FOR statement since base is ForStatementNode
-        var forNode = new ForStatementNode
-        {
-            StartPosition = node.StartPosition,
-            Line = node.Line,
-            Column = node.Column,
-            VariableName = node.VariableName
-        };
-        forNode.Statements.AddRange(node.Statements);
-
-        return forNode;
+        return node;
     }
 
     /// <summary>
@@ -954,7 +969,8 @@ public sealed class QlikScriptParser
                 {
                     node.Arguments.Add(arg);
                 }
-                TryConsume(",");
+                if (!TryConsume(",") && arg == null)
+                    break;
             }
             Expect(")");
         }
