@@ -381,8 +381,8 @@ public class AssignFieldSelection : FieldSelection
     };
 
   /// <summary>
-  /// Expression takes no part in equality or hashing, so two selections that differ only in
-  /// Expression compare equal; keep Equals and ComputeHashCode reading the same members.
+  /// Expression takes part in equality and hashing, so two selections that differ only in
+  /// Expression compare unequal; keep Equals and ComputeHashCode reading the same members.
   /// </summary>
   public override bool Equals(object? obj)
   {
@@ -390,6 +390,7 @@ public class AssignFieldSelection : FieldSelection
     {
       return EqualityComparer<Name?>.Default.Equals(Name, other.Name) && 
              Operator == other.Operator && 
+             EqualityComparer<Expression?>.Default.Equals(Expression, other.Expression) && 
              EqualityComparer<ElementSetExpression?>.Default.Equals(ElementSet, other?.ElementSet);
     }
     return false;
@@ -400,6 +401,7 @@ public class AssignFieldSelection : FieldSelection
     var hashCode = -1252809352;
     hashCode = hashCode + EqualityComparer<Name?>.Default.GetHashCode(Name);
     hashCode = hashCode * -1521134295 + Operator.GetHashCode();
+    hashCode = hashCode * -1521134295 + EqualityComparer<Expression?>.Default.GetHashCode(Expression);
     hashCode = hashCode * -1521134295 + EqualityComparer<ElementSetExpression?>.Default.GetHashCode(ElementSet);
     return hashCode;
   }
