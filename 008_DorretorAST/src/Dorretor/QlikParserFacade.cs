@@ -200,7 +200,7 @@ namespace Dorretor
 
         /// <summary>
         /// Counts only round brackets and ignores quoting, so parentheses inside string literals
-        /// also count; unbalanced closing brackets can drive the running depth below zero, e.g.
+        /// also count; unbalanced closing brackets never drive the running depth below zero, e.g.
         /// "))((" gives 2.
         /// </summary>
         private static int GetBracketDepth(string text)
@@ -217,7 +217,8 @@ namespace Dorretor
                             maxDepth = currDepth;
                         break;
                     case ')':
-                        currDepth--;
+                        if (currDepth > 0)
+                            currDepth--;
                         break;
                 }
             }
