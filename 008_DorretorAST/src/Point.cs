@@ -37,17 +37,18 @@ namespace Dorretor.AST
         }
         public Position AsPosition => new Position(this, this);
         /// <summary>
-        /// Moves a point past some text. Each newline adds a line, and the last segment's length is
-        /// added to the column.
+        /// Moves a point past some text. Each newline adds a line and restarts the column, and the
+        /// last segment's length is added to the column.
         /// </summary>
         public static Point operator +(Point point, string text)
         {
             if (string.IsNullOrEmpty(text)) return point;
             var lines = text.Split('\n');
             var lastLine = lines.Last().Replace("\r", string.Empty);
-            // Example: point 3:5 plus "ab\ncd" gives 4:7, because the column is not reset after a
+            // Example: point 3:5 plus "ab\ncd" gives 4:2, because the column is reset after a
             // newline.
-            return new Point(point.Line + lines.Length - 1, point.Column + lastLine.Length);
+            var startColumn = lines.Length > 1 ? 0 : point.Column;
+            return new Point(point.Line + lines.Length - 1, startColumn + lastLine.Length);
         }
     } 
 }
