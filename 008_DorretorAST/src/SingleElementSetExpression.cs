@@ -76,9 +76,9 @@ namespace Dorretor.AST
         {
             if (obj is SingleElementSetExpression other)
             {
-                // Only the element set is compared; IsComplement, position and parent are ignored,
-                // so a set and its complement compare equal.
-                return EqualityComparer<ElementSet>.Default.Equals(ElementSet, other.ElementSet);
+                // The element set and IsComplement are compared; position and parent are ignored.
+                return IsComplement == other.IsComplement &&
+                    EqualityComparer<ElementSet>.Default.Equals(ElementSet, other.ElementSet);
             }
 
             return false;
@@ -90,9 +90,10 @@ namespace Dorretor.AST
         /// <returns>A hash code for the current <see cref="T:System.Object" />.</returns>
         protected override int ComputeHashCode()
         {
-            // The hash covers the same single member that Equals compares, which keeps equal nodes
+            // The hash covers the same members that Equals compares, which keeps equal nodes
             // hashing alike.
-            return 1064368309 + EqualityComparer<ElementSet>.Default.GetHashCode(ElementSet);
+            return unchecked((1064368309 + EqualityComparer<ElementSet>.Default.GetHashCode(ElementSet)) * -1521134295
+                + IsComplement.GetHashCode());
         }
 
         /// <summary>
