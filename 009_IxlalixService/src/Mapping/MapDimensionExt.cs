@@ -119,7 +119,7 @@ public static class MapDimensionExt
 				CheckResult = dim.CheckResult,
 				Def = dim.Def,
 				DimensionType = dim.DimensionType,
-				Fieldname = string.Join(";", dim.Fields.Select(field => field.Name)),
+				Fieldname = dim.Fields == null ? string.Empty : string.Join(";", dim.Fields.Select(field => field.Name)),
 				Label = dim.Label,
 				LibraryId = dim.LibraryId,
 				MetaId = dim.MetaId.Id.ToString(),
