@@ -36,6 +36,10 @@ public static class SheetsAnalyzer
     /// </summary>
     public static void AnalyzePostFlags(MetaModel model, CancellationToken ct)
     {
+        if (model.Sheets == null)
+        {
+            return;
+        }
         var flagsMeta = model.AnalysisFlags.SelectMany(flag => flag.MetaId.ParentsByType("Sheet#").Select(metaid => metaid.Id), (flag, SheetMetaId) => new { SheetMetaId, flag })
                             .ToLookup(x => x.SheetMetaId, x => x.flag);
         foreach (SheetMeta sheet in model.Sheets)
