@@ -13,7 +13,7 @@ public static class ItemVisibilityBuilder
     public static void SetMetaItemVisibilty(MetaModel model)
     {
         // Handle out of lineage script or associative field loads made out of lineage area, do them first because other ItemVisibility are overwritten
-        foreach (var item in model.MetaIds)
+        foreach (var item in model.MetaIds.Where(x => x != null))
         {
             var scriptReference = item.ParentsByType(MetaIdTypes.MetaEntity_ScriptReferenceMeta)?.FirstOrDefault();
             if (scriptReference != default)
@@ -33,7 +33,7 @@ public static class ItemVisibilityBuilder
 
         // Try to link and fix instances in other areas, including, expressions tucked in 'resident/inline' load closures
         // and 'calculated value of table field, e.g. LOAD name = if (gender = 'Male', ...'
-        foreach (var item in model.MetaIds.Where(x => (int)x.MetaEntity.ItemVisibility == 0))
+        foreach (var item in model.MetaIds.Where(x => x != null && (int)x.MetaEntity.ItemVisibility == 0))
         {
             if (item.ParentMetaIds.Count > 0)
             {
