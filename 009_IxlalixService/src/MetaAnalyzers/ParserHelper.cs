@@ -54,7 +54,8 @@ namespace Ixlalix.Service.MetaAnalyzers
 
                     if (resDs.Correct)
                     {
-                        result.DefParsingStrategy = ParsingStrategy.Parser;
+                        if (result.DefParsingStrategy != ParsingStrategy.Failed)
+                            result.DefParsingStrategy = ParsingStrategy.Parser;
                         result.Functions.UnionWith(resDs.NonSetFunctions.Select(x => x.Id.Id)
                             .Union(resDs.SetFunctions.Select(x => x.Id.Id)));
                         result.ExpressionIdentifiers.AddRange(GetIdentifendIdEntities(resDs, model, false));
@@ -67,9 +68,9 @@ namespace Ixlalix.Service.MetaAnalyzers
                     }
                     else
                     {
-                        // A failed dollar-sign part marks the expanded strategy as failed. A later
-                        // successful expanded parse resets it to Parser.
-                        result.ExpandedDefParsingStrategy = ParsingStrategy.Failed;
+                        // A failed dollar-sign part marks the definition strategy as failed. A later
+                        // successful part does not reset it to Parser.
+                        result.DefParsingStrategy = ParsingStrategy.Failed;
                         result.ParseIssues = resDs.Issues.Any() ? resDs.Issues[0].ToString() : string.Empty;
                         if (logErrors)
                             Logger.Error("Issue with parsing dse: {dse}, {issues}", Left(dsPart, 500), result.ParseIssues);
