@@ -99,9 +99,9 @@ public static class BookmarksCollector
                     meta.SheetId = json.SelectToken("qStateData[0].qSheetId")?.Value<string>() ??
                                    json.SelectToken("qStateData.qSheetId")?.Value<string>() ??
                                    item.Data?.SheetId;
-                    foreach (var state in json.SelectTokens("qStateData[*]").Children())
+                    foreach (var state in json.SelectTokens("qStateData[*]"))
                     {
-                        foreach (var expression in state.SelectTokens("qFieldItems[*]").Children())
+                        foreach (var expression in state.SelectTokens("qFieldItems[*]"))
                         {
                             var searchToken = expression.SelectToken("qSearchExpression");
                             if (searchToken != null)
