@@ -167,6 +167,10 @@ public static class CalcTimeCollector
             SetDimensionsMeasuresSizeAndError(salted, meta, layout);
             SetDescription(meta, layout);
         }
+        catch (OperationCanceledException) when (ct.IsCancellationRequested)
+        {
+            throw;
+        }
         catch (Exception ex)
         {
             var objDesc = $"{obj.Id} " + (obj.Type != null ? $"[{obj.Type}]" : string.Empty);
@@ -265,7 +269,7 @@ public static class CalcTimeCollector
             meta.NumOfRows = hyperCube.Size.cy;
             meta.ErrorCode = hyperCube.Error?.ErrorCode ?? 0;
         }
-        else if (layout.GetType().Name == "ListboxListObject")
+        else if (layout.IsSet("qListObject"))
         {
             var listObject = layout.Get<ListboxListObject>("qListObject");
             // Unlike the hypercube branch, this has no zero guard, so a salted object with no
