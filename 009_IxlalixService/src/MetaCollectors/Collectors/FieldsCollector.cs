@@ -55,14 +55,14 @@ public static class FieldsCollector
                     try
                     {
                         ct.ThrowIfCancellationRequested();
-                        // Collect catches its own failures, so this catch only sees cancellation
-                        // or unexpected errors; both are recorded per field rather than stopping
-                        // other fields.
+                        // Collect catches its own failures, so this catch only sees unexpected
+                        // errors, recorded per field rather than stopping other fields;
+                        // cancellation propagates.
                         var (fieldMeta, errs) = await Collect(fieldName, appWrapper, derived, timeout, reloadMetadata, hasSectionAccess, ct);
                         resultFields.Add(fieldMeta);
                         resultErrors.AddRange(errs);
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (ex is not OperationCanceledException || !ct.IsCancellationRequested)
                     {
                         resultErrors.Add(ErrorCollector.CollectError(CollectorNames.FieldsCollector, $"Failed to collect field '{fieldName}': {ex.Message}", ex, nameof(QlikSense.CalculatedFields)));
                     }
@@ -138,7 +138,7 @@ public static class FieldsCollector
                 fieldMeta.NxDimensionType = dimensionInfo?.DimensionType ?? Qlik.Engine.NxDimensionType.NxDimTypeNumeric;
                 fieldMeta.NumFormat = dimensionInfo?.NumFormat;
             }
-            catch (Exception ex)
+            catch (Exception ex) when (ex is not OperationCanceledException || !ct.IsCancellationRequested)
             {
                 errors.Add(ErrorCollector.CollectError(fieldMeta, $"Failed to collect dimension info for field '{fieldName}': {ex.Message}", ex, nameof(fieldMeta.Name)));
             }
@@ -167,7 +167,7 @@ public static class FieldsCollector
                 fieldMeta.Name = fieldName;
             errors.Add(ErrorCollector.CollectError(fieldMeta, $"Field '{fieldName}' collection timeout exceeded {timeout.TotalSeconds} seconds", tex, nameof(fieldMeta.Name)));
         }
-        catch (Exception ex)
+        catch (Exception ex) when (ex is not OperationCanceledException || !ct.IsCancellationRequested)
         {
             if (string.IsNullOrEmpty(fieldMeta.Name))
                 fieldMeta.Name = fieldName;

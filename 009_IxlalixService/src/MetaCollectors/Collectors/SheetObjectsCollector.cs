@@ -57,11 +57,11 @@ public static class SheetObjectsCollector
                
 
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not OperationCanceledException || !ct.IsCancellationRequested)
             {
                 
                // One failing or timed-out sheet is recorded and does not cancel the others; a
-               // cancellation thrown while waiting for the throttler is not caught here.
+               // cancellation is not caught here.
                resultErrors.Add(ErrorCollector.CollectError("Dimension", "Object collection  " + sheet.Id + ": " + e.Message, e, "Sheet"));
             }
             finally
@@ -103,7 +103,7 @@ public static class SheetObjectsCollector
 
     
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not OperationCanceledException || !ct.IsCancellationRequested)
             {
                 errors.Add(ErrorCollector.CollectError("Measures", e.Message, e, "SheetObjects"));
             }

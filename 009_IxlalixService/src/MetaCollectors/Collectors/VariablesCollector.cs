@@ -55,7 +55,7 @@ namespace Ixlalix.Service.MetaCollectors.Collectors
                         resultVariables.Add(metaObj);
                         resultErrors.AddRange(metaErrors);
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (ex is not OperationCanceledException || !ct.IsCancellationRequested)
                     {
                         resultErrors.Add(ErrorCollector.CollectError(
                             "Variables",
