@@ -163,7 +163,7 @@ namespace Ixlalix.Service.MetaCollectors.Collectors
                     meta.Description = layout?.Dim?.Get<string>("description") ?? string.Empty;
 
                     // collect the master dimension description expression
-                    (var expDescription, var errDescription) = await Ixlalix.Service.Helpers.Expressions.MakeBaseExpression(app, dimensionId, meta.Description, "Dimension.Description", timeout);
+                    (var expDescription, var errDescription) = await Ixlalix.Service.Helpers.Expressions.MakeBaseExpression(app, dimensionId, dimension.Properties.Dim.Get<string>("description") ?? string.Empty, "Dimension.Description", timeout);
                     expressions.Add(expDescription);
                     errors.AddRange(errDescription);
 
