@@ -23,7 +23,7 @@ public static class KeysCollector
         try
         {
             ct.ThrowIfCancellationRequested();
-            var src = await app.GetTablesAndKeysAsync(new Size(), new Size(), 0, true);
+            var src = await app.GetTablesAndKeysAsync(new Size(), new Size(), 0, true).WaitAsync(timeout, ct);
             var v = src?.K?.ToList();
             // A null response or missing key list gives an empty list, not an error.
             return (v ?? resultTables, resultErrors);

@@ -14,7 +14,7 @@ public static class TableFieldsCollector
     /// Collects metadata about table fields, including associations, distinct values, and field characteristics.
     /// </summary>
     /// <param name="app">The Qlik Sense app to collect metadata from.</param>
-    /// <param name="timeout">Maximum time to allow for operation (not used).</param>
+    /// <param name="timeout">Maximum time to wait for the tables and keys request.</param>
     /// <param name="ct">Cancellation token for the operation.</param>
     /// <returns>A tuple containing table field metadata and collector errors.</returns>
     public static async Task<(
@@ -34,15 +34,18 @@ public static class TableFieldsCollector
 
         try
         {
-            // This call is synchronous and ignores the timeout parameter; only ct is checked, and
-            // only between tables.
-            tablesAndKeysResult = app.GetTablesAndKeys(
+            // The wait is bounded by timeout and ct.
+            tablesAndKeysResult = await app.GetTablesAndKeysAsync(
                 fieldTablesSize: dataSize,
                 keyTablesSize: dataSize,
                 qFtf: 1,
                 qIncludeSysVars: true,
                 qIncludeSrcTables: false,
-                qIncludeImplicit: false);
+                qIncludeImplicit: false).WaitAsync(timeout, ct);
+        }
+        catch (OperationCanceledException) when (ct.IsCancellationRequested)
+        {
+            throw;
         }
         catch (Exception ex)
         {
