@@ -216,7 +216,9 @@ public static class VizObjectDimensionsCollector
             // skipped.
             if (obj.TryGetValue("qFieldDefs", out var fieldDefs) && fieldDefs.Type != JTokenType.Null)
             {
-                defs.Add((string)fieldDefs!);
+                defs.AddRange(fieldDefs is JArray fieldDefArray
+                    ? fieldDefArray.Where(t => t.Type != JTokenType.Null).Select(t => (string)t!)
+                    : new[] { (string)fieldDefs! });
             }
 
             if (obj.TryGetValue("qLibraryId", out var libId) && libId.Type != JTokenType.Null)
