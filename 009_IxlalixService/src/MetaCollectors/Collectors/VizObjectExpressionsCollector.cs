@@ -241,7 +241,7 @@ public static class VizObjectExpressionsCollector {
 
       // Matched on the index-free path, so title expressions at any index take this branch and are
       // stored as written, with no expansion and no check.
-      if (vizObj.PropertyPath == "$.qHyperCube.qTitleExpressions[*].qExpr") // Special case - chart title expression
+      if (vizObj.PropertyPath == "qHyperCube.qTitleExpressions.qExpr") // Special case - chart title expression
       {
         vizObj.DefExpanded = definition;
         vizObj.CheckResult = string.Empty;
@@ -342,7 +342,7 @@ public static class VizObjectExpressionsCollector {
   /// Marker and title expressions count as disabled and are dropped by FindTokenResults unless
   /// includeDisabledProperties is set.
   /// </summary>
-  private static bool PropertyIsDisabled(string tokenPath) => tokenPath.StartsWith("$.markerExpressions", StringComparison.Ordinal) || tokenPath.StartsWith("$.qHyperCube.qTitleExpressions", StringComparison.Ordinal);
+  private static bool PropertyIsDisabled(string tokenPath) => tokenPath.StartsWith("markerExpressions", StringComparison.Ordinal) || tokenPath.StartsWith("qHyperCube.qTitleExpressions", StringComparison.Ordinal);
 
   private static string ExtractLabelFromPath(string path)
   {
