@@ -61,11 +61,15 @@ public static class VizObjectsCollector
                     ct.ThrowIfCancellationRequested();
 
                     // Collect records its own per-object errors, so this catch only sees failures
-                    // outside it, such as cancellation inside the slot.
+                    // outside it; cancellation inside the slot is rethrown.
                     var (meta, actions, errors) = await Collect(appWrapper, objectId,masterSet, extSet).ConfigureAwait(false);
                     resultObjects.Add(meta);
                     resultActions.AddRange(actions);
                     resultErrors.AddRange(errors);
+                }
+                catch (OperationCanceledException)
+                {
+                    throw;
                 }
                 catch (Exception exc)
                 {
@@ -162,7 +166,8 @@ public static class VizObjectsCollector
 
             // Title falls back from qMetaDef/title to title to qChildListDef/title; an empty
             // string at each step counts as absent.
-            objectTitle = properties.Get<string>("qMetaDef/title") ?? properties.Get<string>("title") ?? string.Empty;
+            var metaTitle = properties.Get<string>("qMetaDef/title");
+            objectTitle = !string.IsNullOrEmpty(metaTitle) ? metaTitle : properties.Get<string>("title") ?? string.Empty;
             if (string.IsNullOrEmpty(objectTitle))
             {
                 objectTitle = properties.Get<string>("qChildListDef/title") ?? string.Empty;
