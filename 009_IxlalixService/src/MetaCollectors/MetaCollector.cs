@@ -184,7 +184,7 @@ public class MetaCollector {
                 _collector.Status = CollectorStatus.Error;
                 _collector.ErrorMessage = ex.Message;
             }
-            UpdateProgress();
+            UpdateProgress(CalculateProgress(0, 1));
         }  finally {
             // Disposed here as well as in Close because failures and early returns skip Close.
             _collector.CancellationTokenSource?.Dispose();
