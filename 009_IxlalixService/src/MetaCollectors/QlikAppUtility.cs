@@ -170,10 +170,10 @@ public static class QlikAppUtility
                 var extList = genericObject.GetLayout().Get<ExtensionList>("extensionList");
                 var extensionList = extList.Items.ToList();
                 //extensions imported in the QMC
-                var hubAppObjects = locationFacade.QrsClient.GetAsync<JObject>("qrs/app/object/full?filter=app.id%20eq%20%27493f7fef-9e0f-4046-9bdc-eded4ee60b16%27").Result;
+                var hubAppObjects = locationFacade.QrsClient.GetAsync<JToken>("qrs/app/object/full?filter=app.id%20eq%20%27493f7fef-9e0f-4046-9bdc-eded4ee60b16%27").Result;
                 // Only QRS app objects whose name starts with "QQ_" are added, by their
                 // qExtensionMeta.name, after the engine's own extension list.
-                extensionList.AddRange(hubAppObjects.SelectToken("$[?(@.name.startsWith('QQ_'))]").Select(x => (string)x.SelectToken("qExtensionMeta.name")));
+                extensionList.AddRange(hubAppObjects.SelectTokens("$[?(@.name =~ /^QQ_/)]").Select(x => (string)x.SelectToken("qExtensionMeta.name")));
                 return extensionList;
             }
             catch (Exception ex)
