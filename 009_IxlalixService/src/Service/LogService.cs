@@ -15,7 +15,7 @@ public static class LogService
         // target keep their levels.
         var fileLoggingRule = GetFileLoggingRule(targetName: "f");
         // Empty means either no matching rule or a rule with no enabled levels.
-        return fileLoggingRule?.Levels[0]?.Name ?? string.Empty;
+        return fileLoggingRule?.Levels.FirstOrDefault()?.Name ?? string.Empty;
     }
 
     public static void SetMinLogLevel(string newLoglevel)
