@@ -60,13 +60,13 @@ namespace Ixlalix.Service.Services
                 MeasureCount = measures.Length,
                 DimensionCount = dimensions.Length
             };
-            IApp app;
+            IApp app = null;
 
             try
             {
-                // The app id doubles as the session token, so every Calculate call on one app
-                // shares a cached session; forceNew is false.
-                var app1 = await OpenApp(appId, connectionId, false, appId, false);
+                // Each Calculate call opens its own session with a unique token, so selections of
+                // concurrent calls do not overlap; the session is closed when the call ends.
+                var app1 = await OpenAppCloud(appId, connectionId, false, Guid.NewGuid().ToString());
                 app = app1?.App;
                 if (app == null)
                 {
@@ -152,6 +152,10 @@ namespace Ixlalix.Service.Services
                 // the counts that were set before the failure.
                 result.Exception = ex is TimeoutException ? $"{timeout}(seconds) timeout was exceeded" : ex.Message;
                 return result;
+            }
+            finally
+            {
+                app?.Dispose();
             }
 
             return result;
@@ -459,7 +463,7 @@ namespace Ixlalix.Service.Services
             try
             {
                 // Opened in no-data mode, since only bookmark titles are needed.
-                var app1 = await OpenApp(appId, connectionId, true, appId);
+                var app1 = await OpenAppCloud(appId, connectionId, true, Guid.NewGuid().ToString());
                 app = app1?.App;
                 if (app == null)
                 {
@@ -494,8 +498,7 @@ namespace Ixlalix.Service.Services
             }
             finally
             {
-                // Disposes an app that may also sit in the shared cache; the next cached use is
-                // caught by the liveness probe in OpenApp.
+                // Disposes the app opened for this call only; it is not shared through the cache.
                 app?.Dispose();
             }
 
@@ -827,6 +830,10 @@ namespace Ixlalix.Service.Services
                 // set.
                 var app1 = await OpenApp(appId, connectionId, true, appId);
                 app = app1?.App;
+                if (app == null)
+                {
+                    throw new ArgumentException("Unable to build an app connection: " + appId);
+                }
             }
             catch (Exception)
             {
@@ -1012,6 +1019,10 @@ namespace Ixlalix.Service.Services
             {
                 var app1 = await OpenApp(appId, connectionId, true, appId);
                 app = app1?.App;
+                if (app == null)
+                {
+                    throw new ArgumentException("Unable to build an app connection: " + appId);
+                }
             }
             catch (Exception)
             {
