@@ -50,7 +50,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
             // to the users endpoint yields the email, roles and groups.
             var httpService = new SharedHttpService(_connectionService.GetManagementQcsClient(connectionId, userid));
 
-            var result = await httpService.GetResponse<TempFileModel>($"temp-contents/{tempFileId}");
+            var result = await httpService.GetResponse<TempFileModel>($"temp-contents/{Uri.EscapeDataString(tempFileId)}");
 
             if (result.IsSuccessful)
             {
@@ -101,7 +101,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
         // The name is derived from the temp file id, so "abc" gives "user_abc.json", and the same
         // name is used below to delete the item.
         var contentFileName = "user_" + tempFileId + ".json";
-        var res = await qrsClient.PostHttpAsync("content?keepdata=true&name=" + contentFileName, body);
+        var res = await qrsClient.PostHttpAsync("content?keepdata=true&name=" + Uri.EscapeDataString(contentFileName), body);
 
         if (res.IsSuccessStatusCode)
         {
@@ -113,7 +113,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
                 // Expected as "DIRECTORY\name"; GetUserFromQrs splits on the backslash and needs
                 // both parts.
                 var userId = (string)jobject.SelectToken("createdByUser.id");
-                var delPath = "content/name/" + contentFileName;
+                var delPath = "content/name/" + Uri.EscapeDataString(contentFileName);
                 // Removes the throwaway content item before the user lookup, so a failure in that
                 // lookup leaves nothing behind.
                 await qrsClient.DeleteAsync(delPath);
