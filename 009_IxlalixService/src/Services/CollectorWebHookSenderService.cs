@@ -22,6 +22,7 @@ namespace Ixlalix.Service.Services
     private readonly IIxlalixConfigurationService ixlalixConfigurationService;
     private readonly IHttpClientFactory httpClientFactory;
     private HashSet<ReplySubscriber> subscribers = new();
+    private readonly object subscribersLock = new();
     private string signalrHubApiUrl = string.Empty;
     private HubConnection? connection;
 
@@ -43,7 +44,10 @@ namespace Ixlalix.Service.Services
     {
       try
       {
-        subscribers.Add(new ReplySubscriber(CollectorId, replyUri));
+        lock (subscribersLock)
+        {
+          subscribers.Add(new ReplySubscriber(CollectorId, replyUri));
+        }
       }
       catch (Exception ex)
       {
@@ -66,10 +70,18 @@ namespace Ixlalix.Service.Services
         {
       if (status == CollectorStatus.Ready || status == CollectorStatus.Error)
           {
-            foreach (var subscriber in subscribers.Where(x => x.CollectorId == collectorId).ToList())
+            List<ReplySubscriber> matching;
+            lock (subscribersLock)
+            {
+              matching = subscribers.Where(x => x.CollectorId == collectorId).ToList();
+            }
+            foreach (var subscriber in matching)
     {
       await SendReplyAsync(subscriber, status, errorMessage);
-              subscribers.Remove(subscriber);
+              lock (subscribersLock)
+              {
+                subscribers.Remove(subscriber);
+              }
     }
           }
         });
