@@ -101,7 +101,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
         // The name is derived from the temp file id, so "abc" gives "user_abc.json", and the same
         // name is used below to delete the item.
         var contentFileName = "user_" + tempFileId + ".json";
-        var res = await qrsClient.PostHttpAsync("content?keepdata=true&name=" + Uri.EscapeDataString(contentFileName), body);
+        var res = await qrsClient.PostHttpAsync("qrs/content?keepdata=true&name=" + Uri.EscapeDataString(contentFileName), body);
 
         if (res.IsSuccessStatusCode)
         {
@@ -113,7 +113,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
                 // Expected as "DIRECTORY\name"; GetUserFromQrs splits on the backslash and needs
                 // both parts.
                 var userId = (string)jobject.SelectToken("createdByUser.id");
-                var delPath = "content/name/" + Uri.EscapeDataString(contentFileName);
+                var delPath = "qrs/content/name/" + Uri.EscapeDataString(contentFileName);
                 // Removes the throwaway content item before the user lookup, so a failure in that
                 // lookup leaves nothing behind.
                 await qrsClient.DeleteAsync(delPath);
@@ -158,7 +158,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
         {
             var users =
                 await qrsClient.GetAsync<IEnumerable<QrsUserFull>>(
-                    $"user/full?filter=userDirectory eq '{userName[0]}' and name eq '{userName[1]}'");
+                    $"qrs/user/full?filter=userDirectory eq '{userName[0]}' and name eq '{userName[1]}'");
 
             if (users.Any())
             {
@@ -197,7 +197,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
         try
         {
             var libraries = _connectionService.GetManagementQrsClient(config)
-                .Get<List<IdModel>>("content/full?filter=contentType.pathnames so 'contentlibrary'");
+                .Get<List<IdModel>>("qrs/content/full?filter=contentType.pathnames so 'contentlibrary'");
             return Task.FromResult(libraries.Any(x => x.Name == "IXLALIX_LOGIN")
                 ? (true, string.Empty)
                 : (false, "IXLALIX_LOGIN is not installed"));
@@ -219,7 +219,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
 
         try
         {
-            contentResult = qrsClient.Post<IdModel>("content/name/STARTER",
+            contentResult = qrsClient.Post<IdModel>("qrs/content/name/STARTER",
                 JsonConvert.SerializeObject(new { type = "ContentLibrary" }));
         }
         catch (Exception e)
@@ -233,14 +233,14 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
 
             // Deletes every existing library whose content type path contains "contentlibrary"
             // before creating IXLALIX_LOGIN, so a new library never collides with an older one.
-            var libraries = qrsClient.Get<List<IdModel>>("content/full?filter=contentType.pathnames so '" +
+            var libraries = qrsClient.Get<List<IdModel>>("qrs/content/full?filter=contentType.pathnames so '" +
                                                          contentPath + "'");
             foreach (var item in libraries)
             {
                 if (item.HasId)
                 {
                     _logger.LogDebug("Removing existing library with name {0}", item.Id);
-                    qrsClient.Delete("content/" + item.Id);
+                    qrsClient.Delete("qrs/content/" + item.Id);
                 }
             }
 
@@ -252,7 +252,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
             };
 
             _logger.LogDebug("Creating new content library for IXLALIX_LOGIN");
-            var libResult = qrsClient.Post("contentlibrary", JsonConvert.SerializeObject(contentLibrary));
+            var libResult = qrsClient.Post("qrs/contentlibrary", JsonConvert.SerializeObject(contentLibrary));
             _logger.LogDebug("Result {0}", libResult);
         }
         catch (Exception e)
@@ -269,7 +269,7 @@ public class AuthService(ILogger<AuthService> logger, IConnectionService connect
         {
             // Posts the embedded IXLALIX_LOGIN.zip package to the IXLALIX_LOGIN content name; any
             // failure is returned as a message rather than thrown.
-            qrsClient.Post("content/name/IXLALIX_LOGIN", GetExtensionBytes());
+            qrsClient.Post("qrs/content/name/IXLALIX_LOGIN", GetExtensionBytes());
             return (true, string.Empty);
         }
         catch (Exception e)

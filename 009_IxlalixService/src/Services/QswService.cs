@@ -30,7 +30,7 @@ namespace Ixlalix.Service.Services
 
       // FormatId throws ArgumentException for anything that is not a GUID, so only a parsed,
       // hyphenated GUID can reach the filter text.
-      var path = "app/reloadtask/full?filter=appId eq " + FormatId(appId);
+      var path = "qrs/app/reloadtask/full?filter=appId eq " + FormatId(appId);
 
       string[] columnNames = new string[]
       {
@@ -127,7 +127,7 @@ namespace Ixlalix.Service.Services
       {
         RpcConnection.Timeout = 180000;
 
-        var arrayExtensions = await locationFacade.QrsClient.GetAsync<JArray>("extension");
+        var arrayExtensions = await locationFacade.QrsClient.GetAsync<JArray>("qrs/extension");
         returnValue.AddRange(arrayExtensions.Select(x => (string)x.SelectToken("name")));
       }
       catch (Exception e)
@@ -135,7 +135,7 @@ namespace Ixlalix.Service.Services
         logger.Error(e, @"Could not parse JSON result from QRS API request 'extension'.");
       }
 
-      var o2 = await locationFacade.QrsClient.GetAsync<JObject>("dataconnection/full");
+      var o2 = await locationFacade.QrsClient.GetAsync<JObject>("qrs/dataconnection/full");
       returnValue.AddRange(((JToken)o2).SelectToken("value").Select(x => (string)x.SelectToken("id")));
 
       return returnValue;
@@ -482,7 +482,7 @@ namespace Ixlalix.Service.Services
     /// </summary>
     private static string BuildNextPageValue(int currentPageNumber, int batchSize, int returnedCount)
     {
-      if (batchSize <= 0)
+      if (batchSize <= 0 || currentPageNumber < 0)
       {
         return null;
       }
