@@ -173,9 +173,9 @@ namespace Ixlalix.Service.Services
             // the zip.
             void CreateViewFile(ViewType viewType, string csvFileNameWithoutSuffix)
             {
-                // A '/' (e.g. in the app title) is not allowed in the temporary file name and is replaced with '-'.
+                // Characters not allowed in a file name (e.g. in the app title) are replaced with '-' in the temporary file name.
                 var name     = $"IXLALIX_Export_AppId_{model.AppInfo.Title}_{collectorId}_{csvFileNameWithoutSuffix}.csv";
-                var path     = Path.GetTempPath() + name.Replace('/', '-');
+                var path     = Path.GetTempPath() + string.Concat(name.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '-' : c));
 
                 if (File.Exists(path))
                     File.Delete(path);
@@ -415,28 +415,27 @@ namespace Ixlalix.Service.Services
 
                 foreach (var childMetaId in top.ChildMetaIds)
                 {
-                    // Keys set by an earlier sibling stay on the copied row unless this child or
-                    // its children overwrite the same key. A row can therefore still hold keys
-                    // from a previous branch.
-                    FillLinkTable(linkTable, childMetaId);
+                    // Each child starts from a copy of the top row, so keys set by an earlier
+                    // sibling do not carry over.
+                    var childRow = linkTable.Copy();
+                    FillLinkTable(childRow, childMetaId);
 
                     if (childMetaId.ChildMetaIds.Count > 0)
                     {
                         foreach (var childChildMetaId in childMetaId.ChildMetaIds)
                         {
-                            FillLinkTable(linkTable, childChildMetaId);
-                            yield return linkTable;
-                            // The row just yielded is replaced by a copy before the next level
-                            // writes to it. Later fills then don't alter a row the caller already
-                            // holds. Keys from the top and the child carry over into the copy.
-                            linkTable = linkTable.Copy();
+                            // Each grandchild row is a fresh copy of the child row. Later fills
+                            // then don't alter a row the caller already holds. Keys from the top
+                            // and the child carry over into the copy.
+                            var row = childRow.Copy();
+                            FillLinkTable(row, childChildMetaId);
+                            yield return row;
                         }
                         continue;
                     }
                     else
                     {
-                        yield return linkTable;
-                        linkTable = linkTable.Copy();
+                        yield return childRow;
                         continue;
                     }
                 }
