@@ -36,4 +36,48 @@ public class QlikScriptParserTests
         Assert.True(dropped.IsTableName);
         Assert.Equal("RawOrders", dropped.Name);
     }
+
+    private static List<StatementNode> Parse(string script)
+    {
+        var spec = new BnfSpecification();
+        return new QlikScriptParser(spec).Parse(new QlikLexer(script, spec).Tokenize()).Statements;
+    }
+
+    [Fact]
+    public void ParsesIfBlocksWithIfFunctionsAndForEachLoops()
+    {
+        var statements = Parse("""
+            IF x = 1 THEN
+              LET a = If(b = 1, 2, 3);
+              TRACE hi;
+            END IF
+            IF (y) THEN TRACE y; END IF
+            FOR EACH f IN 'a', 'b'
+              TRACE $(f);
+            NEXT f
+            TRACE after;
+            """);
+
+        Assert.Equal(new[] { "IfStatement", "IfStatement", "ForEachStatement", "TraceStatement" }, statements.Select(s => s.NodeType));
+        Assert.Equal(2, ((IfStatementNode)statements[0]).ThenStatements.Count);
+        Assert.NotNull(((ForEachStatementNode)statements[2]).Collection);
+    }
+
+    [Fact]
+    public async Task ParsesStarFieldsInlineDataAndAnUnclosedCall()
+    {
+        var statements = await Task.Run(() => Parse("""
+            T: LOAD *, a + b AS c INLINE [
+            a, b
+            1, 2
+            ];
+            CALL Foo(1 ;
+            TRACE ok;
+            """)).WaitAsync(TimeSpan.FromSeconds(10));
+
+        var load = (LoadStatementNode)statements[0];
+        Assert.Equal(2, load.Fields.Count);
+        Assert.Contains(load.Source!.Children, c => c is LiteralNode { NodeType: "InlineText" } l && l.Value.Contains("1, 2"));
+        Assert.Equal("TraceStatement", statements.Last().NodeType);
+    }
 }

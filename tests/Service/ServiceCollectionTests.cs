@@ -2,7 +2,13 @@ using System.IO.Compression;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
+using Ixlalix.Service.Services;
+using Ixlalix.Service.ViewModels.Export;
+using Ixlalix.Shared.Enums;
+using Ixlalix.Shared.Model.Base;
+using Ixlalix.Shared.Model.Meta;
 using Ixlalix.Shared.Persistence;
+using Microsoft.Extensions.Logging.Abstractions;
 using Ixlalix.Tests.Cli;
 
 namespace Ixlalix.Tests.Service;
@@ -95,6 +101,21 @@ public class ServiceCollectionTests(CliFixture fixture) : IClassFixture<CliFixtu
         var types = (await View(client, id, "flags")).EnumerateArray().Select(f => f.GetProperty("type").GetString()).Distinct().Count();
         var flagTable = html[html.IndexOf("<h2>Flags</h2>")..html.IndexOf("<h2>Sheets</h2>")];
         Assert.Equal(types + 1, flagTable.Split("<tr>").Length - 1);
+    }
+
+    [Fact]
+    public void Link_table_rows_hold_only_their_own_keys()
+    {
+        var top = new MetaId { Type = "Sheet", Id = 1 };
+        top.ChildMetaIds.Add(new MetaId { Type = "Field", Id = 2 });
+        top.ChildMetaIds.Add(new MetaId { Type = "Function", Id = 3 });
+        var model = new MetaModel();
+        model.MetaIds.Add(top);
+        var rows = new ViewService(NullLogger<ViewService>.Instance, null!, null!)
+            .GetView(model, ViewType.LinkTable_Export)!.Cast<ExportLinkTableViewModel>().ToList();
+        Assert.Single(rows, r => r.Key_Field == "2");
+        Assert.Single(rows, r => r.Key_Function == "3");
+        Assert.DoesNotContain(rows, r => r.Key_Field != "" && r.Key_Function != "");
     }
 
     [Fact]

@@ -1,4 +1,6 @@
 using Ixlalix.License.Shared.Model.License;
+using Ixlalix.Shared.AppPatch;
+using Ixlalix.Shared.Connection;
 using Ixlalix.Shared.Extensions;
 using Ixlalix.Shared.Model.Extended;
 using Ixlalix.Shared.Model.Meta;
@@ -91,5 +93,39 @@ public class SharedTests
         var readModel = repository.LoadModel(id);
         Assert.Equal(id, readModel.CollectorId);
         Assert.Equal("vToday", Assert.Single(readModel.Variables).Name);
+    }
+
+    [Fact]
+    public void Unreadable_stored_settings_are_not_overwritten()
+    {
+        var connections = ConnectionRepository.ConnectionConfigPath;
+        var config = ConfigurationRepository.ConfigFilePath;
+        ConfigurationRepository.GetConfiguration();
+        var saved = (File.Exists(connections) ? File.ReadAllText(connections) : null, File.ReadAllText(config));
+        try
+        {
+            File.WriteAllText(connections, "[{\"Id\":\"conn_a\",");
+            var repository = new ConnectionRepository();
+            Assert.Empty(repository.LoadConfigurationList());
+            Assert.ThrowsAny<Exception>(() => repository.SaveConfiguration(new ServerConnectionConfiguration()));
+            Assert.Contains("conn_a", File.ReadAllText(connections));
+
+            // A protected value that this machine can't decrypt is read as empty; the rest stays.
+            File.WriteAllText(config, "{\"ApiPort\": 5123, \"ProxyCredentialPassword\": \"not-protected\"}");
+            Assert.Equal(5123, ConfigurationRepository.GetConfiguration().ApiPort);
+            Assert.Contains("5123", File.ReadAllText(config));
+        }
+        finally
+        {
+            if (saved.Item1 == null) File.Delete(connections); else File.WriteAllText(connections, saved.Item1);
+            File.WriteAllText(config, saved.Item2);
+        }
+    }
+
+    [Fact]
+    public void PatchPath_of_an_indexed_json_path()
+    {
+        Assert.Equal("qListObjectDef/qDef/qFieldDefs/0", PatchHelper.ToPatchPath("qListObjectDef.qDef.qFieldDefs[0]"));
+        Assert.Equal("qHyperCubeDef/qDimensions/0/qDef", PatchHelper.ToPatchPath("qHyperCubeDef.qDimensions[0].qDef"));
     }
 }
