@@ -21,7 +21,7 @@ public static class RelationshipBuilder
             // expression or dimension already has, so the viz object builder must run before them.
             List<IRelationshipBuilder> builders = [
                 new SheetToVizObjectRelationship(),
-                new CalcTimeToVizObjectRelationship(),
+                new VizObjectToCalcTimeRelationship(),
                 new VizObjectToChildrenRelationship(),
                 new TableToFieldsRelationship(),
                 new FieldToTableFieldsRelationship(),
@@ -75,10 +75,10 @@ public static class RelationshipBuilder
     }
 
     /// <summary>
-    /// CalcTime -> VizObject (N:N).
-    /// Parent: CalcTimeMeta  Child: VizObjectMeta
+    /// VizObject -> CalcTime (1:N).
+    /// Parent: VizObjectMeta  Child: CalcTimeMeta
     /// </summary>
-    private sealed class CalcTimeToVizObjectRelationship : IRelationshipBuilder
+    private sealed class VizObjectToCalcTimeRelationship : IRelationshipBuilder
     {
         public void BuildRelationships(MetaModel model)
         {
