@@ -88,7 +88,7 @@ __builder.CloseElement();
 __builder.AddMarkupContent(226, "\r\n               ");
 __builder.OpenElement(227, "select");
 __builder.AddAttribute(228, "value", Microsoft.AspNetCore.Components.BindConverter.FormatValue(sortMode, null));
-__builder.AddAttribute(229, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.CreateBinder(this, SetSourceFilter, sortMode, null));
+__builder.AddAttribute(229, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.CreateBinder(this, SetSortMode, sortMode, null));
 __builder.SetUpdatesAttributeName("value");
 __builder.OpenElement(230, "option");
 __builder.AddAttribute(231, "value", "Duration");

@@ -9,9 +9,9 @@ namespace Ixlalix.UI.Components;
 public partial class ScriptLogAnalyzer : ComponentBase, IDisposable
 {
 	/// <summary>
-	/// Despite its name, this sets sortMode from the given value.
+	/// Sets sortMode from the given value.
 	/// </summary>
-	private void SetSourceFilter(string value)
+	private void SetSortMode(string value)
 	{
 		sortMode = value;
 	}
