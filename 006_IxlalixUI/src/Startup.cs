@@ -119,15 +119,17 @@ public class Startup
             options.JsonSerializerOptions.NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals;
         });
         services.AddRazorPages();
+        // Exception details reach the browser only in development.
+        var detailedErrors = string.Equals(Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), Environments.Development, StringComparison.OrdinalIgnoreCase);
         services.AddServerSideBlazor(options =>
         {
-            options.DetailedErrors = string.Equals(Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), Environments.Development, StringComparison.OrdinalIgnoreCase);
+            options.DetailedErrors = detailedErrors;
             options.DisconnectedCircuitRetentionPeriod = TimeSpan.FromMinutes(5);
             options.MaxBufferedUnacknowledgedRenderBatches = 20;
         }).AddHubOptions(options =>
         {
             options.ClientTimeoutInterval = TimeSpan.FromMinutes(3);
-            options.EnableDetailedErrors = string.Equals(Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT"), Environments.Development, StringComparison.OrdinalIgnoreCase);
+            options.EnableDetailedErrors = detailedErrors;
             options.HandshakeTimeout = TimeSpan.FromSeconds(15);
             options.KeepAliveInterval = TimeSpan.FromSeconds(10);
             options.MaximumParallelInvocationsPerClient = 1;

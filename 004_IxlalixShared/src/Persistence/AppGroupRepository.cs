@@ -96,9 +96,7 @@ namespace Ixlalix.Shared.Persistence
             try
             {
                 // A missing, unreadable or invalid file yields an empty set for reads.
-                if (!File.Exists(_filePath)) return new AppGroupSet();
-                var json = File.ReadAllText(_filePath);
-                return JsonConvert.DeserializeObject<AppGroupSet>(json, SerializerSettings) ?? new AppGroupSet();
+                return LoadForUpdate();
             }
             catch (Exception ex)
             {
