@@ -104,7 +104,10 @@ public static class SheetsCollector
                 sheets = sheets.Where(x => sheetsToCollect.Contains(x.Info.Id)).ToList();
             }
 
-            // Collect in parallel with cancellation support
+            // Collect in parallel with cancellation support. The degree of parallelism only
+            // bounds the lambdas' synchronous starts, so the gate keeps that many sheets in
+            // progress across their awaits.
+            using var gate = new SemaphoreSlim(degreeOfParallelism);
             var tasks = Partitioner.Create(sheets, true)
                 .AsParallel()
                 .WithDegreeOfParallelism(degreeOfParallelism)
@@ -114,10 +117,12 @@ public static class SheetsCollector
                     // Each sheet checks the token before starting, so cancellation stops new
                     // sheets but not one already in progress.
                     ct.ThrowIfCancellationRequested();
+                    await gate.WaitAsync(ct);
 
                     // Per-sheet calls get the caller's timeout, not the raised waitTime used for
                     // the sheet list.
                     var (meta, itemExpressions, actions, errors) = await Collect(sheetObj, timeout, ownerResolver, ct, app, globalBookmarkId, options);
+                    gate.Release();
 
                     // Thread-safe add to collections
                     resultSheets.Add(meta);
@@ -270,18 +275,6 @@ public static class SheetsCollector
             // conversion rules decide the result.
             meta.Published = Convert.ToBoolean(item.Meta.Get<string>("published"));
             meta.Approved = Convert.ToBoolean(item.Meta.Get<object>("approved"));
-
-            #region Undo State Changes
-
-            // Undo runs only when no earlier step threw; an exception before this point skips it
-            // and leaves the action state applied.
-            if (actionExecutor != null)
-            {
-                var undoErrors = await actionExecutor.UndoCurrentActionsAsync(app);
-                errors.AddRange(undoErrors);
-            }
-
-            #endregion
         }
         catch (Exception ex)
         {
@@ -292,6 +285,20 @@ public static class SheetsCollector
                 message: $"Error collecting sheet metadata for ({item?.Info?.Id ?? "unknown ID"}). Result: {ex.Message}",
                 exception: ex,
                 stage: CollectorStages.SheetMetadataCollection));
+        }
+        finally
+        {
+            #region Undo State Changes
+
+            // Undo runs even when an earlier step threw, so applied actions never stay in the
+            // app session.
+            if (actionExecutor != null)
+            {
+                var undoErrors = await actionExecutor.UndoCurrentActionsAsync(app);
+                errors.AddRange(undoErrors);
+            }
+
+            #endregion
         }
 
         return (meta, expressions, actions, errors);
