@@ -21,17 +21,17 @@ public static class AuthorizationHelper
         else
         {
             IEnumerable<string> sids = user.Claims.Where(q => q.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/groupsid").Select(q => q.Value);
-            // Any translation failure stops the loop and returns the names resolved so far. Later
-            // groups are dropped silently.
-            try
+            // A group whose SID can't be translated is skipped; the later groups are still
+            // resolved.
+            foreach (string sid in sids)
             {
-                foreach (string sid in sids)
+                try
                 {
                     names.Add(new SecurityIdentifier(sid).Translate(typeof(NTAccount)).ToString());
                 }
-            }
-            catch (System.Exception)
-            {
+                catch (System.Exception)
+                {
+                }
             }
             return names;
         }
@@ -71,9 +71,9 @@ public static class AuthorizationHelper
 
     /// <summary>
     /// Returns the HMAC-SHA256 of the UTF-8 message as 64 uppercase hex characters. The same
-    /// message and secret always give the same hash.
+    /// message and secret always give the same hash; the caller supplies the secret.
     /// </summary>
-    public static string GetHash(string message, string secret = "hash-secret-placeholder")
+    public static string GetHash(string message, string secret)
     {
         using System.Security.Cryptography.HMACSHA256 hmac = new(Encoding.UTF8.GetBytes(secret));
         return Convert.ToHexString(hmac.ComputeHash(Encoding.UTF8.GetBytes(message)));
