@@ -49,6 +49,23 @@ public class UiHostTests(CliFixture fixture) : IClassFixture<CliFixture>
     }
 
     [Fact]
+    public async Task Dimension_labels_are_the_links_that_open_their_details()
+    {
+        using var client = new HttpClient { BaseAddress = new Uri(fixture.Options[1]) };
+        client.DefaultRequestHeaders.Authorization = new("Bearer", fixture.Options[3]);
+        var created = await client.PostAsJsonAsync("/api/v1/collectors", new { AppId = "a1b2c3d4-0001-4a5b-8c9d-0123456789ab", CollectorOptions = new { } });
+        var id = (await created.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
+        var analysis = Ui().GetRequiredService<IAnalysisService>();
+        for (var i = 0; i < 120 && (await analysis.GetCollector(id))?.IsReady != true; i++) await Task.Delay(500);
+
+        using var ctx = new BunitContext();
+        ctx.JSInterop.Mode = JSRuntimeMode.Loose;
+        ctx.Services.AddFallbackServiceProvider(Ui());
+        var view = ctx.Render<Ixlalix.UI.Components.DimensionsView>(p => p.Add(v => v.CollectorId, id));
+        view.WaitForAssertion(() => Assert.Contains(view.FindAll("td span a"), a => a.TextContent == "Region"), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
     public void App_group_form_without_a_name_says_it_is_required()
     {
         using var ctx = new BunitContext();

@@ -198,10 +198,10 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                             // This is the flag that actually tells Blazor to cancel the browser's
                             // default action for the anchor's click.
                             __builder16.AddEventPreventDefaultAttribute(80, "onclick", true);
-                            __builder16.CloseElement();
-                            // The label text sits beside the anchor rather than inside it, within
-                            // the same div.
+                            // The label text is the anchor's content, so clicking it opens the
+                            // detail.
                             __builder16.AddContent(81, action.Label);
+                            __builder16.CloseElement();
                             __builder16.CloseElement();
                         }));
                         __builder15.CloseComponent();

@@ -278,8 +278,8 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 			// Default is prevented so that clicking a link with an empty href opens the item
 			// detail instead of navigating the page.
 			builder.AddEventPreventDefaultAttribute(4, "onclick", true);
-			builder.CloseElement();
 			builder.AddContent(5, dimension.Label);
+			builder.CloseElement();
 			builder.CloseElement();
 		};
 	}
