@@ -28,4 +28,13 @@ public class UiTests
         Assert.True(result.Success, result.ErrorMessage);
         Assert.NotEmpty(result.Statements);
     }
+
+    [Fact]
+    public void Script_log_load_messages_give_the_statement_its_field_names()
+    {
+        var log = "20240115.103000123+0100 INFO Main:3 T: LOAD A, B FROM x.qvd;\n20240115.103000200+0100 INFO LOAD A, B FROM x.qvd\n20240115.103000300+0100 INFO NoOfRows: 2\n";
+        var statement = Assert.Single(new Ixlalix.UI.Service.ScriptLog.ScriptLogParserService().ParseLog(log).Statements);
+        Assert.Equal(["A", "B"], statement.FieldNames);
+        Assert.Equal(2, statement.LinesFetched);
+    }
 }

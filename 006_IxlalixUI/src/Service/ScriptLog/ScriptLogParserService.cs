@@ -24,9 +24,9 @@ public partial class ScriptLogParserService
         @"^(\d{8}\.\d{9}[+-]\d{4})\s+INFO\s+(?:\w+:(\d+))?\s*(.*)$",
         RegexOptions.Compiled, RegexTimeout);
 
-    // LOAD pattern matches FROM, RESIDENT, INLINE, or AUTOGENERATE.
+    // LOAD pattern matches FROM, RESIDENT, INLINE, or AUTOGENERATE; group 2 is the field list.
     private static readonly Regex LoadCountRegex = new(
-        @"(?:LOAD\s.+?)(?:FROM|RESIDENT|INLINE|AUTOGENERATE)",
+        @"(LOAD\s)(.+?)(?:FROM|RESIDENT|INLINE|AUTOGENERATE)",
         RegexOptions.IgnoreCase | RegexOptions.Compiled, RegexTimeout);
 
     /// <summary>
