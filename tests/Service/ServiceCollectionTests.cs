@@ -8,7 +8,10 @@ using Ixlalix.Shared.Enums;
 using Ixlalix.Shared.Model.Base;
 using Ixlalix.Shared.Model.Meta;
 using Ixlalix.Shared.Persistence;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting.Internal;
 using Microsoft.Extensions.Logging.Abstractions;
+using Ixlalix.Shared.Service;
 using Ixlalix.Tests.Cli;
 
 namespace Ixlalix.Tests.Service;
@@ -66,6 +69,17 @@ public class ServiceCollectionTests(CliFixture fixture) : IClassFixture<CliFixtu
         context.Response.Close();
         Assert.Equal(id, reply.GetProperty("CollectorId").GetString());
         Assert.Equal("Ready", reply.GetProperty("Status").GetString());
+    }
+
+    [Fact]
+    public void Web_hook_sender_is_made_while_its_hub_is_unreachable()
+    {
+        var configuration = new IxlalixConfigurationService();
+        configuration.GetConfiguration().ApiPort = CliFixture.FreePort();
+        using var services = new ServiceCollection().AddHttpClient().BuildServiceProvider();
+        var sender = new CollectorWebHookSenderService(NullLogger<ICollectorWebHookSenderService>.Instance, configuration,
+            services.GetRequiredService<IHttpClientFactory>(), new ApplicationLifetime(NullLogger<ApplicationLifetime>.Instance));
+        sender.AddCollector("c1", "http://127.0.0.1:9/done/");
     }
 
     [Fact]

@@ -48,6 +48,11 @@ namespace Ixlalix.Service.Services
         {
           subscribers.Add(new ReplySubscriber(CollectorId, replyUri));
         }
+        // A hub that was unreachable so far is connected when a reply is first needed.
+        if (connection?.State == HubConnectionState.Disconnected)
+        {
+          connection.StartAsync().GetAwaiter().GetResult();
+        }
       }
       catch (Exception ex)
       {
@@ -85,7 +90,15 @@ namespace Ixlalix.Service.Services
     }
           }
         });
-      connection.StartAsync().GetAwaiter().GetResult();
+      try
+      {
+        connection.StartAsync().GetAwaiter().GetResult();
+      }
+      catch (Exception ex)
+      {
+        // An unreachable hub doesn't stop the service being created; AddCollector connects later.
+        logger.LogError(ex.ToString());
+      }
     }
 
     private async Task SendReplyAsync(ReplySubscriber subscriber, CollectorStatus status, string errorMessage)
