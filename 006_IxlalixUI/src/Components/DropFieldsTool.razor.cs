@@ -302,10 +302,9 @@ namespace Ixlalix.UI.Components
             var dropFields = "\n\rDROP FIELDS\n" +
                 String.Join(",\n", table.Select(x => "\t[" + x.Field + "]")) +
                 ";";
-            // The size is formatted with thousands separators, up to three decimals and a literal
-            // " Gb" suffix, so a sum of 1234567 bytes prints as "1,234,567 Gb"; the value is not
-            // scaled.
-            var Comment = $"\n\rTotal number of \"Unused\" fields: {table.Count()} (Total: {string.Format("{0:#,0.### Gb}", table.Sum(x => x.Bytes))})";
+            // The byte total is scaled to gigabytes by the three commas before the point, with
+            // up to three decimals and a " Gb" suffix, so 1234567890 bytes print as "1.235 Gb".
+            var Comment = $"\n\rTotal number of \"Unused\" fields: {table.Count()} (Total: {string.Format("{0:#,0,,,.### Gb}", table.Sum(x => x.Bytes))})";
 
 
             return $"{keep}{dropFields}{Comment}";

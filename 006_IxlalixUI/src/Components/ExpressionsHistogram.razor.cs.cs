@@ -595,8 +595,9 @@ public class ExpressionsHistogram : ComponentBase {
         // the projection and builds new ExpressionLength objects; counts and statistics
         // re-enumerate every render.
         _data = _originalData.Select(x => x);
-        // Set last so the first render with data never calls Max/Median before _data is assigned.
-        _initialized = true;
+        // Set last so the first render with data never calls Max/Median before _data is assigned;
+        // with no expressions the statistics can't be taken, so the component stays unloaded.
+        _initialized = _originalData.Any();
     }
 
     private void RestoreQuantile() {

@@ -139,16 +139,12 @@ public class PageQlikAuthenticate : ComponentBase, IDisposable
 
     /// <summary>
     /// Windows sign-in does not call the server login page. It reloads the site root and keeps
-    /// returnUrl as a query value. With no returnUrl, the page simply stays as it is.
+    /// returnUrl, when there is one, as a query value.
     /// </summary>
     private async Task HandleConnectionChange(ServerConnectionConfiguration authServer)
     {
         if (authServer.Id == "W")
         {
-            if (string.IsNullOrEmpty(returnUrl))
-            {
-                return;
-            }
             _logger.LogDebug("Redirecting to {returnUrl}");
             _navigationManager.NavigateTo($"/{(string.IsNullOrEmpty(returnUrl) ? string.Empty : $"?returnUrl={returnUrl}")}", true);
             return;

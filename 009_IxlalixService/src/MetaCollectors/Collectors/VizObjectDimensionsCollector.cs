@@ -471,9 +471,9 @@ public static class VizObjectDimensionsCollector
 
     private static bool IsDisabledProperty(string path)
     {
-        // Only paths starting with "/measures" or "/dimensions" count as disabled; the comparison
-        // is ordinal and case-sensitive.
-        return path.StartsWith("/measures", StringComparison.Ordinal) || path.StartsWith("/dimensions", StringComparison.Ordinal);
+        // Only token paths starting with "measures" or "dimensions" count as disabled; the
+        // comparison is ordinal and case-sensitive.
+        return path.StartsWith("measures", StringComparison.Ordinal) || path.StartsWith("dimensions", StringComparison.Ordinal);
     }
 
     private static string TrimPropertyPath(string path)
