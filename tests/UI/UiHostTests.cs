@@ -61,8 +61,11 @@ public class UiHostTests(CliFixture fixture) : IClassFixture<CliFixture>
         using var ctx = new BunitContext();
         ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         ctx.Services.AddFallbackServiceProvider(Ui());
-        var view = ctx.Render<Ixlalix.UI.Components.DimensionsView>(p => p.Add(v => v.CollectorId, id));
+        // The analysis page cascades the collection's flags to the views' flag cells.
+        var view = ctx.Render<Microsoft.AspNetCore.Components.CascadingValue<List<Ixlalix.Shared.ViewModels.AnalysisFlagViewModel>>>(p => p
+            .Add(c => c.Value, []).AddChildContent<Ixlalix.UI.Components.DimensionsView>(d => d.Add(v => v.CollectorId, id)));
         view.WaitForAssertion(() => Assert.Contains(view.FindAll("td span a"), a => a.TextContent == "Region"), TimeSpan.FromSeconds(10));
+        Assert.False(ctx.Renderer.UnhandledException.IsCompleted, ctx.Renderer.UnhandledException.IsCompleted ? ctx.Renderer.UnhandledException.Result.Message : "");
     }
 
     [Fact]

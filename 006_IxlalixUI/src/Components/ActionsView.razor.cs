@@ -61,11 +61,11 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
         }
         {
             __builder.OpenComponent<Ixlalix.UI.Components.FilterBar>(1);
-            // ClearClick is passed as a plain delegate, while RefreshClick goes through
+            // ClearAction is passed as a plain delegate, while OnLayerRemoved goes through
             // EventCallback with this as receiver. Only the EventCallback path re-renders this
             // component automatically after the task completes.
             __builder.AddComponentParameter(2, "ClearAction", (object)(new Func<Task>(this.ClearFilters)));
-            __builder.AddComponentParameter(3, "RefreshClick", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, new Func<Task>(this.RefreshData)))));
+            __builder.AddComponentParameter(3, "OnLayerRemoved", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, new Func<Task>(this.RefreshData)))));
             __builder.CloseComponent();
         }
         {
@@ -117,7 +117,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                     // and its data.
                     __builder14.AddAttribute(34, "Toolbar", (RenderFragment<object>)((context) => (__builder15) => {
                         __builder15.OpenComponent<Ixlalix.UI.Components.IxlalixGridToolbar<Ixlalix.Shared.ViewModels.ActionViewModel>>(35);
-                        __builder15.AddComponentParameter(36, "Parent", (object)(this));
+                        __builder15.AddComponentParameter(36, "Grid", (object)(this));
                         // Sequence numbers 93 to 104 are not used here. The type-cell rendering
                         // path uses 99 to 104, so any new frame in this block must avoid those
                         // values to keep diffing stable.
@@ -146,7 +146,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(48, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_ObjectName_Label)));
                         __builder15.AddAttribute(49, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(50);
-                            __builder16.AddComponentParameter(51, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("?")));
+                            __builder16.AddComponentParameter(51, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("?")));
                             __builder16.AddComponentParameter(52, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -159,7 +159,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(58, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_Sequence_Label)));
                         __builder15.AddAttribute(59, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(60);
-                            __builder16.AddComponentParameter(61, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("#")));
+                            __builder16.AddComponentParameter(61, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("#")));
                             __builder16.AddComponentParameter(62, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -174,7 +174,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(68, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_Label_Label)));
                         __builder15.AddAttribute(69, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(70);
-                            __builder16.AddComponentParameter(71, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Label")));
+                            __builder16.AddComponentParameter(71, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Label")));
                             __builder16.AddComponentParameter(72, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -213,7 +213,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(87, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_Type_Label)));
                         __builder15.AddAttribute(88, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(89);
-                            __builder16.AddComponentParameter(90, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Type")));
+                            __builder16.AddComponentParameter(90, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Type")));
                             __builder16.AddComponentParameter(91, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -233,7 +233,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(110, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_Field_Label)));
                         __builder15.AddAttribute(111, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(112);
-                            __builder16.AddComponentParameter(113, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Field")));
+                            __builder16.AddComponentParameter(113, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Field")));
                             __builder16.AddComponentParameter(114, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -246,7 +246,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(120, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_Variable_Label)));
                         __builder15.AddAttribute(121, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(122);
-                            __builder16.AddComponentParameter(123, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Var")));
+                            __builder16.AddComponentParameter(123, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Var")));
                             __builder16.AddComponentParameter(124, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -259,7 +259,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         __builder15.AddComponentParameter(130, "HeaderText", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(MetaPropertyResources.Action_Bookmark_Label)));
                         __builder15.AddAttribute(131, "Template", (RenderFragment<object>)((context) => (__builder16) => {
                             __builder16.OpenComponent<Ixlalix.UI.Components.IxlalixGridHeader>(132);
-                            __builder16.AddComponentParameter(133, "Caption", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Bookmark")));
+                            __builder16.AddComponentParameter(133, "Text", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Bookmark")));
                             __builder16.AddComponentParameter(134, "TextAlign", (object)("DropDown"));
                             __builder16.CloseComponent();
                         }));
@@ -269,7 +269,7 @@ public partial class ActionsView : SfGridCommon<ActionViewModel>
                         // The field name must match the one passed to GetFlagDropdownList, or the
                         // filter items will not line up with the column.
                         __builder15.AddComponentParameter(137, "Field", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("None")));
-                        __builder15.AddComponentParameter(138, "DropdownItems", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<List<Ixlalix.UI.Components.DropdownItems.DropdownItem>>(flagFilterItems)));
+                        __builder15.AddComponentParameter(138, "DataSource", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<List<Ixlalix.UI.Components.DropdownItems.DropdownItem>>(flagFilterItems)));
                         // The flag column and the type dropdown both report changes to the same
                         // DropdownChanged handler.
                         __builder15.AddComponentParameter(139, "ValueChange", (object)(new Func<Syncfusion.Blazor.DropDowns.ChangeEventArgs<string, Ixlalix.UI.Components.DropdownItems.DropdownItem>, Task>(this.DropdownChanged)));

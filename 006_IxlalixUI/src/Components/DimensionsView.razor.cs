@@ -57,10 +57,10 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 		}
 
 		builder.OpenComponent<FilterBar>(1);
-		// OnClearFilters is passed as a plain delegate, while OnRefreshData is wrapped in an
+		// ClearAction is passed as a plain delegate, while OnLayerRemoved is wrapped in an
 		// EventCallback bound to this component.
-		builder.AddComponentParameter(2, "OnClearFilters", new Func<Task>(ClearFilters));
-		builder.AddComponentParameter(3, "OnRefreshData", EventCallback.Factory.Create(this, new Func<Task>(RefreshData)));
+		builder.AddComponentParameter(2, "ClearAction", new Func<Task>(ClearFilters));
+		builder.AddComponentParameter(3, "OnLayerRemoved", EventCallback.Factory.Create(this, new Func<Task>(RefreshData)));
 		builder.CloseComponent();
 		builder.AddMarkupContent(4, "<br />");
 
@@ -131,12 +131,12 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 	}
 
 	/// <summary>
-	/// The toolbar gets this view as CurrentView, so toolbar actions run against this grid's state.
+	/// The toolbar gets this view as Grid, so toolbar actions run against this grid's state.
 	/// </summary>
 	private RenderFragment ToolbarTemplate(object context) => builder =>
 	{
 		builder.OpenComponent<IxlalixGridToolbar<DimensionViewModel>>(0);
-		builder.AddComponentParameter(1, "CurrentView", this);
+		builder.AddComponentParameter(1, "Grid", this);
 		builder.CloseComponent();
 	};
 
@@ -261,7 +261,7 @@ public partial class DimensionsView : SfGridCommon<DimensionViewModel>
 	private static RenderFragment<object> Header(string message, string textAlign) => context => builder =>
 	{
 		builder.OpenComponent<IxlalixGridHeader>(0);
-		builder.AddComponentParameter(1, "Message", message);
+		builder.AddComponentParameter(1, "Resource", message);
 		builder.AddComponentParameter(2, "TextAlign", textAlign);
 		builder.CloseComponent();
 	};

@@ -84,9 +84,9 @@ public class FlagNotesView : SfGridCommon<FlagNotesView.FlagNoteRow>
 
         __builder.OpenComponent<FilterBar>(1);
         __builder.AddComponentParameter(2, "ClearAction", (Func<Task>)ClearFilters);
-        // The Apply callback is created against this component so the event triggers its re-render
-        // after RefreshData.
-        __builder.AddComponentParameter(3, "OnApply", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create((object)this, RefreshData));
+        // The layer-removed callback is created against this component so the event triggers its
+        // re-render after RefreshData.
+        __builder.AddComponentParameter(3, "OnLayerRemoved", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create((object)this, RefreshData));
         __builder.CloseComponent();
         __builder.AddMarkupContent(4, "\r\n");
         __builder.OpenElement(5, "div");
@@ -143,7 +143,7 @@ public class FlagNotesView : SfGridCommon<FlagNotesView.FlagNoteRow>
             __builder2.CloseComponent();
             __builder2.AddMarkupContent(44, "\r\n    ");
             __builder2.OpenComponent<IxlalixGridToolbar<FlagNotesView.FlagNoteRow>>(45);
-            __builder2.AddComponentParameter(46, "GridInstance", this);
+            __builder2.AddComponentParameter(46, "Grid", this);
             __builder2.CloseComponent();
             __builder2.AddMarkupContent(47, "\r\n    ");
             __builder2.OpenComponent<GridColumns>(48);

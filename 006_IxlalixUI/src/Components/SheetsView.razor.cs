@@ -191,8 +191,8 @@ public partial class SheetsView : SfGridCommon<SheetViewModel>
         }
 
         __builder.OpenComponent<FilterBar>(1);
-        __builder.AddComponentParameter(2, "OnClearFilters", (Func<Task>)(ClearFilters));
-        __builder.AddComponentParameter(3, "OnReloadGridEntries", EventCallback.Factory.Create(this, RefreshData));
+        __builder.AddComponentParameter(2, "ClearAction", (Func<Task>)(ClearFilters));
+        __builder.AddComponentParameter(3, "OnLayerRemoved", EventCallback.Factory.Create(this, RefreshData));
         __builder.CloseComponent();
 
         __builder.OpenElement(4, "div");
