@@ -23,6 +23,23 @@ public class UiHostTests(CliFixture fixture) : IClassFixture<CliFixture>
         return services;
     }
 
+    private HttpClient Client()
+    {
+        var client = new HttpClient { BaseAddress = new Uri(fixture.Options[1]) };
+        client.DefaultRequestHeaders.Authorization = new("Bearer", fixture.Options[3]);
+        return client;
+    }
+
+    /// <summary>Starts a collection of the app through the service and waits until the UI sees it ready.</summary>
+    private async Task<string> Collect(HttpClient client, string appId)
+    {
+        var created = await client.PostAsJsonAsync("/api/v1/collectors", new { AppId = appId, CollectorOptions = new { } });
+        var id = (await created.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
+        var analysis = Ui().GetRequiredService<IAnalysisService>();
+        for (var i = 0; i < 120 && (await analysis.GetCollector(id))?.IsReady != true; i++) await Task.Delay(500);
+        return id;
+    }
+
     [Fact]
     public async Task App_list_streams_the_connections_apps_from_the_service()
     {
@@ -35,12 +52,9 @@ public class UiHostTests(CliFixture fixture) : IClassFixture<CliFixture>
     [Fact]
     public async Task Analysis_gets_the_flags_of_a_collection()
     {
-        using var client = new HttpClient { BaseAddress = new Uri(fixture.Options[1]) };
-        client.DefaultRequestHeaders.Authorization = new("Bearer", fixture.Options[3]);
-        var created = await client.PostAsJsonAsync("/api/v1/collectors", new { AppId = "a1b2c3d4-0002-4a5b-8c9d-0123456789ab", CollectorOptions = new { } });
-        var id = (await created.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
+        using var client = Client();
+        var id = await Collect(client, "a1b2c3d4-0002-4a5b-8c9d-0123456789ab");
         var analysis = Ui().GetRequiredService<IAnalysisService>();
-        for (var i = 0; i < 120 && (await analysis.GetCollector(id))?.IsReady != true; i++) await Task.Delay(500);
 
         var flags = await analysis.GetViewAsync<Ixlalix.Shared.ViewModels.AnalysisFlagViewModel>(id);
         var expected = (await client.GetFromJsonAsync<JsonElement>($"/api/v1/collectors/{id}/views/flags")).GetProperty("data").GetArrayLength();
@@ -51,12 +65,8 @@ public class UiHostTests(CliFixture fixture) : IClassFixture<CliFixture>
     [Fact]
     public async Task Dimension_labels_are_the_links_that_open_their_details()
     {
-        using var client = new HttpClient { BaseAddress = new Uri(fixture.Options[1]) };
-        client.DefaultRequestHeaders.Authorization = new("Bearer", fixture.Options[3]);
-        var created = await client.PostAsJsonAsync("/api/v1/collectors", new { AppId = "a1b2c3d4-0001-4a5b-8c9d-0123456789ab", CollectorOptions = new { } });
-        var id = (await created.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
-        var analysis = Ui().GetRequiredService<IAnalysisService>();
-        for (var i = 0; i < 120 && (await analysis.GetCollector(id))?.IsReady != true; i++) await Task.Delay(500);
+        using var client = Client();
+        var id = await Collect(client, "a1b2c3d4-0001-4a5b-8c9d-0123456789ab");
 
         using var ctx = new BunitContext();
         ctx.JSInterop.Mode = JSRuntimeMode.Loose;
